@@ -382,6 +382,10 @@ namespace Options
 				// if database file does not exist, we back out
 				if ( File.Exists( strSourceDb ) ) 
 				{
+					// the page's open connection would keep the source in use
+					if ( m_adCON.State != 0 ) 
+						m_adCON.Close();
+
 					JetEngine je = new JetEngineClass(); // create the jetengine object
 
 					// JRO requires the connection string in a semicolon terminated format
@@ -423,6 +427,7 @@ namespace Options
 
 			string strMessage = "";
 			string strSQL = "";
+			Recordset adRS;
 
 			switch( DatabaseId )
 			{
@@ -441,20 +446,23 @@ namespace Options
 					// TranslateQuote escapes the name for a string literal, and for MySQL it also
 					// doubles backslashes; LIKE still treats % and _ as wildcards.
 					strSQL = "SHOW DATABASES LIKE '" + TranslateQuote( DatabaseName ) + "'";
-					// The result tells only whether the statement ran, not whether a row came
-					// back, so a missing server database is still reported as existing.
-					bResult = ExecuteSQL( strSQL, out strMessage );
+					// The database exists when the statement returns a row.
+					bResult = ExecSQL( strSQL, out adRS, out strMessage ) && !adRS.EOF;
 
 					if ( bResult )
 						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseName;
+					else if ( strMessage == "" )
+						strMessage = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
 					break;
 
 				case 2: // Microsoft SQL Server database
 					strSQL = "SELECT * FROM SYS.DATABASES WHERE NAME='" + TranslateQuote( DatabaseName ) + "'";
-					bResult = ExecuteSQL( strSQL, out strMessage );
+					bResult = ExecSQL( strSQL, out adRS, out strMessage ) && !adRS.EOF;
 
 					if ( bResult )
 						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseName;
+					else if ( strMessage == "" )
+						strMessage = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
 					break;
 
 			} // case
@@ -1150,6 +1158,7 @@ namespace Options
 			strMessage = "";
 
 			string strSQL = "";
+			Recordset adRS;
 
 			switch( DatabaseId )
 			{
@@ -1165,20 +1174,23 @@ namespace Options
 
 				case 1: // MySQL database
 					strSQL = "SHOW DATABASES LIKE '" + TranslateQuote( DatabaseName ) + "'";
-					// As in IsDatabaseExisting, true means the query ran, not that a matching
-					// database was found.
-					bOK = ExecSQL( strSQL, out strMessage );
+					// As in IsDatabaseExisting, the database exists when a row comes back.
+					bOK = ExecSQL( strSQL, out adRS, out strMessage ) && !adRS.EOF;
 
 					if ( bOK )
 						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseName;
+					else if ( strMessage == "" )
+						strMessage = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
 					break;
 
 				case 2: // Microsoft SQL Server database
 					strSQL = "SELECT * FROM SYS.DATABASES WHERE NAME='" + TranslateQuote( DatabaseName ) + "'";
-					bOK = ExecSQL( strSQL, out strMessage );
+					bOK = ExecSQL( strSQL, out adRS, out strMessage ) && !adRS.EOF;
 
 					if ( bOK )
 						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseName;
+					else if ( strMessage == "" )
+						strMessage = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
 					break;
 
 			} // case

@@ -394,6 +394,12 @@ namespace Options
                 string backupFileName = path + "\\" + backupName + "1" + extension;
                 if (File.Exists(databaseName))
                 {
+                    // the page's open connection would keep the source in use
+                    if (m_adCON.State != (int)ADODB.ObjectStateEnum.adStateClosed)
+                    {
+                        m_adCON.Close();
+                    }
+
                     JRO.JetEngine jtEngine = new JRO.JetEngine();
                     string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + databaseName + ";";
                     string connectionString1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + backupFileName + ";";
@@ -417,14 +423,15 @@ namespace Options
         }
 
         /// <summary>
-        /// Checks for the current database and posts the result to the list. For the servers, true
-        /// means the query ran; the returned rows are not read.
+        /// Checks for the current database and posts the result to the list. For the servers, the
+        /// database exists when the query returns a row.
         /// </summary>
         internal bool IsDatabaseExisting()
         {
             bool bRes = false;
             string strMsg = "";
             string strSQL = "";
+            ADODB.Recordset adRS;
 
             switch (DatabaseId)
             {
@@ -443,19 +450,27 @@ namespace Options
 
                 /// MySQL
                 case 1: strSQL = "SHOW DATABASES LIKE '" + TranslateQuote(DatabaseName ?? "") + "'";
-                        bRes = ExecuteSQL(strSQL, out strMsg);
+                        bRes = ExecSQL(strSQL, out adRS, out strMsg) && !adRS.EOF;
                         if (bRes)
                         {
                             strMsg = Resourcen.strDatabaseExisting + ": " + DatabaseName;
+                        }
+                        else if (strMsg == "")
+                        {
+                            strMsg = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
                         }
                         break;
 
                 /// Microsoft SQL Server
                 case 2: strSQL = "SELECT * FROM SYS.DATABASES WHERE NAME='" + TranslateQuote(DatabaseName ?? "") + "'";
-                        bRes = ExecuteSQL(strSQL, out strMsg);
+                        bRes = ExecSQL(strSQL, out adRS, out strMsg) && !adRS.EOF;
                         if (bRes)
                         {
                             strMsg = Resourcen.strDatabaseExisting + ": " + DatabaseName;
+                        }
+                        else if (strMsg == "")
+                        {
+                            strMsg = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
                         }
                         break;
             }
@@ -1028,6 +1043,7 @@ namespace Options
             s = "";
 
             string strSQL = "";
+            ADODB.Recordset adRS;
             switch (DatabaseId)
             {
                 /// Microsoft Access
@@ -1045,19 +1061,27 @@ namespace Options
 
                 /// MySQL
                 case 1: strSQL = "SHOW DATABASES LIKE '" + TranslateQuote(DatabaseName ?? "") + "'";
-                        bRes = ExecSQL(strSQL, out s);
+                        bRes = ExecSQL(strSQL, out adRS, out s) && !adRS.EOF;
                         if (bRes)
                         {
                             s = Resourcen.strDatabaseExisting + ": " + DatabaseName;
+                        }
+                        else if (s == "")
+                        {
+                            s = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
                         }
                         break;
 
                 /// Microsoft SQL Server
                 case 2: strSQL = "SELECT * FROM SYS.DATABASES WHERE NAME='" + TranslateQuote(DatabaseName ?? "") + "'";
-                        bRes = ExecSQL(strSQL, out s);
+                        bRes = ExecSQL(strSQL, out adRS, out s) && !adRS.EOF;
                         if (bRes)
                         {
                             s = Resourcen.strDatabaseExisting + ": " + DatabaseName;
+                        }
+                        else if (s == "")
+                        {
+                            s = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
                         }
                         break;
             }

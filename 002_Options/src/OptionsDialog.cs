@@ -10,7 +10,7 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace Options
 {
-    public class OptionsDialog : Form
+    public partial class OptionsDialog : Form
     {
         private Options m_cParent;
         internal OptionsTrace m_OptionsTrace;
@@ -172,6 +172,19 @@ namespace Options
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
+            cBtnCancelClicked();
+        }
+
+        /// <summary>
+        /// Cancel does not roll back edits already held in the static fields; it only closes the
+        /// CDDB database and shows any error text.
+        /// </summary>
+        private void cBtnCancelClicked()
+        {
+            
+            // Close the CDDB Database
+            string err;
+            if (!Options.CloseCddbDatabase(out err))    MessageBox.Show(err, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
         #endregion Events
 

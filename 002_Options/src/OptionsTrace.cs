@@ -10,6 +10,9 @@ using System.IO;
 
 using System.Diagnostics;
 
+// WinFormM passes OptionsTrace.debug to writeTrace.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("WinFormM")]
+
 namespace Options
 {
     /// <summary>
@@ -18,6 +21,10 @@ namespace Options
     /// </summary>
     class OptionsTrace : UserControl
     {
+        /// <summary>
+        /// Trace level of the debug messages that WinFormM writes (TraceLevel.Verbose).
+        /// </summary>
+        public const int debug = 4;
         private IContainer components = null;
 
         //Register OnMessage-Event

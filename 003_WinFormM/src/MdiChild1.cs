@@ -2261,6 +2261,7 @@ namespace WinFormM
         {
             try
             {
+                if (CurrentBmp == null) return; // Minimum = 1 in MdiChild1_Initialize raises this before any image is loaded
                 this.Cursor = Cursors.WaitCursor;
                 nPageNumber = (int)((NumericUpDown)sender).Value - 1;
                 int nPageCountValue = 0;
@@ -2389,6 +2390,7 @@ namespace WinFormM
             menuAlleMarkieren.Checked = !menuAlleMarkieren.Checked;
             menuAlleMarkieren.Text = menuAlleMarkieren.Checked ? Resourcen.strUnselectAll : Resourcen.strSelectAll;
             this.MdiChild1Panel2.MdiChild1Panel2_SelectAll();
+            this.MdiChild1Panel2.selectedRectangle = menuAlleMarkieren.Checked ? new Rectangle(0, 0, CurrentBmp.Width, CurrentBmp.Height) : Rectangle.Empty;
             MdiChild1_SetMenuButtonStatus();
             this.Invalidate(true);
         }
@@ -2992,8 +2994,7 @@ namespace WinFormM
             {
                 b = 1 << infos.biBitCount;
             }
-            b = infos.biSize + b * 4 + (int)pDIB;
-            return (IntPtr)b;
+            return new IntPtr(pDIB.ToInt64() + infos.biSize + b * 4);
         }
 
         protected long GetImageSize(Bitmap pBmp)
@@ -3002,7 +3003,7 @@ namespace WinFormM
             {
                 int pixelFormatSize = Image.GetPixelFormatSize(pBmp.PixelFormat);
 
-                long lSize = (((pBmp.Width * pixelFormatSize / 8) + 31) & ~31) >> 3;
+                long lSize = (((pBmp.Width * pixelFormatSize) + 31) & ~31) >> 3;
                 lSize = lSize * pBmp.Height;
                 lSize += Marshal.SizeOf(typeof(BITMAPFILEHEADER));
                 lSize += Marshal.SizeOf(typeof(BITMAPINFOHEADER));
@@ -3017,7 +3018,7 @@ namespace WinFormM
             {
                 BITMAPINFOHEADER infos = new BITMAPINFOHEADER();
                 Marshal.PtrToStructure(pDIB, infos);
-                return infos.biSizeImage;
+                return infos.biSizeImage != 0 ? infos.biSizeImage : (((infos.biWidth * infos.biBitCount + 31) & ~31) >> 3) * infos.biHeight;
             }
             return 0;
         }
@@ -3238,6 +3239,7 @@ namespace WinFormM
                     {
                         UndoListAdd(OldBmp, FunctionName);
                         OldBmp.Dispose();
+                        RedoListClear();
                     }
                     this.Invalidate(true);
                 }

@@ -1343,7 +1343,7 @@ namespace WinFormM
         private void menuAlleMarkieren_Click(object sender, EventArgs e)
         {
             menuAlleMarkieren.Checked = !menuAlleMarkieren.Checked;
-            menuAlleMarkieren.Text = (menuAlleMarkieren.Checked) ? Options.Resourcen.strUnselectAll : Options.Resourcen.strSelectAll;
+            menuAlleMarkieren.Text = (menuAlleMarkieren.Checked) ? Resourcen.strUnselectAll : Resourcen.strSelectAll;
             int nSelected = 0;
             foreach (ImageViewer iv in m_thumbnailFlowLayoutPanel1.Controls)
             {
@@ -1353,11 +1353,11 @@ namespace WinFormM
             }
             if (m_thumbnailFlowLayoutPanel1.Controls.Count == 1)
             {
-                this.FireMessage(this, nSelected.ToString() + " " + Options.Resourcen.strOf + m_thumbnailFlowLayoutPanel1.Controls.Count.ToString() + " " + Options.Resourcen.strImage + " " + Options.Resourcen.strSelected, false, 0);
+                this.FireMessage(this, nSelected.ToString() + " " + Resourcen.strOf + m_thumbnailFlowLayoutPanel1.Controls.Count.ToString() + " " + Resourcen.strImage + " " + Resourcen.strSelected, false, 0);
             }
             else
             {
-                this.FireMessage(this, nSelected.ToString() + " " + Options.Resourcen.strOf + m_thumbnailFlowLayoutPanel1.Controls.Count.ToString() + " " + Options.Resourcen.strImages + " " + Options.Resourcen.strSelected, false, 0);
+                this.FireMessage(this, nSelected.ToString() + " " + Resourcen.strOf + m_thumbnailFlowLayoutPanel1.Controls.Count.ToString() + " " + Resourcen.strImages + " " + Resourcen.strSelected, false, 0);
             }
             MdiChild2_SetMenuButtonStatus();
             Invalidate(true);
@@ -1372,14 +1372,14 @@ namespace WinFormM
 			// Filter strings alternate description|pattern, so every second part is a pattern, and
 			// joining them builds the combined image entry. Example: "Bitmap|*.bmp|PCX|*.pcx"
 			// gives "*.bmp;*.pcx;".
-			string strFilter = fileDialog.Filter + Options.Resourcen.strFileDialogFilterPcx + Options.Resourcen.strFileDialogFilterPdf;
+			string strFilter = fileDialog.Filter + Resourcen.strFileDialogFilterPcx + Resourcen.strFileDialogFilterPdf;
 			string[] strFilterParts = strFilter.Split('|');
 			string strFilterSpec = "";
 			for(int i = 0; i < strFilterParts.Length; i+=2)
 			{
 				strFilterSpec += strFilterParts[i+1] + ";";
 			}
-			fileDialog.Filter = fileDialog.Filter + Options.Resourcen.strFileDialogFilterPcx + Options.Resourcen.strFileDialogFilterPdf + Options.Resourcen.strFileDialogFilterImage + strFilterSpec + Options.Resourcen.strFileDialogFilterAll;
+			fileDialog.Filter = fileDialog.Filter + Resourcen.strFileDialogFilterPcx + Resourcen.strFileDialogFilterPdf + Resourcen.strFileDialogFilterImage + strFilterSpec + Resourcen.strFileDialogFilterAll;
 			fileDialog.FilterIndex = this.ReadReadFilterIndexFromRegistry();
 			strFilterParts = fileDialog.Filter.Split('|');
 			// FilterIndex is 1-based, with two parts per filter. A saved index past the end
@@ -1514,11 +1514,11 @@ namespace WinFormM
                         // bmp.Length picks the singular or plural message.
                         if (bmp.Length == 1)
                         {
-							this.FireMessage(this, Options.Resourcen.strSelected1 + " " + Options.Resourcen.strImage + " " + Options.Resourcen.strSaved, false, 0);
+							this.FireMessage(this, Resourcen.strSelected1 + " " + Resourcen.strImage + " " + Resourcen.strSaved, false, 0);
                         }
                         else
                         {
-							this.FireMessage(this, Options.Resourcen.strSelected2 + " " + Options.Resourcen.strImages + " " + Options.Resourcen.strSaved, false, 0);
+							this.FireMessage(this, Resourcen.strSelected2 + " " + Resourcen.strImages + " " + Resourcen.strSaved, false, 0);
                         }
                     }
                 }
@@ -1546,11 +1546,11 @@ namespace WinFormM
 
                         if (bmp.Length == 1)
                         {
-							this.FireMessage(this, Options.Resourcen.strSelected1 + " " + Options.Resourcen.strImage + " " + Options.Resourcen.strAdded, false, 0);
+							this.FireMessage(this, Resourcen.strSelected1 + " " + Resourcen.strImage + " " + Resourcen.strAdded, false, 0);
                         }
                         else
                         {
-							this.FireMessage(this, Options.Resourcen.strSelected2 + " " + Options.Resourcen.strImages + " " + Options.Resourcen.strAdded, false, 0);
+							this.FireMessage(this, Resourcen.strSelected2 + " " + Resourcen.strImages + " " + Resourcen.strAdded, false, 0);
                         }
                     }
                 }
@@ -1578,11 +1578,11 @@ namespace WinFormM
 
                         if (bmp.Length == 1)
                         {
-							this.FireMessage(this, Options.Resourcen.strSelected1 + " " + Options.Resourcen.strImage + " " + Options.Resourcen.strSaved, false, 0);
+							this.FireMessage(this, Resourcen.strSelected1 + " " + Resourcen.strImage + " " + Resourcen.strSaved, false, 0);
                         }
                         else
                         {
-							this.FireMessage(this, Options.Resourcen.strSelected2 + " " + Options.Resourcen.strImages + " " + Options.Resourcen.strSaved, false, 0);
+							this.FireMessage(this, Resourcen.strSelected2 + " " + Resourcen.strImages + " " + Resourcen.strSaved, false, 0);
                         }
                     }
                 }
@@ -1606,11 +1606,11 @@ namespace WinFormM
 					{
 						if (bmp.Length == 1)
 						{
-							this.FireMessage(this, Options.Resourcen.strSelected1 + " " + Options.Resourcen.strImage + " " + Options.Resourcen.strAdded, false, 0);
+							this.FireMessage(this, Resourcen.strSelected1 + " " + Resourcen.strImage + " " + Resourcen.strAdded, false, 0);
 						}
 						else
 						{
-							this.FireMessage(this, Options.Resourcen.strSelected2 + " " + Options.Resourcen.strImages + " " + Options.Resourcen.strAdded, false, 0);
+							this.FireMessage(this, Resourcen.strSelected2 + " " + Resourcen.strImages + " " + Resourcen.strAdded, false, 0);
 						}
 					}
 				}
@@ -1627,25 +1627,25 @@ namespace WinFormM
 			DialogResult result;
 			// Offers to remove the missing file from the recent-file list. The status line shows
 			// the path shortened to 60 characters.
-			result = MessageBox.Show(Options.Resourcen.strFile+"\""+strFilename + "\" " + Options.Resourcen.strNotFound + ".\n" + Options.Resourcen.strMostRecentlyUsed, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+			result = MessageBox.Show(Resourcen.strFile+"\""+strFilename + "\" " + Resourcen.strNotFound + ".\n" + Resourcen.strMostRecentlyUsed, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			if(result == DialogResult.Yes)
 			{
 				FireRemoveFromRecentFileList(strFilename);
 			}
 			string strFn = MruMenu.MruStripMenu.ShortenPathname(strFilename, 60);
-			this.FireMessage(this, Options.Resourcen.strFile + strFn + " " + Options.Resourcen.strNotFound, true, 0);
+			this.FireMessage(this, Resourcen.strFile + strFn + " " + Resourcen.strNotFound, true, 0);
 			this.FireProgress(this, false, 0);
 		}
 		private void dateiOeffnenNOkayIOError(string strFilename)
 		{
 			DialogResult result;
-			result = MessageBox.Show(Options.Resourcen.strFile+"\""+strFilename + "\" " + Options.Resourcen.strNotOpened + ".\n" + Options.Resourcen.strMostRecentlyUsed, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+			result = MessageBox.Show(Resourcen.strFile+"\""+strFilename + "\" " + Resourcen.strNotOpened + ".\n" + Resourcen.strMostRecentlyUsed, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			if(result == DialogResult.Yes)
 			{
 				FireRemoveFromRecentFileList(strFilename);
 			}
 			string strFn = MruMenu.MruStripMenu.ShortenPathname(strFilename, 60);
-			this.FireMessage(this, Options.Resourcen.strFile + strFn + " " + Options.Resourcen.strNotOpened, true, 0);
+			this.FireMessage(this, Resourcen.strFile + strFn + " " + Resourcen.strNotOpened, true, 0);
 			this.FireProgress(this, false, 0);
 		}
 		#endregion
@@ -2307,7 +2307,7 @@ namespace WinFormM
 			sf.Alignment = StringAlignment.Near;
 			e.Graphics.DrawString(m_strPrintDate, this.Font, Brushes.Black, rLines, sf);
 			sf.Alignment = StringAlignment.Far;
-			string strPageNo = Options.Resourcen.strPageNo + " " + m_nPageNo.ToString();
+			string strPageNo = Resourcen.strPageNo + " " + m_nPageNo.ToString();
 			e.Graphics.DrawString(strPageNo, this.Font, Brushes.Black, rLines, sf);
 			m_bPrintFooter = true;
 		}
@@ -2568,11 +2568,11 @@ namespace WinFormM
 			}
 			if (m_alImageViewer.Count == 1)
 			{
-				this.FireMessage(this, m_alImageViewer.Count.ToString() + " " + Options.Resourcen.strImage + " " + Options.Resourcen.strSelected, false, 0);
+				this.FireMessage(this, m_alImageViewer.Count.ToString() + " " + Resourcen.strImage + " " + Resourcen.strSelected, false, 0);
 			}
 			else
 			{
-				this.FireMessage(this, m_alImageViewer.Count.ToString() + " " + Options.Resourcen.strImages + " " + Options.Resourcen.strSelected, false, 0);
+				this.FireMessage(this, m_alImageViewer.Count.ToString() + " " + Resourcen.strImages + " " + Resourcen.strSelected, false, 0);
 			}
 			m_bSelected = !m_bSelected;
 			if (!m_bSelected)
@@ -2711,7 +2711,7 @@ namespace WinFormM
 			System.Windows.Forms.Application.DoEvents();
 			if (m_Controller.CancelScanning)
 			{
-				throw new Exception(Options.Resourcen.strEscape);
+				throw new Exception(Resourcen.strEscape);
 			}
 		}
 		/// <summary>
@@ -2739,28 +2739,28 @@ namespace WinFormM
 			string strErr = "";
 			if (m_nFilesErr == 1)
 			{
-				strErr = ", " + m_nFilesErr.ToString() + " " +Options.Resourcen.strError;
+				strErr = ", " + m_nFilesErr.ToString() + " " +Resourcen.strError;
 			}
 			else
 			{
-				strErr = ", " + m_nFilesErr.ToString() + " " + Options.Resourcen.strErrors;
+				strErr = ", " + m_nFilesErr.ToString() + " " + Resourcen.strErrors;
 			}
 			string strFrames = "";
 			if (m_nFramesTotal == 1)
 			{
-				strFrames = ", " + m_nFramesView.ToString() + " " + Options.Resourcen.strOf + m_nFramesTotal.ToString() + " " + Options.Resourcen.strFrame;
+				strFrames = ", " + m_nFramesView.ToString() + " " + Resourcen.strOf + m_nFramesTotal.ToString() + " " + Resourcen.strFrame;
 			}
 			else
 			{
-				strFrames = ", " + m_nFramesView.ToString() + " " + Options.Resourcen.strOf +  m_nFramesTotal.ToString() + " " + Options.Resourcen.strFrames;
+				strFrames = ", " + m_nFramesView.ToString() + " " + Resourcen.strOf +  m_nFramesTotal.ToString() + " " + Resourcen.strFrames;
 			}
 			if (m_nFilesView == 1)
 			{
-				this.FireMessage(this, m_nFilesAdd.ToString() + " " + Options.Resourcen.strOf + m_nFilesView.ToString() + " " + Options.Resourcen.strFile  + Options.Resourcen.strOpened + strErr + strFrames, false, 0);
+				this.FireMessage(this, m_nFilesAdd.ToString() + " " + Resourcen.strOf + m_nFilesView.ToString() + " " + Resourcen.strFile  + Resourcen.strOpened + strErr + strFrames, false, 0);
 			}
 			else
 			{
-				this.FireMessage(this, m_nFilesAdd.ToString() + " " + Options.Resourcen.strOf + m_nFilesView.ToString() + " " + Options.Resourcen.strFiles  + Options.Resourcen.strOpened + strErr + strFrames, false, 0);
+				this.FireMessage(this, m_nFilesAdd.ToString() + " " + Resourcen.strOf + m_nFilesView.ToString() + " " + Resourcen.strFiles  + Resourcen.strOpened + strErr + strFrames, false, 0);
 			}
 			MdiChild2_SetMenuButtonStatus();
 			}

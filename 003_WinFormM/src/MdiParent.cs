@@ -877,10 +877,10 @@ namespace WinFormM
 			{
 				// the default state
 				Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop\\WindowMetrics",true);
-				// MinAnimate is stored as a string, so it is converted through ToString. A missing
-				// value counts as 0, and animation is off.
+				// MinAnimate is stored as a string, so it is converted through ToString. A missing key
+				// or value counts as 0, and animation is off.
 				object returnObj=(object) 0;
-				returnObj = rk.GetValue("MinAnimate",returnObj); // "0"= off, "1" =on
+				if (rk != null) returnObj = rk.GetValue("MinAnimate",returnObj); // "0"= off, "1" =on
 
 
 				// check it the setting is 1
@@ -1022,7 +1022,7 @@ namespace WinFormM
 			// disabled, so its Close entry cannot reach a null ActiveMdiChild.
 			if (ActiveMdiChild==null)
 			{
-				ToolStripManager.RevertMerge(toolStrip);
+				RevertMergedToolStrip();
 				this.menuFenster.Enabled=false;
 				return;
 			}
@@ -1033,14 +1033,14 @@ namespace WinFormM
 			if (objType.Name.Equals("MdiChild1"))
 			{
 				// Reverting first keeps only one child's toolbar merged at a time.
-				ToolStripManager.RevertMerge(toolStrip);
+				RevertMergedToolStrip();
 				ToolStripManager.Merge((((MdiChild1)ActiveMdiChild).toolStrip1), this.toolStrip);
 				return;
 			}
 
 			if (objType.Name.Equals("MdiChild2"))
 			{
-				ToolStripManager.RevertMerge(toolStrip);
+				RevertMergedToolStrip();
 				ToolStripManager.Merge((((MdiChild2)ActiveMdiChild).toolStrip2), this.toolStrip);
 				return;
 			}
@@ -1090,6 +1090,34 @@ namespace WinFormM
 		#endregion
 
 		#region check functions
+
+		private void MdiParent_CheckAuthorization()
+		{
+			try
+			{
+				// Licence.Dll is loaded from the startup folder the same way as Options.Dll. The
+				// licence dialog ends the program itself when no valid licence is present.
+				string strPath              = new FileInfo(System.Windows.Forms.Application.StartupPath + "\\" + "Licence.Dll").FullName;
+				Assembly objDll				= Assembly.LoadFile(strPath);
+				Type[] objTypes             = objDll.GetTypes();
+				ConstructorInfo objClass    = null;
+				foreach (Type objType in objTypes)
+				{
+					if (objType.FullName == "Licence.Licence" & objType.IsClass)
+					{
+						objClass = objType.GetConstructor(new Type[] { typeof(ToolStripMenuItem), typeof(Licence.Licence.MessageHandler) });
+						Licence.Licence objLicence  = (Licence.Licence)objClass.Invoke(new object[] { menuProgrammLizenzierung, new Licence.Licence.MessageHandler(OnMessage) });
+						break;
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				// Any failure here ends the process with exit code 2.
+				OnMessage(this,e.Message,true);
+				System.Environment.Exit(2);
+			}
+		}
 
 		private void MdiParent_CheckOptions()
 		{
@@ -1177,7 +1205,7 @@ namespace WinFormM
 					{
 						// -1 tells OnMruFile that the file does not come from the recent list, so
 						// the order of that list is not changed.
-						if (m_args.Length>i+1) OnMruFile(-1,m_args[i+1]);
+						if (m_args.Length>i+1) OnMruFile(-1,m_args[++i]);
 					}
 					else
 					{
@@ -1284,10 +1312,11 @@ namespace WinFormM
 				Form[] mdichilds=MdiChildren;
 				foreach (Form mdichild in mdichilds)
 				{
-					MdiChild1 objMdiChild1=(MdiChild1) mdichild;
-					if (strFilename==objMdiChild1.ImgFile)
+					MdiChild1 objMdiChild1=mdichild as MdiChild1;
+					if (objMdiChild1!=null && strFilename==objMdiChild1.ImgFile)
 					{
 						objMdiChild1.Activate();
+						WaitCursor(false);
 						return;
 					}
 				}
@@ -1439,7 +1468,7 @@ namespace WinFormM
 				Form[] mdichilds=MdiChildren;
 				foreach (Form mdichild in mdichilds)
 				{
-					MdiChild1 objMdiChild1=(MdiChild1) mdichild;
+					Form objMdiChild1=mdichild;
 					objMdiChild1.WindowState=FormWindowState.Minimized;
 				}
 
@@ -1974,7 +2003,7 @@ namespace WinFormM
                         else if (bError)
                         {
                             tslblMessage.Image = statusStripLabel1ImageList.Images[3];
-                            MdiParent.MessageBeep(-1);
+                            MessageBeep(-1);
                         }
                         else
                         {

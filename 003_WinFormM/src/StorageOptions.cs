@@ -52,6 +52,9 @@ namespace WinFormM
 			m_bmp = new StorageOptionsBmp(m_cMdiParent);
 			m_bmp.Parent = panel1;
 			// Node indexes 0 to 4 follow the resource order bmp, tif, jpg, png, gif.
+			// Mono's TreeNode deserialization drops the resource's Name, which AfterSelect matches.
+			string[] astrNames = { "bmp", "tif", "jpg", "png", "gif" };
+			for (int i = 0; i < astrNames.Length; i++) treeView1.Nodes[i].Name = astrNames[i];
 			treeView1.Nodes[0].ImageIndex = cCommon.GetSmallIconIndex("*.bmp");
 			treeView1.Nodes[0].SelectedImageIndex = treeView1.Nodes[0].ImageIndex;
 

@@ -94,14 +94,14 @@ namespace WinFormM
             pdfDoc.Close();
 
             // Released explicitly so the Acrobat objects are not held until garbage collection.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(pdfPage);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(rect);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(pdfDoc);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(pdfPage)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pdfPage);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(rect)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rect);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(pdfDoc)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pdfDoc);
 
-            // Dpi is the pixel count times a fixed factor f, so every page gets a physical size of
-            // 1/f by 1/f whatever its pixel size or aspect.
+            // Dpi is the pixel width times a fixed factor f, so every page gets the physical width
+            // 1/f (the width of A4) and keeps its aspect.
             float fDpi = (float)(cTreeView.dInchInCm / cTreeView.dWidthOfA4inCm);
-            image.SetResolution(fDpi * image.Width, fDpi * image.Height);
+            image.SetResolution(fDpi * image.Width, fDpi * image.Width);
 
             return image;
         }
@@ -149,13 +149,13 @@ namespace WinFormM
 
             pdfDoc.Close();
 
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(pdfPage);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(rect);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(pdfDoc);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(pdfPage)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pdfPage);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(rect)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rect);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(pdfDoc)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pdfDoc);
 
-            // Same scaling as in dateiLadenPdf: width and height each map to 1/f.
+            // Same scaling as in dateiLadenPdf: the width maps to 1/f.
             float fDpi = (float)(cTreeView.dInchInCm / cTreeView.dWidthOfA4inCm);
-            image.SetResolution(fDpi * image.Width, fDpi * image.Height);
+            image.SetResolution(fDpi * image.Width, fDpi * image.Width);
             return image;
         }
 

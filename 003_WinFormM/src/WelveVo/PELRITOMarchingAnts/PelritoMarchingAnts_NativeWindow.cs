@@ -330,6 +330,7 @@ namespace WelveVo.PELRITOMarchingAnts
             }
             _parentControl.Cursor = cursorMouseDown;
             Point pt = new Point(e.X, e.Y);
+            mouseButtonDown = e.Button;
             if (mouseButtonDown == MouseButtons.Left)
             {
                 bool existingPath = false;

@@ -1,0 +1,82 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace WinFormM
+{
+	/// <summary>
+	/// Shell structures and constants used by cCommon.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+	public struct SHFILEINFO
+	{
+		public IntPtr hIcon;
+		public int iIcon;
+		public uint dwAttributes;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+		public string szDisplayName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+		public string szTypeName;
+	}
+
+	public struct SHFILEOPSTRUCT
+	{
+		public IntPtr hwnd;
+		public int wFunc;
+		public string pFrom;
+		public string pTo;
+		public ushort fFlags;
+		public bool fAnyOperationsAborted;
+		public IntPtr hNameMappings;
+		public string lpszProgressTitle;
+	}
+
+	public enum CSIDL
+	{
+		CSIDL_DESKTOP = 0x0000,
+		CSIDL_PERSONAL = 0x0005,
+		CSIDL_MYMUSIC = 0x000d,
+		CSIDL_MYPICTURES = 0x0027,
+		CSIDL_APPDATA = 0x001a,
+		CSIDL_LOCAL_APPDATA = 0x001c,
+		CSIDL_WINDOWS = 0x0024,
+		CSIDL_SYSTEM = 0x0025,
+		CSIDL_PROGRAM_FILES = 0x0026,
+	}
+
+	public enum FO_Func : uint
+	{
+		FO_MOVE = 1,
+		FO_COPY = 2,
+		FO_DELETE = 3,
+		FO_RENAME = 4,
+	}
+
+	[Flags]
+	public enum SHGFI : uint
+	{
+		SHGFI_LARGEICON = 0x0,
+		SHGFI_SMALLICON = 0x1,
+		SHGFI_USEFILEATTRIBUTES = 0x10,
+		SHGFI_SYSICONINDEX = 0x4000,
+	}
+
+	public enum TVM
+	{
+		SETIMAGELIST = 0x1109,
+	}
+
+	public enum TVSIL
+	{
+		NORMAL = 0,
+	}
+
+	public enum LVM
+	{
+		SETIMAGELIST = 0x1003,
+	}
+
+	public enum LVSIL
+	{
+		SMALL = 1,
+	}
+}

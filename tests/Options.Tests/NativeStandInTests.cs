@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+using Opt = global::Options.Options;
+
+namespace Options.Tests
+{
+    /// <summary>
+    /// The shell calls of the options (SHFileOperation, SHGetFolderPath), reached through the pages
+    /// as the user reaches them: the options built with a menu item from the values in the registry.
+    /// </summary>
+    public class NativeStandInTests : IDisposable
+    {
+        private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "OptionsNativeTests_" + Guid.NewGuid().ToString("N"));
+        private readonly List<Tuple<string, bool>> m_messages = new List<Tuple<string, bool>>();
+
+        public NativeStandInTests()
+        {
+            Directory.CreateDirectory(m_strDir);
+        }
+
+        public void Dispose()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
+                foreach (string strName in new[] { "TraceLevel", "TracePath", "MusicPath" })
+                    key.DeleteValue(strName, false);
+            Directory.Delete(m_strDir, true);
+        }
+
+        private static string RegistryPath()
+        {
+            Opt o = new Opt();
+            return o.RegistryKey + @"\" + o.ProgramName;
+        }
+
+        private Opt OpenOptions()
+        {
+            return new Opt(new ToolStripMenuItem(), (sender, strMessage, bError, bNonRemovable) => m_messages.Add(Tuple.Create(strMessage, bError)));
+        }
+
+        private static Control Page(Opt o, string strPage)
+        {
+            object dlg = typeof(Opt).GetField("cOptionsDlg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+            return (Control)dlg.GetType().GetField(strPage, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+        }
+
+        private static void Click(Control page, string strButton)
+        {
+            Control btn = page.Controls.Find(strButton, true).Single();
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(btn, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Trace level Off and the trace folder saved as the Trace page saves them.</summary>
+        private void SaveTraceFolder(string strDir)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
+            {
+                key.SetValue("TraceLevel", 0, RegistryValueKind.DWord);
+                key.SetValue("TracePath", strDir, RegistryValueKind.String);
+            }
+        }
+
+        [Fact]
+        public void TraceDeleteFiles_RemovesOnlyThisProgramsTraceFiles()
+        {
+            SaveTraceFolder(m_strDir);
+            Opt o = OpenOptions();
+            string[] traces = { o.ProgramName + "_Trace_20260101_120000_0001.txt", o.ProgramName + "_Trace_20260102_080000_00A3.txt" };
+            string[] others = { "Other_Trace_20260101_120000_0001.txt", o.ProgramName + "_Trace_notes.log" };
+            foreach (string strName in traces.Concat(others))
+                File.WriteAllText(Path.Combine(m_strDir, strName), "trace");
+
+            Click(Page(o, "m_OptionsTrace"), "btnDeleteFiles");
+
+            Assert.Equal(others.OrderBy(s => s), Directory.GetFiles(m_strDir).Select(Path.GetFileName).OrderBy(s => s));
+            Assert.False(m_messages.Last().Item2);
+        }
+
+        [Fact]
+        public void TraceDeleteFiles_TraceFolderGone_ReportsError()
+        {
+            SaveTraceFolder(Path.Combine(m_strDir, "gone"));
+            Opt o = OpenOptions();
+
+            Click(Page(o, "m_OptionsTrace"), "btnDeleteFiles");
+
+            Assert.True(m_messages.Last().Item2);
+        }
+
+        [Fact]
+        public void MusicPage_NoSavedFolder_UsesTheUsersMusicFolder()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
+                key.DeleteValue("MusicPath", false);
+
+            OpenOptions();
+
+            string strMusic = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+            Assert.Equal(strMusic, Opt.MusicPath());
+            Assert.True(Directory.Exists(strMusic));
+        }
+    }
+}
