@@ -60,7 +60,8 @@ namespace WinFormM
 			}
 			Marshal.Copy(d, 0, dd.Scan0, d.Length);
 			dst.UnlockBits(dd);
-			dst.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+			if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
+				dst.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
 			return dst;
 		}
 	}

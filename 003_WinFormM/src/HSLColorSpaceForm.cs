@@ -102,7 +102,8 @@ namespace WinFormM
 			}
 			Marshal.Copy(px, 0, bd.Scan0, px.Length);
 			result.UnlockBits(bd);
-			result.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+			if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
+				result.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
 			return result;
 		}
 

@@ -1174,6 +1174,7 @@ namespace WinFormM
 			this.Controls.Add(this.menuStrip1);
 			this.MainMenuStrip = this.menuStrip1;
 			this.Name = "MdiChild2";
+			this.KeyPreview = true;
 			this.Activated += new System.EventHandler(this.MdiChild2_Activated);
 			this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.MdiChild2_KeyPress);
 			this.menuStrip1.ResumeLayout(false);

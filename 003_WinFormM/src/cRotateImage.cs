@@ -27,7 +27,8 @@ namespace WinFormM
 			}
 
 			Bitmap result = new Bitmap(w, h, PixelFormat.Format32bppArgb);
-			result.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+			if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
+				result.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
 			using (Graphics g = Graphics.FromImage(result))
 			{
 				g.Clear(Color.White);

@@ -26,6 +26,7 @@ namespace WinFormM.Tests
         public MainWindowTests()
         {
             Reset();
+            CultureInfo(new System.Globalization.CultureInfo("en-US"));
             m_main = NewMainWindow();
         }
 
@@ -63,7 +64,7 @@ namespace WinFormM.Tests
         }
 
         /// <summary>The main window as Main builds it, with the Load handler (licence check) removed.</summary>
-        private static MdiParent NewMainWindow()
+        internal static MdiParent NewMainWindow()
         {
             MdiParent main = new MdiParent(new string[0]);
             EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main, null);
