@@ -1510,8 +1510,10 @@ namespace WinFormM
                 }
                 else if (drAnswer == DialogResult.Yes)
                 {
-                    e.Cancel = false;
                     menuBildSpeichernUnter_Click(sender, e);
+                    // A cancelled or failed Save As leaves the changes unsaved, so the window stays open.
+                    e.Cancel = ImgContentsChanged;
+                    if (e.Cancel) return;
                 }
                 else if (drAnswer == DialogResult.Abort)
                 {
@@ -3646,7 +3648,7 @@ namespace WinFormM
         {
             get
             {
-                int PrinterMargin = 0;
+                int PrinterMargin = PreviewPositionWidth;
                 RegistryKey registryPrinterMargin = Registry.CurrentUser.OpenSubKey(getRegistryKey);
                 if (registryPrinterMargin != null)
                 {
@@ -3673,7 +3675,7 @@ namespace WinFormM
         {
             get
             {
-                int PrinterMargin = 0;
+                int PrinterMargin = PreviewPositionHeight;
                 RegistryKey registryPrinterMargin = Registry.CurrentUser.OpenSubKey(getRegistryKey);
                 if (registryPrinterMargin != null)
                 {
@@ -3724,13 +3726,13 @@ namespace WinFormM
                 this.printDocument1.DocumentName = this.DscFile;
             }
             // The preview's saved position and size are applied before showing and saved back
-            // after it closes. A missing value is read as 0.
+            // after it closes. A missing position is read as 0, a missing size as the dialog's own.
             PreviewPositionLeft = RegistryPreviewPositionLeft;
             PreviewPositionTop = RegistryPreviewPositionTop;
             PreviewPositionWidth = RegistryPreviewPositionWidth;
             PreviewPositionHeight = RegistryPreviewPositionHeight;
 
-            this.printPreviewDialog1.PrintPreviewControl.SetBounds(PreviewPositionLeft
+            this.printPreviewDialog1.SetBounds(PreviewPositionLeft
                                                                  , PreviewPositionTop
                                                                  , PreviewPositionWidth
                                                                  , PreviewPositionHeight
@@ -3836,8 +3838,9 @@ namespace WinFormM
                 }
             }
 
-            // PaintBorders is temporarily moved to the margin origin so the overlay is drawn
-            // relative to the printed image. It is restored at the end.
+            // PaintBorders is temporarily moved to the printed image's origin (the margin origin,
+            // or the placed image's corner) so the overlay is drawn relative to the printed image.
+            // It is restored at the end.
             Rectangle rTemp = MdiChild1Panel2.PaintBorders;
             MdiChild1Panel2.PaintBorders = new Rectangle(e.MarginBounds.Left, e.MarginBounds.Top, 0, 0);
             if (MdiChild1Panel2.ImgZoom)
@@ -3937,6 +3940,7 @@ namespace WinFormM
                                               , nHeight);
                         break;
                 }
+                MdiChild1Panel2.PaintBorders = new Rectangle(rTarget.Left, rTarget.Top, 0, 0);
                 e.Graphics.DrawImage(CurrentBmp, rTarget);
             }
 

@@ -119,11 +119,10 @@ namespace WinFormM
 				        if (bmp[i] == null)
 					        break;
 			        }
-                    // A single image is saved with the plain Save(string), without the TIFF codec
-                    // or encoder parameters.
+                    // A single image is saved with the TIFF codec, without encoder parameters.
                     if (bmp.Length == (int)1)
 			        {
-				        bmp[0].Save(strFilename);
+				        bmp[0].Save(strFilename, myImageCodecInfo, null);
 			        }
                     else if (bmp.Length > (int)1)
 			        {
@@ -285,7 +284,6 @@ namespace WinFormM
                 //First Page
                 myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.MultiFrame);
                 myEncoderParameters.Param[0] = myEncoderParameter;
-                originalImage = ConvertToBitonal((Bitmap)originalImage);
                 originalImage.Save(strFilename, myImageCodecInfo, myEncoderParameters);
 
                 for (int i = 0; i < bmp.Length; i++)
@@ -671,8 +669,8 @@ namespace WinFormM
                 //Iterate pixels
                 for (int x = 0; x < width; x++)
                 {
-                    //Compute pixel brightness (total of the green, red and alpha bytes)
-                    pixelTotal = sourceBuffer[sourceIndex + 1] + sourceBuffer[sourceIndex + 2] + sourceBuffer[sourceIndex + 3];
+                    //Compute pixel brightness (total of the blue, green and red bytes)
+                    pixelTotal = sourceBuffer[sourceIndex] + sourceBuffer[sourceIndex + 1] + sourceBuffer[sourceIndex + 2];
                     if (pixelTotal > threshold)
                         destinationValue += (byte)pixelValue;
                     // After the eighth pixel the mask is 1, so the finished byte is stored and a
@@ -1349,8 +1347,12 @@ namespace WinFormM
             foreach (ImageViewer iv in m_thumbnailFlowLayoutPanel1.Controls)
             {
                 iv.IsSelected = menuAlleMarkieren.Checked;
+                m_alImageViewer.Remove(iv);
                 if (iv.IsSelected)
+                {
                     nSelected++;
+                    m_alImageViewer.Add(iv);
+                }
             }
             if (m_thumbnailFlowLayoutPanel1.Controls.Count == 1)
             {
@@ -2039,7 +2041,7 @@ namespace WinFormM
 		{
 			get
 			{
-				int nPreviewPositionWidth = 0;
+				int nPreviewPositionWidth = PreviewPositionWidth;
 				RegistryKey key = Registry.CurrentUser.OpenSubKey(this.getRegistryKey);
 				if (null != key)
 				{
@@ -2071,7 +2073,7 @@ namespace WinFormM
 		{
 			get
 			{
-				int nPreviewPositionHeight = 0;
+				int nPreviewPositionHeight = PreviewPositionHeight;
 				RegistryKey key = Registry.CurrentUser.OpenSubKey(this.getRegistryKey);
 				if (null != key)
 				{
@@ -2106,14 +2108,14 @@ namespace WinFormM
 		private void menuPrintPreview_Click(object sender, EventArgs e)
 		{
 			printDocument1.DocumentName = ThumbName;
-			// With nothing stored yet, all four values are 0.
+			// With nothing stored yet, the position is 0 and the size the dialog's own.
 			PreviewPositionLeft = RegistryPreviewPositionLeft;
 			PreviewPositionTop = RegistryPreviewPositionTop;
 			PreviewPositionWidth = RegistryPreviewPositionWidth;
 			PreviewPositionHeight = RegistryPreviewPositionHeight;
-			// Only the location is applied to the preview control. BoundsSpecified.Location
-			// ignores the width and height passed.
-			printPreviewDialog1.PrintPreviewControl.SetBounds(PreviewPositionLeft, PreviewPositionTop, PreviewPositionWidth, PreviewPositionHeight, BoundsSpecified.Location);
+			// Only the location is applied to the dialog. BoundsSpecified.Location ignores the
+			// width and height passed.
+			printPreviewDialog1.SetBounds(PreviewPositionLeft, PreviewPositionTop, PreviewPositionWidth, PreviewPositionHeight, BoundsSpecified.Location);
 			printPreviewDialog1.ShowDialog();
 			// The dialog's geometry at closing is stored for the next preview.
 			RegistryPreviewPositionLeft = PreviewPositionLeft;
@@ -2164,8 +2166,8 @@ namespace WinFormM
 
 		#region Prints
 		/// <summary>
-		/// Lays out one printed page of thumbnails in a grid sized from the first thumbnail. Needs
-		/// at least one thumbnail, since Controls[0] is read unconditionally. State between pages
+		/// Lays out one printed page of thumbnails in a grid sized from the first thumbnail. With no
+		/// thumbnail the page stays empty. State between pages
 		/// lives in m_nPageNo, m_nControl and m_bPrintFooter, which BeginPrint resets.
 		/// </summary>
 		private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
@@ -2173,6 +2175,7 @@ namespace WinFormM
 			int nControlCount = this.m_thumbnailFlowLayoutPanel1.Controls.Count;
 			m_nPageNo++;
 			m_bPrintFooter = false;
+			if (nControlCount == 0) return;
 			ImageViewer iv = (ImageViewer)this.m_thumbnailFlowLayoutPanel1.Controls[0];
 			int nWidthImage = iv.DisplayRectangle.Width;
 			int nHeightImage = iv.DisplayRectangle.Height;
@@ -2213,7 +2216,7 @@ namespace WinFormM
 					}
 					// The page is full. m_nControl remembers the thumbnail that did not fit, so
 					// the next page starts with it.
-					if (y > e.MarginBounds.Bottom)
+					if (y + nHeightImage > e.MarginBounds.Bottom)
 					{
 						x = e.MarginBounds.Left;
 						y = e.MarginBounds.Top;
@@ -2485,7 +2488,7 @@ namespace WinFormM
 					imageViewer.Width = ImageSize;
 					imageViewer.Height = ImageSize;
 					imageViewer.IsThumbnail = true;
-					imageViewer.LoadImage(imageFilename, 256, 256, imageList0.Images[0]);
+					imageViewer.LoadImage(imageFilename, 256, 256, imageList0.Images[12]);
 					OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
 					m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
 					this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
@@ -2539,7 +2542,7 @@ namespace WinFormM
 			{
 				m_nSelectedLastIndex = m_thumbnailFlowLayoutPanel1.Controls.GetChildIndex(m_ActiveImageViewer);
 			}
-			if (m_bSelected && m_nSelectedLastIndex < m_nSelectedFirstIndex)
+			if (m_bSelected && m_nSelectedLastIndex != -1 && m_nSelectedLastIndex < m_nSelectedFirstIndex)
 			{
 				int nSelectedIndex = 0;
 				nSelectedIndex = m_nSelectedFirstIndex;

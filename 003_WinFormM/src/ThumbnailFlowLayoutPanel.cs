@@ -26,7 +26,7 @@ namespace WinFormM {
       Point currentPoint = this.PointToClient(new Point(e.X, e.Y));
       Control overControl = this.GetChildAtPoint(currentPoint);
       // Starting index for DragOver; a later change in index tells which way to scroll.
-      nPrevIndex = this.Controls.GetChildIndex(overControl);
+      nPrevIndex = this.Controls.GetChildIndex(overControl, false);
 
       if (e.Data.GetDataPresent(typeof(ImageWrapper))) {
         e.Effect = DragDropEffects.Move;
@@ -48,13 +48,15 @@ namespace WinFormM {
       if (this.Controls.IndexOf(eventControl) < oIndex) {
         oIndex = oIndex - 1;
       }
+      // A drop on a gap (no child under the pointer) moves the thumbnail to the end.
+      if (oIndex == -1) oIndex = this.Controls.Count - 1;
       this.Controls.SetChildIndex(eventControl, oIndex);
     }
 
     private void ThumbnailFlowLayoutPanel_DragOver(object sender, DragEventArgs e) {
       Point currentPoint = this.PointToClient(new Point(e.X, e.Y));
       Control overControl = this.GetChildAtPoint(currentPoint);
-      int currIndex = this.Controls.GetChildIndex(overControl);
+      int currIndex = this.Controls.GetChildIndex(overControl, false);
       // Pointer moved to an earlier thumbnail, so scroll up one small step.
       if (nPrevIndex > currIndex) {
         nPrevIndex = currIndex;

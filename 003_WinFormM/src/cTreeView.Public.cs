@@ -20,14 +20,14 @@ namespace WinFormM
         public bool TVDeleteItems()
         {
             // Removes the node only if it is deletable and then marks the document as changed. The
-            // return value is read from SelectedNode after the removal, when the tree may have
-            // selected another node.
-            if (((cTreeNode)SelectedNode).IsDeletable == true)
+            // flag is read before the removal: afterwards Mono may leave no node selected.
+            bool bDeletable = ((cTreeNode)SelectedNode).IsDeletable;
+            if (bDeletable == true)
             {
                 SelectedNode.Remove();
                 DscContentsChanged = true;
             }
-            return ((cTreeNode)SelectedNode).IsDeletable;
+            return bDeletable;
         }
 
         /// <summary>

@@ -162,6 +162,7 @@ namespace WinFormM
                 {
                     dropNode.Parent.Nodes.Insert(dropNode.Index + 1, dragNode);
                 }
+                DscContentsChanged = true;
 
                 dragNode = null;
                 timer.Enabled = false; // Stop expanding 

@@ -2322,11 +2322,11 @@ namespace WinFormM
         private void cTreeView_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             // Chooses the editor from the type of the parent node, because the value (ELEM) nodes
-            // all look the same and the parent describes what they hold. This assumes the clicked
-            // node has a parent.
+            // all look the same and the parent describes what they hold. Top-level nodes (root,
+            // DTD) have no parent and no editor.
             SelectedNode = (cTreeNode)e.Node;
 
-            if (e.Button == MouseButtons.Left)
+            if (e.Button == MouseButtons.Left && e.Node.Parent != null)
             {
                 // Eingabe mit Masseinheit --> DomainUpDown 
                 if (((cTreeNode)e.Node.Parent).ObjectType == ObjectType.UPDOWN)
@@ -2955,8 +2955,9 @@ namespace WinFormM
                 // A new handler is added every time the editor is opened and is never removed, so
                 // later colour changes call it more than once. Every call writes the same text.
                 m_ColorEditorDialog.OnColorChanged += new ColorEditorDialog.ColorChanged(this.m_ColorEditorDialog_OnColorChanged);
-                // The dialog starts at the colour named by the node text.
-                m_ColorEditorDialog.ColorSelected(this, Color.FromName(tnNode.Text));
+                // The dialog starts at the colour of the node text: a name, or "#" and the ARGB hex
+                // that the handler below writes.
+                m_ColorEditorDialog.ColorSelected(this, tnNode.Text.StartsWith("#") ? Color.FromArgb(Convert.ToInt32(tnNode.Text.Substring(1), 16)) : Color.FromName(tnNode.Text));
                 m_ColorEditorDialog.Show();
                 m_ColorEditorDialog.BringToFront();
             }
@@ -3901,10 +3902,10 @@ namespace WinFormM
         }
 
         /// <summary>
-        /// Writes a node collection. A childless node outside the prolog is written as the text
-        /// content of the element being written, and that ends the loop for its siblings, because
-        /// each value element holds a single ELEM child. PREVIEW nodes are always written as
-        /// elements.
+        /// Writes a node collection. A value (ELEM) node is written as the text content of the
+        /// element being written, and that ends the loop for its siblings, because each value
+        /// element holds a single ELEM child. Every other node is written as an element, also
+        /// when it has no children left.
         /// </summary>
         private void SaveNodes(TreeNodeCollection nodesCollection, XmlTextWriter textWriter)
         {
@@ -3912,7 +3913,7 @@ namespace WinFormM
             {
                 // get each node
                 cTreeNode currentNode = (cTreeNode)nodesCollection[i];
-                if ((currentNode.Nodes.Count == 0) && (textWriter.WriteState != WriteState.Prolog) && (currentNode.ObjectType != ObjectType.PREVIEW))        // Damit das schließende Tag in die gleiche Zeile kommt
+                if ((currentNode.ObjectType == ObjectType.ELEM) && (textWriter.WriteState != WriteState.Prolog) && (currentNode.ObjectType != ObjectType.PREVIEW))        // Damit das schließende Tag in die gleiche Zeile kommt
                 {
                     textWriter.WriteString(currentNode.Text);
                     return;
@@ -3939,9 +3940,16 @@ namespace WinFormM
                         }
                         else
                         {
-                            // For every other element, the node text is the element name, so node
-                            // texts must be valid XML names.
-                            textWriter.WriteStartElement(currentNode.Text);
+                            // For every other element, the node text is the element name followed
+                            // by its other attributes as " name=value", so names must be valid XML
+                            // names.
+                            string[] strNameAttributes = currentNode.Text.Split(' ');
+                            textWriter.WriteStartElement(strNameAttributes[0]);
+                            for (int j = 1; j < strNameAttributes.Length; j++)
+                            {
+                                int k = strNameAttributes[j].IndexOf('=');
+                                textWriter.WriteAttributeString(strNameAttributes[j].Substring(0, k), strNameAttributes[j].Substring(k + 1));
+                            }
                         }
                         // Only an expanded state is written. Collapsed nodes get no attribute, so
                         // they load collapsed.

@@ -1,0 +1,360 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace WinFormM.Tests
+{
+    /// <summary>
+    /// The image window (issue 9): open, view, paste, save and close, tried behind the licence check.
+    /// The main window is built as Program.Main builds it, without its Load handler (the path that runs
+    /// the check); the parts of MdiParent_Initialise that the jobs need are done as it does them.
+    /// </summary>
+    public class ImageWindowTests : IDisposable
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "ImageWindowTests_" + Guid.NewGuid().ToString("N"));
+        private MdiParent m_main;
+
+        public ImageWindowTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            // as Program.Main does
+            Acrobat.MonoClipboard.CarryBitmaps();
+        }
+
+        public void Dispose()
+        {
+            foreach (Form child in m_main.MdiChildren)
+                child.Dispose();
+            Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
+                key.DeleteValue("ViewZoom", false);
+            m_main.Dispose();
+            Directory.Delete(m_dir, true);
+        }
+
+        private MdiParent Start(params string[] args)
+        {
+            m_main = new MdiParent(args);
+            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", Any).GetValue(m_main, null);
+            FieldInfo load = typeof(Form).GetField("LoadEvent", BindingFlags.Static | BindingFlags.NonPublic)
+                          ?? typeof(Form).GetField("EVENT_LOAD", BindingFlags.Static | BindingFlags.NonPublic);
+            events.RemoveHandler(load.GetValue(null), events[load.GetValue(null)]);
+            // as MdiParent_Initialise does
+            MethodInfo onMruFile = typeof(MdiParent).GetMethod("OnMruFile", Any);
+            typeof(MdiParent).GetField("mruMenu", Any).SetValue(m_main, new MruMenu.MruStripMenuInline(Get<ToolStripMenuItem>(m_main, "menuDatei"),
+                Get<ToolStripMenuItem>(m_main, "menuRecent"), (MruMenu.MruStripMenu.ClickedHandler)Delegate.CreateDelegate(typeof(MruMenu.MruStripMenu.ClickedHandler), m_main, onMruFile),
+                m_main.getRegistryKey + @"\Recent File List", true, 16));
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
+                key.DeleteValue("ViewZoom", false);
+            m_main.Show();
+            return m_main;
+        }
+
+        private static T Get<T>(object o, string strName)
+        {
+            PropertyInfo p = o.GetType().GetProperty(strName, Any);
+            return (T)(p != null ? p.GetValue(o, null) : o.GetType().GetField(strName, Any).GetValue(o));
+        }
+
+        private static object Call(object o, string strMethod, params object[] args)
+        {
+            return o.GetType().GetMethods(Any).First(m => m.Name == strMethod && m.GetParameters().Length == args.Length).Invoke(o, args);
+        }
+
+        private MdiChild1 Active
+        {
+            get { return (MdiChild1)m_main.ActiveMdiChild; }
+        }
+
+        private Size ActiveSize
+        {
+            get { return Get<Bitmap>(Active, "CurrentBmp").Size; }
+        }
+
+        private string Label(string strName)
+        {
+            return Get<ToolStripStatusLabel>(m_main, strName).Text;
+        }
+
+        private void Page(int nPage)
+        {
+            Get<ToolStripNumericUpDown.ToolStripNumericUpDown>(Active, "tsudPage").NumericUpDownControl.Value = nPage;
+        }
+
+        /// <summary>
+        /// Runs action; each modal dialog it opens gets the next answer: a path is typed into a file
+        /// dialog and saved, any other answer is the button clicked. Returns the dialogs' texts.
+        /// </summary>
+        private static string Answering(Action action, params string[] answers)
+        {
+            StringBuilder seen = new StringBuilder();
+            List<Form> done = new List<Form>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 200;
+                timer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !done.Contains(f));
+                    if (dialog == null || done.Count == answers.Length)
+                        return;
+                    done.Add(dialog);
+                    List<Control> controls = new List<Control>();
+                    for (Queue<Control> q = new Queue<Control>(dialog.Controls.Cast<Control>()); q.Count > 0; )
+                    {
+                        Control c = q.Dequeue();
+                        controls.Add(c);
+                        foreach (Control k in c.Controls) q.Enqueue(k);
+                    }
+                    // a message box keeps its text in a field, a dialog in its controls
+                    seen.Append(string.Join("|", dialog.GetType().GetFields(Any).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(dialog))
+                                                 .Concat(controls.Select(c => c.Text)))).Append('\n');
+                    string answer = answers[done.Count - 1];
+                    if (answer.Contains("/"))
+                    {
+                        controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = answer;
+                        answer = "Save";
+                    }
+                    controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                };
+                timer.Start();
+                action();
+            }
+            return seen.ToString();
+        }
+
+        private string Png(string strName, int nWidth, int nHeight, Color color)
+        {
+            string strFile = Path.Combine(m_dir, strName);
+            using (Bitmap bmp = new Bitmap(nWidth, nHeight, PixelFormat.Format24bppRgb))
+            {
+                using (Graphics g = Graphics.FromImage(bmp))
+                    g.Clear(color);
+                bmp.SetPixel(5, 7, Color.FromArgb(10, 20, 30));
+                bmp.SetResolution(96, 96);
+                bmp.Save(strFile, ImageFormat.Png);
+            }
+            return strFile;
+        }
+
+        /// <summary>An uncompressed 8-bit grey TIFF with one page of each size.</summary>
+        private string Tiff(params Size[] pages)
+        {
+            string strFile = Path.Combine(m_dir, "pages.tif");
+            using (BinaryWriter w = new BinaryWriter(File.Create(strFile)))
+            {
+                w.Write(new byte[] { 0x49, 0x49, 42, 0 });
+                w.Write(8);
+                for (int i = 0; i < pages.Length; i++)
+                {
+                    int nPixels = pages[i].Width * pages[i].Height, nData = (int)w.BaseStream.Position + 2 + 9 * 12 + 4;
+                    ushort[,] tags = { { 256, 3 }, { 257, 3 }, { 258, 3 }, { 259, 3 }, { 262, 3 }, { 273, 4 }, { 277, 3 }, { 278, 3 }, { 279, 4 } };
+                    int[] values = { pages[i].Width, pages[i].Height, 8, 1, 1, nData, 1, pages[i].Height, nPixels };
+                    w.Write((ushort)9);
+                    for (int t = 0; t < 9; t++)
+                    {
+                        w.Write(tags[t, 0]); w.Write(tags[t, 1]); w.Write(1); w.Write(values[t]);
+                    }
+                    w.Write(i + 1 < pages.Length ? nData + nPixels : 0);
+                    w.Write(Enumerable.Repeat((byte)(60 * i), nPixels).ToArray());
+                }
+            }
+            return strFile;
+        }
+
+        /// <summary>A PDF without content, one page of each size (points).</summary>
+        private string Pdf(params Size[] pages)
+        {
+            List<string> objects = new List<string> { "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Count " + pages.Length + " /Kids [" + string.Join(" ", pages.Select((p, i) => (i + 3) + " 0 R")) + "] >>" };
+            objects.AddRange(pages.Select(p => "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + p.Width + " " + p.Height + "] >>"));
+            StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
+            List<int> offsets = new List<int>();
+            for (int i = 0; i < objects.Count; i++)
+            {
+                offsets.Add(pdf.Length);
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            int xref = pdf.Length;
+            pdf.Append("xref\n0 ").Append(objects.Count + 1).Append("\n0000000000 65535 f \n");
+            offsets.ForEach(o => pdf.Append(o.ToString("D10")).Append(" 00000 n \n"));
+            pdf.Append("trailer\n<< /Size ").Append(objects.Count + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            string strFile = Path.Combine(m_dir, "pages.pdf");
+            File.WriteAllText(strFile, pdf.ToString(), Encoding.ASCII);
+            return strFile;
+        }
+
+        /// <summary>An 8-bit PCX (run-length coded rows, 256-colour palette at the end) of one colour, 150 dpi.</summary>
+        private string Pcx(int nWidth, int nHeight)
+        {
+            string strFile = Path.Combine(m_dir, "image.pcx");
+            using (BinaryWriter w = new BinaryWriter(File.Create(strFile)))
+            {
+                w.Write(new byte[] { 10, 5, 1, 8 });
+                w.Write((short)0); w.Write((short)0); w.Write((short)(nWidth - 1)); w.Write((short)(nHeight - 1));
+                w.Write((short)150); w.Write((short)150);
+                w.Write(new byte[49]);
+                w.Write((byte)1); w.Write((short)nWidth); w.Write((short)1);
+                w.Write(new byte[58]);
+                for (int y = 0; y < nHeight; y++)
+                    for (int x = 0; x < nWidth; x += 63)
+                        w.Write(new byte[] { (byte)(0xC0 | Math.Min(63, nWidth - x)), 1 });
+                w.Write((byte)12);
+                w.Write(new byte[3]);
+                w.Write(new byte[] { 255, 0, 0 });
+                w.Write(new byte[254 * 3]);
+            }
+            return strFile;
+        }
+
+        [Fact]
+        public void Open_FromTheCommandLine_AndThePageSpinnerWalksTheTiffPages()
+        {
+            string strFile = Tiff(new Size(20, 10), new Size(15, 12), new Size(10, 30));
+            Start("-f", strFile);
+
+            Assert.Single(m_main.MdiChildren);
+            Assert.Equal(strFile, Get<string>(Active, "ImgFile"));
+            Assert.EndsWith("pages.tif\" opened", Label("tslblMessage"));
+            Assert.Equal(new Size(20, 10), ActiveSize);
+            Assert.Equal("of 3", Get<ToolStripLabel>(Active, "tslblOf").Text);
+            Page(3);
+            Assert.Equal(new Size(10, 30), ActiveSize);
+            Page(2);
+            Assert.Equal(new Size(15, 12), ActiveSize);
+        }
+
+        [Fact]
+        public void Open_PcxThroughFreeImage_PdfAPageAStep_AndAFileInNoKnownFormatIsRefused()
+        {
+            Start();
+            Call(m_main, "OnMruFile", -1, Png("first.png", 40, 30, Color.Green));
+            // a thumbnail window beside the image windows
+            Call(m_main, "menuThumbnails_Click", null, EventArgs.Empty);
+            m_main.MdiChildren[0].Activate();
+
+            Call(m_main, "OnMruFile", -1, Pcx(70, 20));
+            Assert.Equal(new Size(70, 20), ActiveSize);
+            Assert.NotEqual(Color.Black.ToArgb(), Get<Bitmap>(Active, "CurrentBmp").GetPixel(69, 19).ToArgb());
+            Assert.Equal(150, (int)Math.Round(Get<Bitmap>(Active, "CurrentBmp").HorizontalResolution));
+
+            Call(m_main, "OnMruFile", -1, Pdf(new Size(300, 200), new Size(200, 300)));
+            Assert.Equal(new Size(300, 200), ActiveSize);
+            Page(2);
+            Bitmap page = Get<Bitmap>(Active, "CurrentBmp");
+            Assert.Equal(new Size(200, 300), page.Size);
+            Assert.Equal(page.HorizontalResolution, page.VerticalResolution);
+            Assert.Equal(4, m_main.MdiChildren.Length);
+
+            string strFile = Path.Combine(m_dir, "text.png");
+            File.WriteAllText(strFile, "no picture");
+            string seen = Answering(() => Call(m_main, "OnMruFile", -1, strFile), "No");
+            Assert.Contains("\"" + strFile + "\" could not be opened", seen);
+            Assert.Equal(4, m_main.MdiChildren.Length);
+        }
+
+        [Fact]
+        public void View_ZoomsAndRulers_AndTheStatusBarShowsPixelAndImage()
+        {
+            Start("-f", Png("view.png", 320, 200, Color.White));
+            Assert.Equal("320 x 200", Label("tslblSize"));
+            Assert.Equal("24 bpp", Label("tslblBpp"));
+            Assert.Equal("96 dpi", Label("tslblDpi"));
+
+            Call(Active, "tsbtnZoomOrg_Click", null, EventArgs.Empty);
+            Assert.Equal("100%", Label("tslblZoom"));
+            Call(Active, "tsbtnZoomIn_Click", null, EventArgs.Empty);
+            Assert.Equal("150%", Label("tslblZoom"));
+            Call(Active, "tsbtnZoomOut_Click", null, EventArgs.Empty);
+            Call(Active, "tsbtnZoomOut_Click", null, EventArgs.Empty);
+            Assert.Equal("67%", Label("tslblZoom"));
+            Call(Active, "tsbtnZoomWnd_Click", null, EventArgs.Empty);
+            MdiChild1Panel2 panel = Get<MdiChild1Panel2>(Active, "MdiChild1Panel2");
+            panel.Refresh();
+            Application.DoEvents();
+            double zoom = Get<double>(Active, "Zoom");
+            Assert.Equal(Math.Round(zoom * 100) + "%", Label("tslblZoom"));
+            Assert.True(zoom > 1 && 320 * zoom <= Active.ClientSize.Width && 200 * zoom <= Active.ClientSize.Height, zoom.ToString());
+
+            Rectangle drawn = Get<Rectangle>(panel, "m_drawRect");
+            Call(panel, "MdiChild1Panel2_MouseMove", panel, new MouseEventArgs(MouseButtons.None, 0, drawn.X + (int)Math.Ceiling(5.2 * zoom), drawn.Y + (int)Math.Ceiling(7.2 * zoom), 0));
+            Assert.Equal("(5,7)", Label("tslblPosition"));
+            Assert.Equal("R:10 G:20 B:30", Label("tslblColor"));
+
+            Ruler top = Get<Ruler>(panel, "ruler1");
+            top.ScaleMode = enumScaleMode.smCentimetres;
+            Assert.Equal(enumScaleMode.smCentimetres, Get<Ruler>(panel, "ruler2").ScaleMode);
+        }
+
+        [Fact]
+        public void Paste_OpensTheClipboardsPictureAsUnnamedWindow()
+        {
+            Start();
+            // not disposed: Mono's clipboard reads the picture when it is asked for
+            Bitmap bmp = new Bitmap(100, 100, PixelFormat.Format24bppRgb);
+            using (Graphics g = Graphics.FromImage(bmp))
+                g.Clear(Color.Blue);
+            Clipboard.SetImage(bmp);
+            Call(m_main, "menuEinfügen_Click", null, EventArgs.Empty);
+
+            Assert.Equal("Unnamed1", Active.Text);
+            Bitmap pasted = Get<Bitmap>(Active, "CurrentBmp");
+            Assert.Equal(Color.Blue.ToArgb(), pasted.GetPixel(50, 50).ToArgb());
+            Assert.True(Get<bool>(Active, "ImgContentsChanged"));
+            // the size of the picture as a BMP file: rows padded to 4 bytes, headers
+            long lBytes = (100 * Image.GetPixelFormatSize(pasted.PixelFormat) + 31) / 32 * 4 * 100;
+            Assert.InRange(double.Parse(Label("tslblByte").Split(' ')[0], CultureInfo.InvariantCulture), lBytes / 1024.0, (lBytes + 100) / 1024.0);
+        }
+
+        [Fact]
+        public void SaveAs_WritesTheExtensionsFormat_RenamesTheWindow_AndEntersTheRecentFiles()
+        {
+            Start("-f", Png("save.png", 64, 48, Color.Yellow));
+            string strFile = Path.Combine(m_dir, "saved.gif");
+            Answering(() => Call(Active, "menuBildSpeichernUnter_Click", null, EventArgs.Empty), strFile);
+
+            using (Image saved = Image.FromFile(strFile))
+            {
+                Assert.Equal(ImageFormat.Gif, saved.RawFormat);
+                Assert.Equal(new Size(64, 48), saved.Size);
+            }
+            Assert.Equal(strFile, Active.Text);
+            Assert.Equal(strFile, Get<string>(Active, "ImgFile"));
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(m_main.getRegistryKey + @"\Recent File List"))
+                Assert.Contains(strFile, key.GetValueNames().Select(n => key.GetValue(n)));
+        }
+
+        [Fact]
+        public void Close_WithChanges_Asks_CancelOrACancelledSaveKeepsTheWindow_YesSaves()
+        {
+            Start();
+            Clipboard.SetImage(new Bitmap(30, 20));
+            Call(m_main, "menuEinfügen_Click", null, EventArgs.Empty);
+            MdiChild1 child = Active;
+
+            string seen = Answering(() => child.Close(), "Cancel");
+            Assert.Contains("Yes|No|No for all|Cancel", seen);
+            Assert.Contains("\"Unnamed1\"", seen);
+            Answering(() => child.Close(), "Yes", "Cancel");
+            Assert.False(child.IsDisposed);
+
+            string strFile = Path.Combine(m_dir, "closed.png");
+            Answering(() => child.Close(), "Yes", strFile);
+            Assert.True(child.IsDisposed);
+            using (Image saved = Image.FromFile(strFile))
+                Assert.Equal(new Size(30, 20), saved.Size);
+        }
+    }
+}

@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Microsoft.Win32;
+using Xunit;
+
+namespace WinFormM.Tests
+{
+    /// <summary>
+    /// The XML description of an image (issue 11): the tree editor, its overlay and the colour
+    /// editor, tried behind the licence check. The main window is built as Program.Main builds it,
+    /// without its Load handler (the path that runs the check); the menus' and editors' own handlers
+    /// are called as the mouse and keys call them.
+    /// </summary>
+    public class XmlDescriptionTests : IDisposable
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "XmlDescriptionTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string m_image;
+        private readonly MdiParent m_main;
+
+        public XmlDescriptionTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            // as Program.Main does
+            Acrobat.MonoClipboard.CarryBitmaps();
+            m_image = Path.Combine(m_dir, "pic.png");
+            using (Bitmap bmp = new Bitmap(200, 100))
+            {
+                using (Graphics g = Graphics.FromImage(bmp))
+                    g.Clear(Color.White);
+                bmp.SetResolution(100, 100);
+                bmp.Save(m_image, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            m_main = new MdiParent(new string[0]);
+            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", Any).GetValue(m_main, null);
+            FieldInfo load = typeof(Form).GetField("LoadEvent", BindingFlags.Static | BindingFlags.NonPublic)
+                          ?? typeof(Form).GetField("EVENT_LOAD", BindingFlags.Static | BindingFlags.NonPublic);
+            events.RemoveHandler(load.GetValue(null), events[load.GetValue(null)]);
+            // as MdiParent_Initialise does
+            typeof(MdiParent).GetField("mruMenu", Any).SetValue(m_main, new MruMenu.MruStripMenuInline(Get<ToolStripMenuItem>(m_main, "menuDatei"),
+                Get<ToolStripMenuItem>(m_main, "menuRecent"), (MruMenu.MruStripMenu.ClickedHandler)Delegate.CreateDelegate(typeof(MruMenu.MruStripMenu.ClickedHandler), m_main, "OnMruFile"),
+                m_main.getRegistryKey + @"\Recent File List", true, 16));
+            m_main.Show();
+            Call(m_main, "OnMruFile", -1, m_image);
+        }
+
+        public void Dispose()
+        {
+            foreach (Form child in m_main.MdiChildren)
+                child.Dispose();
+            Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
+            {
+                key.DeleteValue("WindowPositionColorDialogLeft", false);
+                key.DeleteValue("WindowPositionColorDialogTop", false);
+            }
+            m_main.Dispose();
+            Directory.Delete(m_dir, true);
+        }
+
+        private static T Get<T>(object o, string strName)
+        {
+            PropertyInfo p = o.GetType().GetProperty(strName, Any);
+            return (T)(p != null ? p.GetValue(o, null) : o.GetType().GetField(strName, Any).GetValue(o));
+        }
+
+        private static object Call(object o, string strMethod, params object[] args)
+        {
+            return o.GetType().GetMethods(Any).First(m => m.Name == strMethod && m.GetParameters().Length == args.Length).Invoke(o, args);
+        }
+
+        private MdiChild1 Child
+        {
+            get { return (MdiChild1)m_main.ActiveMdiChild; }
+        }
+
+        private cTreeView Tree
+        {
+            get { return Get<cTreeView>(Child, "m_cTreeView"); }
+        }
+
+        private bool Changed
+        {
+            get { return Get<bool>(Child, "DscContentsChanged"); }
+        }
+
+        private static cTreeNode Node(TreeNodeCollection nodes, params string[] path)
+        {
+            cTreeNode node = null;
+            foreach (string strText in path)
+            {
+                node = nodes.Cast<cTreeNode>().First(n => n.Text == strText);
+                nodes = node.Nodes;
+            }
+            return node;
+        }
+
+        private static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (Control kk in All(k))
+                    yield return kk;
+            }
+        }
+
+        /// <summary>Right-click on the node, then the entry of the context menu's drop-down ("Insert" or "Change").</summary>
+        private void Menu(TreeNode node, string strMenu, string strItem)
+        {
+            Call(Tree, "cTreeView_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Right, 1, node.Bounds.X, node.Bounds.Y));
+            ToolStripMenuItem menu = Get<ToolStripMenuItem>(Tree, "m_mnuTV" + strMenu);
+            menu.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == strItem).PerformClick();
+            ((ContextMenuStrip)menu.Owner).Close();
+        }
+
+        private void DoubleClick(TreeNode node)
+        {
+            Call(Tree, "cTreeView_NodeMouseDoubleClick", Tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, node.Bounds.X, node.Bounds.Y));
+        }
+
+        private void Key(Keys key)
+        {
+            Call(Tree, "cTreeView_KeyDown", Tree, new KeyEventArgs(key));
+        }
+
+        /// <summary>The value box of a Left/Top/Right/Bottom value: double-click, type, Enter.</summary>
+        private void Type(cTreeNode value, string strText)
+        {
+            DoubleClick(value);
+            Get<DomainUpDown>(Tree, "m_DomainUpDown").Text = strText;
+            Call(Tree, "m_DomainUpDown_KeyPress", Tree, new KeyPressEventArgs('\r'));
+        }
+
+        /// <summary>Runs action; the file dialog it opens gets strPath typed in and is confirmed.</summary>
+        private static void FileDialog(Action action, string strPath)
+        {
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 200;
+                timer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = strPath;
+                    All(dialog).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        private string Write(string strName, string strBody)
+        {
+            string strFile = Path.Combine(m_dir, strName);
+            File.WriteAllText(strFile, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<WinFormM xRes=\"100\" yRes=\"100\" expand=\"True\">" + strBody + "</WinFormM>\n");
+            return strFile;
+        }
+
+        [Fact]
+        public void NewDescription_EnteredByMenusAndEditors_IsSavedAndReopened()
+        {
+            Call(Child, "menuXmlOeffnen_Click", null, EventArgs.Empty);
+            Assert.StartsWith("WinFormM xRes=", Tree.Nodes[0].Text);
+            Assert.True(Changed);
+
+            Menu(Tree.Nodes[0], "Insert", "Line");
+            cTreeNode line = Node(Tree.Nodes[0].Nodes, "Line");
+            Type((cTreeNode)Node(line.Nodes, "Left").FirstNode, "10px");
+            Type((cTreeNode)Node(line.Nodes, "Right").FirstNode, "2.54cm");
+            Menu(line, "Insert", "Pen");
+            Menu(Node(line.Nodes, "Pen"), "Insert", "Thickness");
+            cTreeNode thickness = (cTreeNode)Node(line.Nodes, "Pen", "Thickness").FirstNode;
+            DoubleClick(thickness);
+            Get<NumericUpDown>(Tree, "m_NumericUpDown").Value = 3;
+            Call(Tree, "m_NumericUpDown_KeyPress", Tree, new KeyPressEventArgs('\r'));
+            cTreeNode brush = (cTreeNode)Node(line.Nodes, "Pen", "Brush").FirstNode;
+            DoubleClick(brush);
+            NumericUpDown[] argb = All(Get<Form>(Tree, "m_ColorEditorDialog")).OfType<NumericUpDown>().ToArray();
+            argb[0].Value = 128;
+            argb[1].Value = 255;
+            Assert.Equal("#80ff0000", brush.Text);
+            Get<Form>(Tree, "m_ColorEditorDialog").Close();
+
+            Call(Child, "menuXmlSpeichern_Click", null, EventArgs.Empty);
+            Assert.False(Changed);
+            Call(Child, "menuXmlOeffnen_Click", null, EventArgs.Empty);
+            line = Node(Tree.Nodes[0].Nodes, "Line");
+            Assert.Equal(new[] { "10px", "0", "2.54cm", "0", "3", "#80ff0000" },
+                new[] { "Left", "Top", "Right", "Bottom", "Pen/Thickness", "Pen/Brush" }.Select(p => Node(line.Nodes, p.Split('/')).FirstNode.Text));
+
+            // the colour editor starts at the node's colour, alpha included
+            DoubleClick(Node(line.Nodes, "Pen", "Brush").FirstNode);
+            Assert.Equal(new decimal[] { 128, 255, 0, 0 }, All(Get<Form>(Tree, "m_ColorEditorDialog")).OfType<NumericUpDown>().Select(n => n.Value));
+            Get<Form>(Tree, "m_ColorEditorDialog").Close();
+        }
+
+        [Fact]
+        public void Keys_InsertDeleteAndChangeUnits_AsTheNodeAllows()
+        {
+            Call(Child, "dateiXmlOeffnen", Write("keys.dsc", ""));
+            cTreeNode root = (cTreeNode)Tree.Nodes[0];
+            Tree.SelectedNode = root;
+            Key(Keys.Insert);
+            ToolStripMenuItem insert = Get<ToolStripMenuItem>(Tree, "m_mnuTVInsert");
+            Assert.Equal("Comment|File|Default|Print||Line|Rectangle|Circle|Image|Text", string.Join("|", insert.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text)));
+            insert.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Rectangle").PerformClick();
+            ((ContextMenuStrip)insert.Owner).Close();
+
+            cTreeNode left = (cTreeNode)Node(root.Nodes, "Rectangle", "Left").FirstNode;
+            Type(left, "254px");
+            Tree.SelectedNode = left;
+            Key(Keys.Add);
+            Assert.Equal("6.4516cm", left.Text);
+            Key(Keys.Add);
+            Assert.Equal("2.54in", left.Text);
+            Key(Keys.Subtract);
+            Assert.Equal("6.4516cm", left.Text);
+            Menu(left, "Change", "254px");
+            Assert.Equal("254px", left.Text);
+
+            Tree.SelectedNode = root;
+            Key(Keys.Delete);
+            Assert.Same(root, Tree.Nodes[0]);
+            Tree.SelectedNode = Node(root.Nodes, "Rectangle");
+            Key(Keys.Delete);
+            Assert.DoesNotContain(root.Nodes.Cast<TreeNode>(), n => n.Text == "Rectangle");
+        }
+
+        [Fact]
+        public void OpenedDescription_EditedAndSaved_KeepsAttributesAndEmptiedElements_AndF5Reloads()
+        {
+            string strFile = Write("other.dsc", "<Line id=\"first\"><Left>1px</Left></Line><Circle><Left>2px</Left></Circle>"
+                + "<Date>2026-12-14</Date><File>pic.png</File>");
+            FileDialog(() => Call(Child, "tsbtnXmlOeffnen_ButtonClick", null, EventArgs.Empty), strFile);
+            cTreeNode root = (cTreeNode)Tree.Nodes[0];
+            Assert.Equal("Line id=first|Circle|Date|File", string.Join("|", root.Nodes.Cast<TreeNode>().Select(n => n.Text)));
+
+            DoubleClick(root);
+            cTreeNode date = (cTreeNode)Node(root.Nodes, "Date").FirstNode;
+            DoubleClick(date);
+            Get<DateTimePicker>(Tree, "m_DateTimePicker").Value = new DateTime(2027, 1, 2);
+            Assert.Equal(new DateTime(2027, 1, 2), Convert.ToDateTime(date.Text));
+            Tree.SelectedNode = Node(root.Nodes, "Circle", "Left");
+            Key(Keys.Delete);
+            Assert.True(Changed);
+            Call(Child, "menuXmlSpeichern_Click", null, EventArgs.Empty);
+            Assert.False(Changed);
+
+            XmlDocument saved = new XmlDocument();
+            saved.Load(strFile);
+            Assert.Equal("first", saved.SelectSingleNode("/WinFormM/Line/@id").Value);
+            Assert.Equal("", saved.SelectSingleNode("/WinFormM/Circle").InnerXml);
+            Assert.Equal("pic.png", saved.SelectSingleNode("/WinFormM/File").InnerText);
+
+            Write("other.dsc", "<Text />");
+            Tree.SelectedNode = root;
+            Key(Keys.F5);
+            Assert.Equal("Text", string.Join("|", Tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text)));
+        }
+
+        [Fact]
+        public void DraggedNode_IsMovedAfterTheTarget_AndTheDescriptionIsChanged()
+        {
+            Call(Child, "dateiXmlOeffnen", Write("drag.dsc", "<Line /><Circle /><Text />"));
+            TreeNodeCollection nodes = Tree.Nodes[0].Nodes;
+            Assert.False(Changed);
+            TreeNode circle = nodes[1];
+            Tree.GetType().GetField("dragNode", Any).SetValue(Tree, nodes[0]);
+            Point target = Tree.PointToScreen(new Point(circle.Bounds.X + 2, circle.Bounds.Y + 2));
+            Call(Tree, "treeView1_DragDrop", Tree, new DragEventArgs(new DataObject(), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move));
+            Assert.Equal("Circle|Line|Text", string.Join("|", nodes.Cast<TreeNode>().Select(n => n.Text)));
+            Assert.True(Changed);
+        }
+
+        [Fact]
+        public void ImageAndXml_OpensACopyWithTheOverlayDrawnIn()
+        {
+            Call(Child, "dateiXmlOeffnen", Write("pic.dsc", "<Rectangle><Left>20px</Left><Top>20px</Top><Right>0.5in</Right><Bottom>60px</Bottom>"
+                + "<Pen><Brush>Red</Brush><Thickness>3</Thickness></Pen></Rectangle>"));
+            MdiChild1 image = Child;
+            Call(image, "menuBildXmlSpeichern_Click", null, EventArgs.Empty);
+            Assert.NotSame(image, Child);
+            Bitmap copy = Get<Bitmap>(Child, "CurrentBmp");
+            Assert.Equal(Color.Red.ToArgb(), copy.GetPixel(35, 20).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), copy.GetPixel(50, 40).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), copy.GetPixel(35, 40).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), Get<Bitmap>(image, "CurrentBmp").GetPixel(35, 20).ToArgb());
+        }
+    }
+}
