@@ -1087,7 +1087,7 @@ namespace WinFormM
             this.tsbtnHSLColorSpace.MergeAction = System.Windows.Forms.MergeAction.Insert;
             this.tsbtnHSLColorSpace.MergeIndex = 27;
             this.tsbtnHSLColorSpace.Name = "tsbtnHSLColorSpace";
-            this.tsbtnHSLColorSpace.Click += new System.EventHandler(this.tsbtnHSLColorSpace_Click);
+            this.tsbtnHSLColorSpace.ButtonClick += new System.EventHandler(this.tsbtnHSLColorSpace_Click);
             //
             // tsbtnBrightness
             //
@@ -2707,6 +2707,7 @@ namespace WinFormM
                 // back so the next spinner change rotates from that same original. It assumes the
                 // undo stack is non-empty after the push.
                 ImgContentsChanged = true;
+                menuAlleMarkierungEntfernen(sender, e);
                 byte[] bytes = (byte[])this.m_UndoList.Peek();
                 OldBmp = ByteArrayToImage(bytes);
             }
@@ -2718,7 +2719,6 @@ namespace WinFormM
             {
                 this.Cursor = Cursors.Default;
             }
-            menuAlleMarkierungEntfernen(sender, e);
         }
 
         private void tsbtnRotateR90_Click(object sender, EventArgs e)
@@ -2726,7 +2726,9 @@ namespace WinFormM
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                OldBmp = (Bitmap)CurrentBmp.Clone();
+                // libgdiplus frees twice when it turns a drawn 24-bit picture in place, so a fresh copy is turned.
+                OldBmp = CurrentBmp;
+                CurrentBmp = (Bitmap)OldBmp.Clone();
                 CurrentBmp.RotateFlip(RotateFlipType.Rotate90FlipNone);
                 FunctionName = sender.ToString();
                 ImgContentsChanged = true;
@@ -2748,7 +2750,8 @@ namespace WinFormM
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                OldBmp = (Bitmap)CurrentBmp.Clone();
+                OldBmp = CurrentBmp;
+                CurrentBmp = (Bitmap)OldBmp.Clone();
                 CurrentBmp.RotateFlip(RotateFlipType.Rotate180FlipNone);
                 FunctionName = sender.ToString();
                 ImgContentsChanged = true;
@@ -2770,7 +2773,8 @@ namespace WinFormM
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                OldBmp = (Bitmap)CurrentBmp.Clone();
+                OldBmp = CurrentBmp;
+                CurrentBmp = (Bitmap)OldBmp.Clone();
                 CurrentBmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
                 FunctionName = sender.ToString();
                 ImgContentsChanged = true;
@@ -3243,7 +3247,10 @@ namespace WinFormM
                         OldBmp.Dispose();
                         RedoListClear();
                     }
+                    MdiChild1_Activated(this, null);
                     this.Invalidate(true);
+                    // Mono does not pass the form's invalidation on to the picture panel.
+                    this.MdiChild1Panel2.Invalidate();
                 }
                 else
                 {
@@ -4216,6 +4223,8 @@ namespace WinFormM
             try
             {
                 bitmap = (Bitmap)Image.FromStream(ms);
+                // libgdiplus keeps no resolution in BMP data; the steps of one picture share it.
+                bitmap.SetResolution(CurrentBmp.HorizontalResolution, CurrentBmp.VerticalResolution);
             }
             catch
             {

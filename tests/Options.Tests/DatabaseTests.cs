@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 using Opt = global::Options.Options;
+using static Options.Tests.ThroughThePages;
 
 // The pages keep one static connection and read the registry of this program: no test may run beside another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -44,20 +45,12 @@ namespace Options.Tests
                 Opt.CddbExecSQL("DROP DATABASE `" + m_strServerDb + "`", out s);
             Opt.CloseCddbDatabase(out s);
             Opt.ClosePlanDatabase(out s);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
-                foreach (string strName in new[] { "DatabaseId", "DatabaseName", "DatabaseFile" })
-                    key.DeleteValue(strName, false);
+            DeleteValues("DatabaseId", "DatabaseName", "DatabaseFile");
             Directory.Delete(m_strDir, true);
             if (m_bTemplateCopied)
                 File.Delete(m_strTemplate);
             if (m_bTemplateDirMade)
                 Directory.Delete(Path.GetDirectoryName(m_strTemplate));
-        }
-
-        private static string RegistryPath()
-        {
-            Opt o = new Opt();
-            return o.RegistryKey + @"\" + o.ProgramName;
         }
 
         /// <summary>Saves the database choice as the pages do and builds the options with their dialog.</summary>
@@ -70,19 +63,6 @@ namespace Options.Tests
                 key.SetValue("DatabaseFile", strFile, RegistryValueKind.String);
             }
             return new Opt(new ToolStripMenuItem(), (sender, strMessage, bError, bNonRemovable) => { });
-        }
-
-        private static Control Page(Opt o, string strPage)
-        {
-            object dlg = typeof(Opt).GetField("cOptionsDlg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-            return (Control)dlg.GetType().GetField(strPage, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
-        }
-
-        /// <summary>Clicks a button of the page the way the user does, through its Click event.</summary>
-        private static void Click(Control page, string strButton)
-        {
-            Control btn = page.Controls.Find(strButton, true).Single();
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(btn, new object[] { EventArgs.Empty });
         }
 
         private static string[] Messages(Control page)

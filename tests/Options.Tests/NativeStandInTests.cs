@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 using Opt = global::Options.Options;
+using static Options.Tests.ThroughThePages;
 
 namespace Options.Tests
 {
@@ -26,33 +27,13 @@ namespace Options.Tests
 
         public void Dispose()
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
-                foreach (string strName in new[] { "TraceLevel", "TracePath", "MusicPath" })
-                    key.DeleteValue(strName, false);
+            DeleteValues("TraceLevel", "TracePath", "MusicPath");
             Directory.Delete(m_strDir, true);
-        }
-
-        private static string RegistryPath()
-        {
-            Opt o = new Opt();
-            return o.RegistryKey + @"\" + o.ProgramName;
         }
 
         private Opt OpenOptions()
         {
             return new Opt(new ToolStripMenuItem(), (sender, strMessage, bError, bNonRemovable) => m_messages.Add(Tuple.Create(strMessage, bError)));
-        }
-
-        private static Control Page(Opt o, string strPage)
-        {
-            object dlg = typeof(Opt).GetField("cOptionsDlg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-            return (Control)dlg.GetType().GetField(strPage, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
-        }
-
-        private static void Click(Control page, string strButton)
-        {
-            Control btn = page.Controls.Find(strButton, true).Single();
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(btn, new object[] { EventArgs.Empty });
         }
 
         /// <summary>Trace level Off and the trace folder saved as the Trace page saves them.</summary>

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 using Opt = global::Options.Options;
+using static Options.Tests.ThroughThePages;
 
 namespace Options.Tests
 {
@@ -36,9 +37,7 @@ namespace Options.Tests
         /// <summary>No saved values, statics at their defaults, no trace file listener left by another test.</summary>
         private static void Reset()
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
-                foreach (string strName in s_values)
-                    key.DeleteValue(strName, false);
+            DeleteValues(s_values);
             foreach (TraceListener l in Trace.Listeners.Cast<TraceListener>().Where(l => l.GetType().Name == "OptionsTraceListener").ToArray()) {
                 Trace.Listeners.Remove(l);
                 l.Close();
@@ -54,31 +53,10 @@ namespace Options.Tests
             typeof(Opt).Assembly.GetType("Options." + strClass).GetField(strField).SetValue(null, value);
         }
 
-        private static string RegistryPath()
-        {
-            Opt o = new Opt();
-            return o.RegistryKey + @"\" + o.ProgramName;
-        }
-
         private static object Saved(string strName)
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryPath()))
                 return key == null ? null : key.GetValue(strName);
-        }
-
-        private static T Field<T>(object o, string strName)
-        {
-            return (T)o.GetType().GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        private static Form Dialog(Opt o)
-        {
-            return Field<Form>(o, "cOptionsDlg");
-        }
-
-        private static Control Page(Opt o, string strPage)
-        {
-            return Field<Control>(Dialog(o), strPage);
         }
 
         private static T Find<T>(Control parent, string strName) where T : Control

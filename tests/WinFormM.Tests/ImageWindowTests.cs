@@ -1,77 +1,50 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static WinFormM.Tests.BehindTheCheck;
 
 namespace WinFormM.Tests
 {
     /// <summary>
-    /// The image window (issue 9): open, view, paste, save and close, tried behind the licence check.
-    /// The main window is built as Program.Main builds it, without its Load handler (the path that runs
-    /// the check); the parts of MdiParent_Initialise that the jobs need are done as it does them.
+    /// The image window (issue 9): open, view, paste, save and close, tried behind the licence check
+    /// (BehindTheCheck); the parts of MdiParent_Initialise that the jobs need are done as it does them.
     /// </summary>
     public class ImageWindowTests : IDisposable
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "ImageWindowTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string m_dir = NewFolder("ImageWindowTests");
         private MdiParent m_main;
 
         public ImageWindowTests()
         {
-            Directory.CreateDirectory(m_dir);
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            English();
             // as Program.Main does
             Acrobat.MonoClipboard.CarryBitmaps();
         }
 
         public void Dispose()
         {
-            foreach (Form child in m_main.MdiChildren)
-                child.Dispose();
+            Close(m_main);
             Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
-                key.DeleteValue("ViewZoom", false);
-            m_main.Dispose();
+            DeleteValues(m_main.getRegistryKey, "ViewZoom");
             Directory.Delete(m_dir, true);
         }
 
         private MdiParent Start(params string[] args)
         {
-            m_main = new MdiParent(args);
-            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", Any).GetValue(m_main, null);
-            FieldInfo load = typeof(Form).GetField("LoadEvent", BindingFlags.Static | BindingFlags.NonPublic)
-                          ?? typeof(Form).GetField("EVENT_LOAD", BindingFlags.Static | BindingFlags.NonPublic);
-            events.RemoveHandler(load.GetValue(null), events[load.GetValue(null)]);
+            m_main = NewMainWindow(args);
             // as MdiParent_Initialise does
-            MethodInfo onMruFile = typeof(MdiParent).GetMethod("OnMruFile", Any);
-            typeof(MdiParent).GetField("mruMenu", Any).SetValue(m_main, new MruMenu.MruStripMenuInline(Get<ToolStripMenuItem>(m_main, "menuDatei"),
-                Get<ToolStripMenuItem>(m_main, "menuRecent"), (MruMenu.MruStripMenu.ClickedHandler)Delegate.CreateDelegate(typeof(MruMenu.MruStripMenu.ClickedHandler), m_main, onMruFile),
-                m_main.getRegistryKey + @"\Recent File List", true, 16));
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
-                key.DeleteValue("ViewZoom", false);
+            RecentFiles(m_main);
+            DeleteValues(m_main.getRegistryKey, "ViewZoom");
             m_main.Show();
             return m_main;
-        }
-
-        private static T Get<T>(object o, string strName)
-        {
-            PropertyInfo p = o.GetType().GetProperty(strName, Any);
-            return (T)(p != null ? p.GetValue(o, null) : o.GetType().GetField(strName, Any).GetValue(o));
-        }
-
-        private static object Call(object o, string strMethod, params object[] args)
-        {
-            return o.GetType().GetMethods(Any).First(m => m.Name == strMethod && m.GetParameters().Length == args.Length).Invoke(o, args);
         }
 
         private MdiChild1 Active
@@ -94,59 +67,9 @@ namespace WinFormM.Tests
             Get<ToolStripNumericUpDown.ToolStripNumericUpDown>(Active, "tsudPage").NumericUpDownControl.Value = nPage;
         }
 
-        /// <summary>
-        /// Runs action; each modal dialog it opens gets the next answer: a path is typed into a file
-        /// dialog and saved, any other answer is the button clicked. Returns the dialogs' texts.
-        /// </summary>
-        private static string Answering(Action action, params string[] answers)
-        {
-            StringBuilder seen = new StringBuilder();
-            List<Form> done = new List<Form>();
-            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
-            {
-                timer.Interval = 200;
-                timer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !done.Contains(f));
-                    if (dialog == null || done.Count == answers.Length)
-                        return;
-                    done.Add(dialog);
-                    List<Control> controls = new List<Control>();
-                    for (Queue<Control> q = new Queue<Control>(dialog.Controls.Cast<Control>()); q.Count > 0; )
-                    {
-                        Control c = q.Dequeue();
-                        controls.Add(c);
-                        foreach (Control k in c.Controls) q.Enqueue(k);
-                    }
-                    // a message box keeps its text in a field, a dialog in its controls
-                    seen.Append(string.Join("|", dialog.GetType().GetFields(Any).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(dialog))
-                                                 .Concat(controls.Select(c => c.Text)))).Append('\n');
-                    string answer = answers[done.Count - 1];
-                    if (answer.Contains("/"))
-                    {
-                        controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = answer;
-                        answer = "Save";
-                    }
-                    controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
-                };
-                timer.Start();
-                action();
-            }
-            return seen.ToString();
-        }
-
         private string Png(string strName, int nWidth, int nHeight, Color color)
         {
-            string strFile = Path.Combine(m_dir, strName);
-            using (Bitmap bmp = new Bitmap(nWidth, nHeight, PixelFormat.Format24bppRgb))
-            {
-                using (Graphics g = Graphics.FromImage(bmp))
-                    g.Clear(color);
-                bmp.SetPixel(5, 7, Color.FromArgb(10, 20, 30));
-                bmp.SetResolution(96, 96);
-                bmp.Save(strFile, ImageFormat.Png);
-            }
-            return strFile;
+            return Picture(Path.Combine(m_dir, strName), nWidth, nHeight, color, ImageFormat.Png, 96, PixelFormat.Format24bppRgb, bmp => bmp.SetPixel(5, 7, Color.FromArgb(10, 20, 30)));
         }
 
         /// <summary>An uncompressed 8-bit grey TIFF with one page of each size.</summary>
@@ -242,7 +165,7 @@ namespace WinFormM.Tests
             Start();
             Call(m_main, "OnMruFile", -1, Png("first.png", 40, 30, Color.Green));
             // a thumbnail window beside the image windows
-            Call(m_main, "menuThumbnails_Click", null, EventArgs.Empty);
+            Click(m_main, "menuThumbnails_Click");
             m_main.MdiChildren[0].Activate();
 
             Call(m_main, "OnMruFile", -1, Pcx(70, 20));
@@ -273,14 +196,14 @@ namespace WinFormM.Tests
             Assert.Equal("24 bpp", Label("tslblBpp"));
             Assert.Equal("96 dpi", Label("tslblDpi"));
 
-            Call(Active, "tsbtnZoomOrg_Click", null, EventArgs.Empty);
+            Click(Active, "tsbtnZoomOrg_Click");
             Assert.Equal("100%", Label("tslblZoom"));
-            Call(Active, "tsbtnZoomIn_Click", null, EventArgs.Empty);
+            Click(Active, "tsbtnZoomIn_Click");
             Assert.Equal("150%", Label("tslblZoom"));
-            Call(Active, "tsbtnZoomOut_Click", null, EventArgs.Empty);
-            Call(Active, "tsbtnZoomOut_Click", null, EventArgs.Empty);
+            Click(Active, "tsbtnZoomOut_Click");
+            Click(Active, "tsbtnZoomOut_Click");
             Assert.Equal("67%", Label("tslblZoom"));
-            Call(Active, "tsbtnZoomWnd_Click", null, EventArgs.Empty);
+            Click(Active, "tsbtnZoomWnd_Click");
             MdiChild1Panel2 panel = Get<MdiChild1Panel2>(Active, "MdiChild1Panel2");
             panel.Refresh();
             Application.DoEvents();
@@ -307,7 +230,7 @@ namespace WinFormM.Tests
             using (Graphics g = Graphics.FromImage(bmp))
                 g.Clear(Color.Blue);
             Clipboard.SetImage(bmp);
-            Call(m_main, "menuEinfügen_Click", null, EventArgs.Empty);
+            Click(m_main, "menuEinfügen_Click");
 
             Assert.Equal("Unnamed1", Active.Text);
             Bitmap pasted = Get<Bitmap>(Active, "CurrentBmp");
@@ -323,7 +246,7 @@ namespace WinFormM.Tests
         {
             Start("-f", Png("save.png", 64, 48, Color.Yellow));
             string strFile = Path.Combine(m_dir, "saved.gif");
-            Answering(() => Call(Active, "menuBildSpeichernUnter_Click", null, EventArgs.Empty), strFile);
+            Answering(() => Click(Active, "menuBildSpeichernUnter_Click"), strFile);
 
             using (Image saved = Image.FromFile(strFile))
             {
@@ -341,7 +264,7 @@ namespace WinFormM.Tests
         {
             Start();
             Clipboard.SetImage(new Bitmap(30, 20));
-            Call(m_main, "menuEinfügen_Click", null, EventArgs.Empty);
+            Click(m_main, "menuEinfügen_Click");
             MdiChild1 child = Active;
 
             string seen = Answering(() => child.Close(), "Cancel");

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -9,13 +8,13 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static WinFormM.Tests.BehindTheCheck;
 
 namespace WinFormM.Tests
 {
     /// <summary>
-    /// The main window's jobs, tried behind the licence check: each test builds the main window
-    /// itself without its Load handler (the path that runs the check) and calls the handlers that
-    /// the menus call. The start itself, check included, runs in a child process.
+    /// The main window's jobs, tried behind the licence check (BehindTheCheck). The start itself,
+    /// check included, runs in a child process.
     /// </summary>
     public class MainWindowTests : IDisposable
     {
@@ -25,104 +24,49 @@ namespace WinFormM.Tests
 
         public MainWindowTests()
         {
-            Reset();
-            CultureInfo(new System.Globalization.CultureInfo("en-US"));
+            DeleteValues(ProgramKey, s_values);
+            English();
             m_main = NewMainWindow();
         }
 
         public void Dispose()
         {
-            foreach (Form child in m_main.MdiChildren)
-                child.Dispose();
-            m_main.Dispose();
-            Reset();
-            CultureInfo(new System.Globalization.CultureInfo("en-US"));
-        }
-
-        private static void CultureInfo(System.Globalization.CultureInfo ci)
-        {
-            Thread.CurrentThread.CurrentCulture = ci;
-            Thread.CurrentThread.CurrentUICulture = ci;
-        }
-
-        private static string RegistryPath
-        {
-            get { return @"Software\Local Applications\" + Path.GetFileNameWithoutExtension(Application.ExecutablePath); }
-        }
-
-        private static void Reset()
-        {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath))
-                foreach (string strName in s_values)
-                    key.DeleteValue(strName, false);
+            Close(m_main);
+            DeleteValues(ProgramKey, s_values);
+            English();
         }
 
         private static object Registered(string strName)
         {
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryPath))
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(ProgramKey))
                 return key.GetValue(strName);
-        }
-
-        /// <summary>The main window as Main builds it, with the Load handler (licence check) removed.</summary>
-        internal static MdiParent NewMainWindow()
-        {
-            MdiParent main = new MdiParent(new string[0]);
-            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main, null);
-            FieldInfo field = typeof(Form).GetField("LoadEvent", BindingFlags.Static | BindingFlags.NonPublic)
-                           ?? typeof(Form).GetField("EVENT_LOAD", BindingFlags.Static | BindingFlags.NonPublic);
-            object key = field.GetValue(null);
-            events.RemoveHandler(key, events[key]);
-            return main;
         }
 
         private object Call(string strMethod, params object[] args)
         {
-            MethodInfo m = typeof(MdiParent).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(x => x.Name == strMethod && x.GetParameters().Length == args.Length);
-            return m.Invoke(m_main, args);
+            return BehindTheCheck.Call(m_main, strMethod, args);
         }
 
         private void Click(string strHandler, string strMenu = null)
         {
-            Call(strHandler, strMenu == null ? null : Field(strMenu), EventArgs.Empty);
-        }
-
-        private object Field(string strName)
-        {
-            return typeof(MdiParent).GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(m_main);
+            Call(strHandler, strMenu == null ? null : Field<object>(strMenu), EventArgs.Empty);
         }
 
         private T Field<T>(string strName)
         {
-            return (T)Field(strName);
+            return Get<T>(m_main, strName);
         }
 
         /// <summary>Runs action while a timer looks for the modal dialog it opens; returns what inspect saw.</summary>
         private static string WithDialog(Action action, Func<Form, string> inspect)
         {
-            string seen = null;
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 200;
-            timer.Tick += delegate
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-                if (dialog == null)
-                    return;
-                timer.Stop();
-                seen = inspect(dialog);
-                dialog.Close();
-            };
-            timer.Start();
-            action();
-            timer.Dispose();
-            return seen;
+            return Answering(action, f => { string seen = inspect(f); f.Close(); return seen; });
         }
 
         [Fact]
         public void Start_ShowsTheLicenceDialog_AndCancelEndsTheProgram()
         {
-            string home = Path.Combine(Path.GetTempPath(), "winformm-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(home);
+            string home = NewFolder("winformm-tests");
             try
             {
                 ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + typeof(StartHost).Assembly.Location + "\"");
@@ -134,8 +78,18 @@ namespace WinFormM.Tests
                 using (Process child = Process.Start(psi))
                 {
                     System.Threading.Tasks.Task<string> error = child.StandardError.ReadToEndAsync();
-                    string output = child.StandardOutput.ReadToEnd() + error.Result;
-                    Assert.True(child.WaitForExit(60000), "the program did not end");
+                    System.Threading.Tasks.Task<string> standard = child.StandardOutput.ReadToEndAsync();
+                    // The test host keeps its message loop running meanwhile: it may own the X clipboard
+                    // from an earlier test, and the program asks that owner for its contents.
+                    DateTime end = DateTime.Now.AddSeconds(60);
+                    while (!child.HasExited && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    Assert.True(child.HasExited, "the program did not end");
+                    child.WaitForExit();
+                    string output = standard.Result + error.Result;
                     Assert.Contains("OPEN MdiParent|LicenceDialog", output);
                     Assert.DoesNotContain("ALIVE", output);
                     Assert.Equal(0, child.ExitCode);
@@ -188,11 +142,11 @@ namespace WinFormM.Tests
             Assert.True(Field<ToolStripMenuItem>("menuGerman").Checked);
             Assert.Equal("de-DE", Registered("Language"));
 
-            CultureInfo(new System.Globalization.CultureInfo("en-US"));
+            English();
             using (MdiParent next = NewMainWindow())
             {
                 Assert.Equal("de-DE", Thread.CurrentThread.CurrentUICulture.Name);
-                Assert.Equal("&Datei", ((ToolStripMenuItem)typeof(MdiParent).GetField("menuDatei", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(next)).Text);
+                Assert.Equal("&Datei", Get<ToolStripMenuItem>(next, "menuDatei").Text);
             }
 
             Click("mnuEnglish_Click");
@@ -253,7 +207,7 @@ namespace WinFormM.Tests
             Call("OnMessage", m_main, "ignored while the error stands", false, new bool[0]);
             Assert.Equal("Broken && bent", label.Text);
 
-            typeof(MdiParent).GetField("m_daMessageTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m_main, DateTime.Now.AddSeconds(-11));
+            typeof(MdiParent).GetField("m_daMessageTime", Any).SetValue(m_main, DateTime.Now.AddSeconds(-11));
             Call("timMessage_Tick", null, EventArgs.Empty);
             Assert.Equal("", label.Text);
             Assert.Contains(DateTime.Now.ToLongDateString(), Field<ToolStripStatusLabel>("tslblDate").Text);
@@ -265,7 +219,7 @@ namespace WinFormM.Tests
             m_main.Show();
             NotifyIcon tray = Field<NotifyIcon>("notifyIcon1");
             Message minimise = Message.Create(m_main.Handle, 0x0112, (IntPtr)0xF020, IntPtr.Zero);
-            typeof(MdiParent).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_main, new object[] { minimise });
+            Call("WndProc", minimise);
             Assert.False(m_main.Visible);
             Assert.True(tray.Visible);
             Assert.Equal(1, Registered("WindowStateMinimized"));
@@ -285,7 +239,7 @@ namespace WinFormM.Tests
 
             using (MdiParent next = NewMainWindow())
             {
-                typeof(MdiParent).GetMethod("ReadWindowPositionFromRegistry", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(next, null);
+                BehindTheCheck.Call(next, "ReadWindowPositionFromRegistry");
                 Assert.Equal(saved, next.Bounds);
             }
         }
@@ -295,7 +249,7 @@ namespace WinFormM.Tests
         {
             // The program joins the options part as MdiParent_CheckOptions does, there through
             // Options.Dll in its own folder (the test host runs from another folder).
-            MethodInfo onMessage = typeof(MdiParent).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).First(m => m.Name == "OnMessage" && m.GetParameters().Length == 4);
+            MethodInfo onMessage = typeof(MdiParent).GetMethods(Any).First(m => m.Name == "OnMessage" && m.GetParameters().Length == 4);
             new global::Options.Options(Field<ToolStripMenuItem>("menuProgrammOptionen"),
                 (global::Options.Options.MessageHandler)Delegate.CreateDelegate(typeof(global::Options.Options.MessageHandler), m_main, onMessage));
             string seen = WithDialog(() => Field<ToolStripMenuItem>("menuProgrammOptionen").PerformClick(),

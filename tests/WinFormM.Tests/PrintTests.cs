@@ -1,89 +1,52 @@
 using System;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static WinFormM.Tests.BehindTheCheck;
 
 namespace WinFormM.Tests
 {
     /// <summary>
     /// Printing from the image window and the thumbnail window (issue 14), tried behind the licence
-    /// check: the main window is built without its Load handler, and the windows' print handlers are
-    /// called as the menus call them. One job goes to the CUPS PDF printer (.ci/services); the page
+    /// check (BehindTheCheck). One job goes to the CUPS PDF printer (.ci/services); the page
     /// layouts are read from the pages that the preview's print controller draws.
     /// </summary>
     public class PrintTests : IDisposable
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private static readonly string[] s_values = { "PrinterName", "PaperOrientation", "PrinterMarginLeft", "PrinterMarginTop",
             "PrinterMarginRight", "PrinterMarginBottom", "PreviewPositionLeft", "PreviewPositionTop", "PreviewPositionWidth", "PreviewPositionHeight", "ViewZoom" };
-        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "PrintTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string m_dir = NewFolder("PrintTests");
         private readonly MdiParent m_main;
 
         public PrintTests()
         {
-            Directory.CreateDirectory(m_dir);
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
-            m_main = new MdiParent(new string[0]);
-            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", Any).GetValue(m_main, null);
-            FieldInfo load = typeof(Form).GetField("LoadEvent", BindingFlags.Static | BindingFlags.NonPublic)
-                          ?? typeof(Form).GetField("EVENT_LOAD", BindingFlags.Static | BindingFlags.NonPublic);
-            events.RemoveHandler(load.GetValue(null), events[load.GetValue(null)]);
+            English();
+            m_main = NewMainWindow();
             // as MdiParent_Initialise does
-            typeof(MdiParent).GetField("mruMenu", Any).SetValue(m_main, new MruMenu.MruStripMenuInline(Get<ToolStripMenuItem>(m_main, "menuDatei"),
-                Get<ToolStripMenuItem>(m_main, "menuRecent"), (MruMenu.MruStripMenu.ClickedHandler)Delegate.CreateDelegate(typeof(MruMenu.MruStripMenu.ClickedHandler), m_main, typeof(MdiParent).GetMethod("OnMruFile", Any)),
-                m_main.getRegistryKey + @"\Recent File List", true, 16));
-            Reset();
+            RecentFiles(m_main);
+            DeleteValues(m_main.getRegistryKey, s_values);
             m_main.Show();
         }
 
         public void Dispose()
         {
-            foreach (Form child in m_main.MdiChildren)
-                child.Dispose();
+            Close(m_main);
             Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
-            Reset();
-            m_main.Dispose();
+            DeleteValues(m_main.getRegistryKey, s_values);
             Directory.Delete(m_dir, true);
-        }
-
-        private void Reset()
-        {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
-                foreach (string strName in s_values)
-                    key.DeleteValue(strName, false);
-        }
-
-        private static T Get<T>(object o, string strName)
-        {
-            return (T)o.GetType().GetField(strName, Any).GetValue(o);
-        }
-
-        private static object Call(object o, string strMethod, params object[] args)
-        {
-            return o.GetType().GetMethods(Any).First(m => m.Name == strMethod && m.GetParameters().Length == args.Length).Invoke(o, args);
         }
 
         /// <summary>An image window showing a 400 x 300 blue picture (96 dpi), with the description strDsc if given.</summary>
         private MdiChild1 ImageWindow(string strDsc)
         {
-            string strPicture = Path.Combine(m_dir, "blue.png");
-            using (Bitmap bmp = new Bitmap(400, 300))
-            {
-                using (Graphics g = Graphics.FromImage(bmp))
-                    g.Clear(Color.Blue);
-                bmp.SetResolution(96, 96);
-                bmp.Save(strPicture, ImageFormat.Png);
-            }
+            string strPicture = Picture(Path.Combine(m_dir, "blue.png"), 400, 300, Color.Blue, ImageFormat.Png, 96);
             MdiChild1 child = (MdiChild1)Call(m_main, "newMdiChild1");
             Assert.True((bool)Call(child, "dateiOeffnen", strPicture));
             if (strDsc != null)
@@ -106,7 +69,7 @@ namespace WinFormM.Tests
             if (strHandler == null)
                 document.Print();
             else
-                Call(child, strHandler, null, EventArgs.Empty);
+                Click(child, strHandler);
             return preview.GetPreviewPageInfo().Select(p => new Bitmap(p.Image)).ToArray();
         }
 
@@ -130,7 +93,7 @@ namespace WinFormM.Tests
             DateTime start = DateTime.Now.AddSeconds(-1);
             MdiChild1 child = ImageWindow(null);
 
-            Call(child, "menuPrintDirect_Click", null, EventArgs.Empty);
+            Click(child, "menuPrintDirect_Click");
 
             string strPdf = null;
             for (DateTime end = DateTime.Now.AddSeconds(30); strPdf == null && DateTime.Now < end; Thread.Sleep(200))
@@ -175,7 +138,7 @@ namespace WinFormM.Tests
         [Fact]
         public void ThumbnailWindow_PrintsOneRowPerPage_WhenOnlyOneFitsBetweenTheMargins()
         {
-            typeof(MdiParent).GetMethod("menuThumbnails_Click", Any).Invoke(m_main, new object[] { null, EventArgs.Empty });
+            Click(m_main, "menuThumbnails_Click");
             MdiChild2 thumbs = (MdiChild2)m_main.ActiveMdiChild;
             Assert.Single(PreviewPages(thumbs, null));
 
@@ -183,13 +146,7 @@ namespace WinFormM.Tests
             Get<ToolStripTrackBar.ToolStripTrackBar>(thumbs, "tstb").TrackBarControl.Value = 10;
             foreach (Color color in new[] { Color.Red, Color.Green, Color.Blue })
             {
-                string strFile = Path.Combine(m_dir, color.Name + ".png");
-                using (Bitmap bmp = new Bitmap(40, 40))
-                {
-                    using (Graphics g = Graphics.FromImage(bmp))
-                        g.Clear(color);
-                    bmp.Save(strFile, ImageFormat.Png);
-                }
+                string strFile = Picture(Path.Combine(m_dir, color.Name + ".png"), 40, 40, color, ImageFormat.Png);
                 Call(thumbs, "AddImage", strFile, null);
             }
 

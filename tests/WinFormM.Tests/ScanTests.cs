@@ -1,89 +1,53 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using TwainLib;
 using Xunit;
-
-// The tests build windows and share the program's registry values: one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using static WinFormM.Tests.BehindTheCheck;
 
 namespace WinFormM.Tests
 {
     /// <summary>
-    /// Scanning (issue 13), tried behind the licence check: the main window is built without its Load
-    /// handler (the path that runs the check) and its scan menus are clicked. The scanner is the
-    /// TwainLib stand-in, whose page is an image file the test makes.
+    /// Scanning (issue 13), tried behind the licence check (BehindTheCheck): the scan menus are clicked.
+    /// The scanner is the TwainLib stand-in, whose page is an image file the test makes.
     /// </summary>
     public class ScanTests : IDisposable
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private readonly MdiParent m_main;
         private readonly string m_page = Path.Combine(Path.GetTempPath(), "winformm-scan-" + Guid.NewGuid().ToString("N") + ".png");
 
         public ScanTests()
         {
             Environment.SetEnvironmentVariable(Twain.PageVariable, null);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Twain.PageRegistryKey))
-                key.DeleteValue("Page", false);
-            ScanningOptions.DeleteValue("OptionsScan", false);
-            m_main = new MdiParent(new string[0]);
-            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", Any).GetValue(m_main, null);
-            FieldInfo load = typeof(Form).GetField("LoadEvent", BindingFlags.Static | BindingFlags.NonPublic)
-                          ?? typeof(Form).GetField("EVENT_LOAD", BindingFlags.Static | BindingFlags.NonPublic);
-            events.RemoveHandler(load.GetValue(null), events[load.GetValue(null)]);
+            DeleteValues(Twain.PageRegistryKey, "Page");
+            DeleteValues(ProgramKey, "OptionsScan");
+            m_main = NewMainWindow();
             // as MdiParent_Initialise does
-            Menu("mnuScanningOptions").Checked = (bool)typeof(MdiParent).GetMethod("ReadScanningOptionsFromRegistry", Any).Invoke(m_main, null);
+            Menu("mnuScanningOptions").Checked = (bool)Call(m_main, "ReadScanningOptionsFromRegistry");
             m_main.Show();
         }
 
         public void Dispose()
         {
-            foreach (Form child in m_main.MdiChildren)
-                child.Dispose();
-            m_main.Dispose();
+            Close(m_main);
             Environment.SetEnvironmentVariable(Twain.PageVariable, null);
-            ScanningOptions.DeleteValue("OptionsScan", false);
+            DeleteValues(ProgramKey, "OptionsScan");
             File.Delete(m_page);
-        }
-
-        private static RegistryKey ScanningOptions
-        {
-            get { return Registry.CurrentUser.CreateSubKey(@"Software\Local Applications\" + Path.GetFileNameWithoutExtension(Application.ExecutablePath)); }
         }
 
         private ToolStripMenuItem Menu(string strName)
         {
-            return (ToolStripMenuItem)typeof(MdiParent).GetField(strName, Any).GetValue(m_main);
+            return Get<ToolStripMenuItem>(m_main, strName);
         }
 
         /// <summary>Clicks the menu; a timer closes the modal dialog it opens and returns its texts (null: none opened).</summary>
         private static string ClickWithDialog(ToolStripMenuItem menu)
         {
-            string seen = null;
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 200;
-                timer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-                    if (dialog == null)
-                        return;
-                    timer.Stop();
-                    // a message box keeps its text in a field, a dialog in its controls
-                    seen = string.Join("|", dialog.GetType().GetFields(Any).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(dialog))
-                                           .Concat(dialog.Controls.Cast<Control>().Select(c => c.Text)));
-                    dialog.Close();
-                };
-                timer.Start();
-                menu.PerformClick();
-            }
-            return seen;
+            return Answering(menu.PerformClick, TextsAndClose);
         }
 
         /// <summary>Lets the main window handle its queued messages (the scanner's transfer message among them).</summary>
@@ -145,7 +109,7 @@ namespace WinFormM.Tests
 
             MdiChild1 child = (MdiChild1)m_main.MdiChildren.Single();
             Assert.Equal("Scan1_Img1", child.Text);
-            Bitmap scan = (Bitmap)typeof(MdiChild1).GetProperty("CurrentBmp", Any).GetValue(child, null);
+            Bitmap scan = Get<Bitmap>(child, "CurrentBmp");
             Assert.Equal(page.Size, scan.Size);
             Assert.Equal(150F, scan.HorizontalResolution);
             Assert.Equal(150F, scan.VerticalResolution);

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using GdiPlusLib;
 using Microsoft.Win32;
 using Xunit;
+using static WinFormM.Tests.BehindTheCheck;
 
 namespace WinFormM.Tests
 {
@@ -19,12 +20,11 @@ namespace WinFormM.Tests
     /// </summary>
     public class StorageTests : IDisposable
     {
-        private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "StorageTests_" + Guid.NewGuid().ToString("N"));
-        private readonly MdiParent m_main = MainWindowTests.NewMainWindow();
+        private readonly string m_strDir = NewFolder("StorageTests");
+        private readonly MdiParent m_main = NewMainWindow();
 
         public StorageTests()
         {
-            Directory.CreateDirectory(m_strDir);
             m_main.Show();
         }
 

@@ -1,82 +1,45 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Win32;
 using Xunit;
+using static WinFormM.Tests.BehindTheCheck;
 
 namespace WinFormM.Tests
 {
     /// <summary>
     /// The XML description of an image (issue 11): the tree editor, its overlay and the colour
-    /// editor, tried behind the licence check. The main window is built as Program.Main builds it,
-    /// without its Load handler (the path that runs the check); the menus' and editors' own handlers
+    /// editor, tried behind the licence check (BehindTheCheck); the menus' and editors' own handlers
     /// are called as the mouse and keys call them.
     /// </summary>
     public class XmlDescriptionTests : IDisposable
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "XmlDescriptionTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string m_dir = NewFolder("XmlDescriptionTests");
         private readonly string m_image;
         private readonly MdiParent m_main;
 
         public XmlDescriptionTests()
         {
-            Directory.CreateDirectory(m_dir);
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            English();
             // as Program.Main does
             Acrobat.MonoClipboard.CarryBitmaps();
-            m_image = Path.Combine(m_dir, "pic.png");
-            using (Bitmap bmp = new Bitmap(200, 100))
-            {
-                using (Graphics g = Graphics.FromImage(bmp))
-                    g.Clear(Color.White);
-                bmp.SetResolution(100, 100);
-                bmp.Save(m_image, System.Drawing.Imaging.ImageFormat.Png);
-            }
-            m_main = new MdiParent(new string[0]);
-            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", Any).GetValue(m_main, null);
-            FieldInfo load = typeof(Form).GetField("LoadEvent", BindingFlags.Static | BindingFlags.NonPublic)
-                          ?? typeof(Form).GetField("EVENT_LOAD", BindingFlags.Static | BindingFlags.NonPublic);
-            events.RemoveHandler(load.GetValue(null), events[load.GetValue(null)]);
+            m_image = Picture(Path.Combine(m_dir, "pic.png"), 200, 100, Color.White, System.Drawing.Imaging.ImageFormat.Png, 100);
+            m_main = NewMainWindow();
             // as MdiParent_Initialise does
-            typeof(MdiParent).GetField("mruMenu", Any).SetValue(m_main, new MruMenu.MruStripMenuInline(Get<ToolStripMenuItem>(m_main, "menuDatei"),
-                Get<ToolStripMenuItem>(m_main, "menuRecent"), (MruMenu.MruStripMenu.ClickedHandler)Delegate.CreateDelegate(typeof(MruMenu.MruStripMenu.ClickedHandler), m_main, "OnMruFile"),
-                m_main.getRegistryKey + @"\Recent File List", true, 16));
+            RecentFiles(m_main);
             m_main.Show();
             Call(m_main, "OnMruFile", -1, m_image);
         }
 
         public void Dispose()
         {
-            foreach (Form child in m_main.MdiChildren)
-                child.Dispose();
+            Close(m_main);
             Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
-            {
-                key.DeleteValue("WindowPositionColorDialogLeft", false);
-                key.DeleteValue("WindowPositionColorDialogTop", false);
-            }
-            m_main.Dispose();
+            DeleteValues(m_main.getRegistryKey, "WindowPositionColorDialogLeft", "WindowPositionColorDialogTop");
             Directory.Delete(m_dir, true);
-        }
-
-        private static T Get<T>(object o, string strName)
-        {
-            PropertyInfo p = o.GetType().GetProperty(strName, Any);
-            return (T)(p != null ? p.GetValue(o, null) : o.GetType().GetField(strName, Any).GetValue(o));
-        }
-
-        private static object Call(object o, string strMethod, params object[] args)
-        {
-            return o.GetType().GetMethods(Any).First(m => m.Name == strMethod && m.GetParameters().Length == args.Length).Invoke(o, args);
         }
 
         private MdiChild1 Child
@@ -103,16 +66,6 @@ namespace WinFormM.Tests
                 nodes = node.Nodes;
             }
             return node;
-        }
-
-        private static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control k in c.Controls)
-            {
-                yield return k;
-                foreach (Control kk in All(k))
-                    yield return kk;
-            }
         }
 
         /// <summary>Right-click on the node, then the entry of the context menu's drop-down ("Insert" or "Change").</summary>
@@ -142,26 +95,6 @@ namespace WinFormM.Tests
             Call(Tree, "m_DomainUpDown_KeyPress", Tree, new KeyPressEventArgs('\r'));
         }
 
-        /// <summary>Runs action; the file dialog it opens gets strPath typed in and is confirmed.</summary>
-        private static void FileDialog(Action action, string strPath)
-        {
-            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
-            {
-                timer.Interval = 200;
-                timer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-                    if (dialog == null)
-                        return;
-                    timer.Stop();
-                    All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = strPath;
-                    All(dialog).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-                };
-                timer.Start();
-                action();
-            }
-        }
-
         private string Write(string strName, string strBody)
         {
             string strFile = Path.Combine(m_dir, strName);
@@ -172,7 +105,7 @@ namespace WinFormM.Tests
         [Fact]
         public void NewDescription_EnteredByMenusAndEditors_IsSavedAndReopened()
         {
-            Call(Child, "menuXmlOeffnen_Click", null, EventArgs.Empty);
+            Click(Child, "menuXmlOeffnen_Click");
             Assert.StartsWith("WinFormM xRes=", Tree.Nodes[0].Text);
             Assert.True(Changed);
 
@@ -194,9 +127,9 @@ namespace WinFormM.Tests
             Assert.Equal("#80ff0000", brush.Text);
             Get<Form>(Tree, "m_ColorEditorDialog").Close();
 
-            Call(Child, "menuXmlSpeichern_Click", null, EventArgs.Empty);
+            Click(Child, "menuXmlSpeichern_Click");
             Assert.False(Changed);
-            Call(Child, "menuXmlOeffnen_Click", null, EventArgs.Empty);
+            Click(Child, "menuXmlOeffnen_Click");
             line = Node(Tree.Nodes[0].Nodes, "Line");
             Assert.Equal(new[] { "10px", "0", "2.54cm", "0", "3", "#80ff0000" },
                 new[] { "Left", "Top", "Right", "Bottom", "Pen/Thickness", "Pen/Brush" }.Select(p => Node(line.Nodes, p.Split('/')).FirstNode.Text));
@@ -244,7 +177,7 @@ namespace WinFormM.Tests
         {
             string strFile = Write("other.dsc", "<Line id=\"first\"><Left>1px</Left></Line><Circle><Left>2px</Left></Circle>"
                 + "<Date>2026-12-14</Date><File>pic.png</File>");
-            FileDialog(() => Call(Child, "tsbtnXmlOeffnen_ButtonClick", null, EventArgs.Empty), strFile);
+            Answering(() => Click(Child, "tsbtnXmlOeffnen_ButtonClick"), strFile);
             cTreeNode root = (cTreeNode)Tree.Nodes[0];
             Assert.Equal("Line id=first|Circle|Date|File", string.Join("|", root.Nodes.Cast<TreeNode>().Select(n => n.Text)));
 
@@ -256,7 +189,7 @@ namespace WinFormM.Tests
             Tree.SelectedNode = Node(root.Nodes, "Circle", "Left");
             Key(Keys.Delete);
             Assert.True(Changed);
-            Call(Child, "menuXmlSpeichern_Click", null, EventArgs.Empty);
+            Click(Child, "menuXmlSpeichern_Click");
             Assert.False(Changed);
 
             XmlDocument saved = new XmlDocument();
@@ -291,7 +224,7 @@ namespace WinFormM.Tests
             Call(Child, "dateiXmlOeffnen", Write("pic.dsc", "<Rectangle><Left>20px</Left><Top>20px</Top><Right>0.5in</Right><Bottom>60px</Bottom>"
                 + "<Pen><Brush>Red</Brush><Thickness>3</Thickness></Pen></Rectangle>"));
             MdiChild1 image = Child;
-            Call(image, "menuBildXmlSpeichern_Click", null, EventArgs.Empty);
+            Click(image, "menuBildXmlSpeichern_Click");
             Assert.NotSame(image, Child);
             Bitmap copy = Get<Bitmap>(Child, "CurrentBmp");
             Assert.Equal(Color.Red.ToArgb(), copy.GetPixel(35, 20).ToArgb());
