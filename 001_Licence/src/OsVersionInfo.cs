@@ -11,12 +11,10 @@ namespace Licence
     public class OsVersionInfo
     {
         private PlatformID m_platform;
-        private Version m_version;
 
         private OsVersionInfo(OperatingSystem os)
         {
             m_platform = os.Platform;
-            m_version = os.Version;
         }
 
         public static OsVersionInfo GetOsVersionInfo()

@@ -10,7 +10,7 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace Options
 {
-    public partial class OptionsDialog : Form
+    public class OptionsDialog : Form
     {
         private Options m_cParent;
         internal OptionsTrace m_OptionsTrace;

@@ -30,25 +30,14 @@ namespace WinFormM
 		public string lpszProgressTitle;
 	}
 
+	// Only the type is used, as the parameter of cCommon.GetSpecialFolderPath.
 	public enum CSIDL
 	{
-		CSIDL_DESKTOP = 0x0000,
-		CSIDL_PERSONAL = 0x0005,
-		CSIDL_MYMUSIC = 0x000d,
-		CSIDL_MYPICTURES = 0x0027,
-		CSIDL_APPDATA = 0x001a,
-		CSIDL_LOCAL_APPDATA = 0x001c,
-		CSIDL_WINDOWS = 0x0024,
-		CSIDL_SYSTEM = 0x0025,
-		CSIDL_PROGRAM_FILES = 0x0026,
 	}
 
 	public enum FO_Func : uint
 	{
-		FO_MOVE = 1,
-		FO_COPY = 2,
 		FO_DELETE = 3,
-		FO_RENAME = 4,
 	}
 
 	[Flags]

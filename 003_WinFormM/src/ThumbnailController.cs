@@ -42,22 +42,16 @@ namespace WinFormM
 		public event ThumbnailControllerEventHandler OnFail;
 		public event ThumbnailControllerEventHandler OnEnd;
 
-		private MdiParent m_cMdiParent;
 		private MdiChild2 m_cMdiChild2;
 		private MessageHandler m_OnMessage;
-		private ProgressBar m_OnProgress;
-		private WaitCursor m_OnCursor;
 		private readonly System.Collections.Generic.Queue<string[]> m_Jobs = new System.Collections.Generic.Queue<string[]>();
 		private bool m_bRunning;
 		private volatile bool m_bCancelScanning;
 
 		public ThumbnailController(MdiParent cMdiParent, MdiChild2 cMdiChild2, MessageHandler onMessage, ProgressBar onProgress, WaitCursor onCursor)
 		{
-			m_cMdiParent = cMdiParent;
 			m_cMdiChild2 = cMdiChild2;
 			m_OnMessage = onMessage;
-			m_OnProgress = onProgress;
-			m_OnCursor = onCursor;
 		}
 
 		public bool CancelScanning

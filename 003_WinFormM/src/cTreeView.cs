@@ -3913,7 +3913,7 @@ namespace WinFormM
             {
                 // get each node
                 cTreeNode currentNode = (cTreeNode)nodesCollection[i];
-                if ((currentNode.ObjectType == ObjectType.ELEM) && (textWriter.WriteState != WriteState.Prolog) && (currentNode.ObjectType != ObjectType.PREVIEW))        // Damit das schließende Tag in die gleiche Zeile kommt
+                if ((currentNode.ObjectType == ObjectType.ELEM) && (textWriter.WriteState != WriteState.Prolog))        // Damit das schließende Tag in die gleiche Zeile kommt
                 {
                     textWriter.WriteString(currentNode.Text);
                     return;
