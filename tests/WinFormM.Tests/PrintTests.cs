@@ -100,8 +100,11 @@ namespace WinFormM.Tests
                 strPdf = Directory.Exists(strOut) ? new DirectoryInfo(strOut).GetFiles("*.pdf").Where(f => f.LastWriteTime >= start && f.Length > 0)
                                                     .OrderBy(f => f.LastWriteTime).Select(f => f.FullName).FirstOrDefault() : null;
             Assert.NotNull(strPdf);
-            Thread.Sleep(500);
-            Assert.Contains("Pages:           1", Run("pdfinfo", "\"" + strPdf + "\""));
+            // The printer may still be writing the file: wait until it reads as a whole PDF.
+            string strInfo = "";
+            for (DateTime end = DateTime.Now.AddSeconds(30); !strInfo.Contains("Pages:") && DateTime.Now < end; Thread.Sleep(200))
+                strInfo = Run("pdfinfo", "\"" + strPdf + "\"");
+            Assert.Contains("Pages:           1", strInfo);
             string strPng = Path.Combine(m_dir, "page");
             Run("pdftoppm", "-r 20 -png -singlefile \"" + strPdf + "\" \"" + strPng + "\"");
             using (Bitmap page = new Bitmap(strPng + ".png"))

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -64,18 +65,25 @@ namespace WinFormM.Tests
             get { return m_thumbs.m_thumbnailFlowLayoutPanel1.Controls.Cast<ImageViewer>().ToArray(); }
         }
 
-        /// <summary>File > Open folder, the dialog confirmed with OK on the folder kept from last time; waits for the loading to end.</summary>
+        /// <summary>File > Open folder, the dialog confirmed with OK on the folder kept from last time; waits until the
+        /// status counts every file as opened or failed.</summary>
         private void OpenFolder()
         {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
                 key.SetValue("FolderPath", m_dir);
             Answering(() => Click(m_thumbs, "menuOrdnerOeffnen_Click"), dialog => { ((IButtonControl)dialog.AcceptButton).PerformClick(); return null; });
             DateTime end = DateTime.Now.AddSeconds(30);
-            while (!Status.Contains(" opened") && DateTime.Now < end)
+            while (!AllCounted(Status) && DateTime.Now < end)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
+        }
+
+        private static bool AllCounted(string strStatus)
+        {
+            Match m = Regex.Match(strStatus, @"^(\d+) of (\d+) files? opened, (\d+) error");
+            return m.Success && int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value) == int.Parse(m.Groups[2].Value);
         }
 
         [Fact]
