@@ -423,49 +423,8 @@ namespace Options
 		/// <returns>True if table exists.</returns>
 		internal bool IsDatabaseExisting()
 		{
-			bool bResult = false;
-
-			string strMessage = "";
-			string strSQL = "";
-			Recordset adRS;
-
-			switch( DatabaseId )
-			{
-				case 0: // Access database
-					// verify existence of dabase filen
-					FileInfo fi = new FileInfo( DatabaseFile );
-					bResult = fi.Exists;
-
-					if ( bResult ) 
-						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseFile;
-					else 
-						strMessage = Resourcen.strDatabaseNotExisting + ": " + DatabaseFile;
-					break;
-
-				case 1: // MySQL database
-					// TranslateQuote escapes the name for a string literal, and for MySQL it also
-					// doubles backslashes; LIKE still treats % and _ as wildcards.
-					strSQL = "SHOW DATABASES LIKE '" + TranslateQuote( DatabaseName ) + "'";
-					// The database exists when the statement returns a row.
-					bResult = ExecSQL( strSQL, out adRS, out strMessage ) && !adRS.EOF;
-
-					if ( bResult )
-						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseName;
-					else if ( strMessage == "" )
-						strMessage = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
-					break;
-
-				case 2: // Microsoft SQL Server database
-					strSQL = "SELECT * FROM SYS.DATABASES WHERE NAME='" + TranslateQuote( DatabaseName ) + "'";
-					bResult = ExecSQL( strSQL, out adRS, out strMessage ) && !adRS.EOF;
-
-					if ( bResult )
-						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseName;
-					else if ( strMessage == "" )
-						strMessage = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
-					break;
-
-			} // case
+			string strMessage;
+			bool bResult = DoesDatabaseExist( out strMessage );
 
 			listBox1_AddMessage( strMessage, bResult );
 
@@ -1173,9 +1132,13 @@ namespace Options
 					break;
 
 				case 1: // MySQL database
+					// TranslateQuote escapes the name for a string literal, and for MySQL it also
+					// doubles backslashes; LIKE still treats % and _ as wildcards.
 					strSQL = "SHOW DATABASES LIKE '" + TranslateQuote( DatabaseName ) + "'";
-					// As in IsDatabaseExisting, the database exists when a row comes back.
+					// The database exists when the statement returns a row.
 					bOK = ExecSQL( strSQL, out adRS, out strMessage ) && !adRS.EOF;
+					if ( adRS != null && adRS.State != 0 )
+						adRS.Close();
 
 					if ( bOK )
 						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseName;
@@ -1186,6 +1149,8 @@ namespace Options
 				case 2: // Microsoft SQL Server database
 					strSQL = "SELECT * FROM SYS.DATABASES WHERE NAME='" + TranslateQuote( DatabaseName ) + "'";
 					bOK = ExecSQL( strSQL, out adRS, out strMessage ) && !adRS.EOF;
+					if ( adRS != null && adRS.State != 0 )
+						adRS.Close();
 
 					if ( bOK )
 						strMessage = Resourcen.strDatabaseExisting + ": " + DatabaseName;

@@ -428,52 +428,8 @@ namespace Options
         /// </summary>
         internal bool IsDatabaseExisting()
         {
-            bool bRes = false;
-            string strMsg = "";
-            string strSQL = "";
-            ADODB.Recordset adRS;
-
-            switch (DatabaseId)
-            {
-                /// Microsoft Access
-                case 0: FileInfo fi = new FileInfo(DatabaseFile);
-                        bRes = fi.Exists;
-                        if (bRes)
-                        {
-                            strMsg = Resourcen.strDatabaseExisting + ": " + DatabaseFile;
-                        }
-                        else
-                        {
-                            strMsg = Resourcen.strDatabaseNotExisting + ": " + DatabaseFile;
-                        }
-                        break;
-
-                /// MySQL
-                case 1: strSQL = "SHOW DATABASES LIKE '" + TranslateQuote(DatabaseName ?? "") + "'";
-                        bRes = ExecSQL(strSQL, out adRS, out strMsg) && !adRS.EOF;
-                        if (bRes)
-                        {
-                            strMsg = Resourcen.strDatabaseExisting + ": " + DatabaseName;
-                        }
-                        else if (strMsg == "")
-                        {
-                            strMsg = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
-                        }
-                        break;
-
-                /// Microsoft SQL Server
-                case 2: strSQL = "SELECT * FROM SYS.DATABASES WHERE NAME='" + TranslateQuote(DatabaseName ?? "") + "'";
-                        bRes = ExecSQL(strSQL, out adRS, out strMsg) && !adRS.EOF;
-                        if (bRes)
-                        {
-                            strMsg = Resourcen.strDatabaseExisting + ": " + DatabaseName;
-                        }
-                        else if (strMsg == "")
-                        {
-                            strMsg = Resourcen.strDatabaseNotExisting + ": " + DatabaseName;
-                        }
-                        break;
-            }
+            string strMsg;
+            bool bRes = DoesDatabaseExist(out strMsg);
 
             listBox1_AddMessage(strMsg, bRes);
             return bRes;
@@ -1062,6 +1018,10 @@ namespace Options
                 /// MySQL
                 case 1: strSQL = "SHOW DATABASES LIKE '" + TranslateQuote(DatabaseName ?? "") + "'";
                         bRes = ExecSQL(strSQL, out adRS, out s) && !adRS.EOF;
+                        if (adRS != null && adRS.State != 0)
+                        {
+                            adRS.Close();
+                        }
                         if (bRes)
                         {
                             s = Resourcen.strDatabaseExisting + ": " + DatabaseName;
@@ -1075,6 +1035,10 @@ namespace Options
                 /// Microsoft SQL Server
                 case 2: strSQL = "SELECT * FROM SYS.DATABASES WHERE NAME='" + TranslateQuote(DatabaseName ?? "") + "'";
                         bRes = ExecSQL(strSQL, out adRS, out s) && !adRS.EOF;
+                        if (adRS != null && adRS.State != 0)
+                        {
+                            adRS.Close();
+                        }
                         if (bRes)
                         {
                             s = Resourcen.strDatabaseExisting + ": " + DatabaseName;
