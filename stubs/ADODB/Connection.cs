@@ -24,7 +24,6 @@ namespace ADODB
 	public class Connection
 	{
 		internal DbConnection m_cDb;
-		internal bool m_bJet;
 
 		public int State
 		{
@@ -64,18 +63,12 @@ namespace ADODB
 					throw;
 				}
 				m_cDb = con;
-				m_bJet = true;
 			}
 			else if ( strDriver != "" )
 			{
-				string str = ConnectionString;
-				if ( !string.IsNullOrEmpty( UserID ) ) str += ";UID=" + UserID;
-				if ( !string.IsNullOrEmpty( Password ) ) str += ";PWD=" + Password;
-
-				OdbcConnection con = new OdbcConnection( str );
+				OdbcConnection con = new OdbcConnection( ConnectionString );
 				con.Open();
 				m_cDb = con;
-				m_bJet = false;
 			}
 			else if ( strProvider.StartsWith( "sqloledb", StringComparison.OrdinalIgnoreCase ) )
 				throw new InvalidOperationException( "SQL Server not available on this system: " + Value( keys, "Data Source" ) );

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using Mono.Data.Sqlite;
 
 namespace ADODB
 {
@@ -43,7 +44,7 @@ namespace ADODB
 			using ( DbCommand cmd = con.m_cDb.CreateCommand() )
 			{
 				string strSQL = Convert.ToString( Source );
-				cmd.CommandText = con.m_bJet ? JetSql.ToSqlite( strSQL ) : strSQL;
+				cmd.CommandText = con.m_cDb is SqliteConnection ? JetSql.ToSqlite( strSQL ) : strSQL;
 
 				using ( DbDataReader rdr = cmd.ExecuteReader() )
 				{
@@ -71,7 +72,7 @@ namespace ADODB
 		}
 	}
 
-	/// <summary>The columns of the recordset's current row, by name (case-insensitive) or position.</summary>
+	/// <summary>The columns of the recordset's current row, by name (case-insensitive).</summary>
 	public class Fields
 	{
 		internal List<string> m_aNames = new List<string>();
@@ -81,16 +82,9 @@ namespace ADODB
 		{
 			get
 			{
-				int n = -1;
-				if ( Index is string )
-				{
-					n = m_aNames.FindIndex( s => string.Equals( s, (string)Index, StringComparison.OrdinalIgnoreCase ) );
-				}
-				else
-					n = Convert.ToInt32( Index );
-
-				if ( n < 0 || n >= m_aNames.Count )
-					throw new IndexOutOfRangeException( "Item cannot be found in the collection corresponding to the requested name or ordinal: " + Index );
+				int n = m_aNames.FindIndex( s => string.Equals( s, Convert.ToString( Index ), StringComparison.OrdinalIgnoreCase ) );
+				if ( n < 0 )
+					throw new IndexOutOfRangeException( "Item cannot be found in the collection corresponding to the requested name: " + Index );
 				return new Field( this, n );
 			}
 		}

@@ -422,12 +422,8 @@ static int for_each_match(const char *path, int (*fn)(const char *, void *), voi
 {
     const char *slash = strrchr(path, '/');
     const char *pattern = slash ? slash + 1 : path;
-    if (!strpbrk(pattern, "*?")) {
-        struct stat st;
-        if (lstat(path, &st) != 0)
-            return win_error(errno);
+    if (!strpbrk(pattern, "*?"))
         return win_error(fn(path, ctx));
-    }
     char dir[PATH_MAX], entry[PATH_MAX];
     if (slash)
         snprintf(dir, sizeof dir, "%.*s", (int)(slash - path), path);
@@ -460,28 +456,10 @@ static int delete_one(const char *path, void *ctx)
     return *(int *)ctx & FOF_ALLOWUNDO ? move_to_trash(path) : remove_tree(path);
 }
 
-struct copy_ctx {
-    const char *to;
-    int to_is_dir;
-};
-
-static int copy_one(const char *path, void *ctx)
-{
-    struct copy_ctx *c = ctx;
-    char dst[PATH_MAX];
-    if (c->to_is_dir) {
-        const char *slash = strrchr(path, '/');
-        snprintf(dst, sizeof dst, "%s/%s", c->to, slash ? slash + 1 : path);
-    } else {
-        snprintf(dst, sizeof dst, "%s", c->to);
-    }
-    return copy_tree(path, dst);
-}
-
-// FO_DELETE: to the trash with FOF_ALLOWUNDO, else for good. FO_COPY: into pTo, which is a
-// folder when it is one or the source has wildcards, else the new file's name; missing
-// folders are made, an existing file is replaced (the shell would ask; the answer is yes).
-// Returns 0 on success. No dialog is shown here, so nothing is ever aborted by the user.
+// FO_DELETE: to the trash with FOF_ALLOWUNDO, else for good. FO_COPY: pFrom to the file
+// pTo; missing folders are made, an existing file is replaced (the shell would ask; the
+// answer is yes). Returns 0 on success. No dialog is shown here, so nothing is ever aborted
+// by the user.
 int SHFileOperation(SHFILEOPSTRUCT *op)
 {
     char from[PATH_MAX], to[PATH_MAX];
@@ -494,30 +472,17 @@ int SHFileOperation(SHFILEOPSTRUCT *op)
     case FO_DELETE:
         return for_each_match(from, delete_one, &op->fFlags);
     case FO_COPY: {
-        struct stat st;
-        struct copy_ctx c;
         if (!op->pTo || !*op->pTo)
             return ERROR_FILE_NOT_FOUND;
         to_unix(to, sizeof to, op->pTo);
-        size_t n = strlen(to);
-        while (n > 1 && to[n - 1] == '/')
-            to[--n] = '\0';
-        const char *slash = strrchr(from, '/');
-        c.to = to;
-        c.to_is_dir = (stat(to, &st) == 0 && S_ISDIR(st.st_mode)) ||
-                      strpbrk(slash ? slash + 1 : from, "*?") != NULL;
-        if (c.to_is_dir) {
-            make_dirs(to, 0755);
-        } else {
-            char parent[PATH_MAX];
-            snprintf(parent, sizeof parent, "%s", to);
-            char *p = strrchr(parent, '/');
-            if (p && p != parent) {
-                *p = '\0';
-                make_dirs(parent, 0755);
-            }
+        char parent[PATH_MAX];
+        snprintf(parent, sizeof parent, "%s", to);
+        char *p = strrchr(parent, '/');
+        if (p && p != parent) {
+            *p = '\0';
+            make_dirs(parent, 0755);
         }
-        return for_each_match(from, copy_one, &c);
+        return win_error(copy_tree(from, to));
     }
     default:
         return ERROR_INVALID_FUNCTION;
@@ -598,14 +563,6 @@ HANDLE GlobalFree(HANDLE hMem)
 {
     free(hMem);
     return NULL;
-}
-
-void OutputDebugString(const char *lpOutputString)
-{
-    if (lpOutputString) {
-        fputs(lpOutputString, stderr);
-        fflush(stderr);
-    }
 }
 
 // ---------------------------------------------------------------- comctl32
