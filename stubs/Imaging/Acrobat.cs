@@ -214,7 +214,6 @@ namespace Acrobat
                     using (Graphics graphics = Graphics.FromImage(page))
                         graphics.DrawImage(loaded, 0, 0, loaded.Width, loaded.Height);
                 }
-                MonoClipboard.CarryBitmaps();
                 Clipboard.SetDataObject(new DataObject(DataFormats.Bitmap, page), true);
                 return true;
             }

@@ -110,7 +110,7 @@ namespace Fireball.Drawing
             try
             {
                 int type = FreeImage_GetImageType(m_dib);
-                bool alpha = (type == FIT_BITMAP && FreeImage_GetBPP(m_dib) == 32) || type == FIT_RGBA16;
+                bool alpha = (type == FIT_BITMAP && m_bpp == 32) || type == FIT_RGBA16;
                 converted = Convert(m_dib, alpha);
                 if (converted == IntPtr.Zero)
                 {

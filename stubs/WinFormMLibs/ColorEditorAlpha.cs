@@ -88,16 +88,12 @@ namespace SpecImage.cColorEditor
             }
         }
 
-        /// <summary>When true the control keeps the size that fits its editor; otherwise the editor fills any size.</summary>
+        /// <summary>Only stored: the editor fills any size (the project sets it to false).</summary>
         [DefaultValue(false)]
         public bool FixedSize
         {
             get { return m_FixedSize; }
-            set
-            {
-                m_FixedSize = value;
-                if (m_FixedSize) Size = FixedEditorSize();
-            }
+            set { m_FixedSize = value; }
         }
 
         /// <summary>Tool tip of the colour swatch.</summary>
@@ -116,29 +112,12 @@ namespace SpecImage.cColorEditor
         public void ShowEditor()
         {
             m_Layout.Visible = true;
-            if (m_FixedSize) Size = FixedEditorSize();
             m_Channels[0].Select();
-        }
-
-        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
-        {
-            if (m_FixedSize)
-            {
-                Size fixedSize = FixedEditorSize();
-                width = fixedSize.Width;
-                height = fixedSize.Height;
-            }
-            base.SetBoundsCore(x, y, width, height, specified);
         }
 
         protected virtual void OnColorChanged(EventArgs e)
         {
             if (ColorChanged != null) ColorChanged(this, e);
-        }
-
-        private Size FixedEditorSize()
-        {
-            return new Size(140, 4 * 28 + 40);
         }
 
         private void UpdateChannels()
@@ -159,9 +138,7 @@ namespace SpecImage.cColorEditor
 
         private void ChangeColor(Color color)
         {
-            m_Color = color;
-            UpdateChannels();
-            m_Swatch.Invalidate();
+            Color = color;
             OnColorChanged(EventArgs.Empty);
         }
 

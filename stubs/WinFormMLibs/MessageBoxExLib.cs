@@ -7,24 +7,18 @@ using System.Windows.Forms;
 
 namespace Utils.MessageBoxExLib
 {
-    /// <summary>Keeps the message boxes by name.</summary>
+    /// <summary>Hands out the message boxes; the name is not kept.</summary>
     public static class MessageBoxExManager
     {
-        private static readonly Hashtable m_Boxes = new Hashtable();
-
-        /// <summary>Creates a message box and keeps it under the given name, replacing an older one.</summary>
+        /// <summary>Creates a message box.</summary>
         public static MessageBoxEx CreateMessageBox(string name)
         {
-            DeleteMessageBox(name);
-            MessageBoxEx box = new MessageBoxEx();
-            m_Boxes[name] = box;
-            return box;
+            return new MessageBoxEx();
         }
 
-        /// <summary>Forgets the message box of the given name.</summary>
+        /// <summary>Does nothing: no message box is kept.</summary>
         public static void DeleteMessageBox(string name)
         {
-            if (name != null) m_Boxes.Remove(name);
         }
     }
 

@@ -69,41 +69,22 @@ namespace TwainLib
         /// <summary>The user picks the source among the stand-in's sources (there is one).</summary>
         public void Select()
         {
-            using (Form dialog = new Form())
+            Label label = new Label();
+            label.Text = "Sources:";
+            label.AutoSize = true;
+            label.Location = new Point(10, 10);
+            ListBox sources = new ListBox();
+            sources.Items.Add(SourceName);
+            sources.SelectedIndex = 0;
+            sources.SetBounds(10, 30, 340, 60);
+            Label page = new Label();
+            string path = PageSetting();
+            page.Text = "Page: " + (path ?? "(none: " + PageVariable + " is not set)");
+            page.AutoEllipsis = true;
+            page.SetBounds(10, 95, 340, 30);
+            using (Form dialog = OkCancelDialog("Select Source", 170, "Select", 132, label, sources, page))
             {
-                dialog.Text = "Select Source";
-                dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
-                dialog.MinimizeBox = false;
-                dialog.MaximizeBox = false;
-                dialog.ShowInTaskbar = false;
-                dialog.StartPosition = FormStartPosition.CenterParent;
-                dialog.ClientSize = new Size(360, 170);
-
-                Label label = new Label();
-                label.Text = "Sources:";
-                label.AutoSize = true;
-                label.Location = new Point(10, 10);
-                ListBox sources = new ListBox();
-                sources.Items.Add(SourceName);
-                sources.SelectedIndex = 0;
-                sources.SetBounds(10, 30, 340, 60);
-                Label page = new Label();
-                string path = PageSetting();
-                page.Text = "Page: " + (path ?? "(none: " + PageVariable + " is not set)");
-                page.AutoEllipsis = true;
-                page.SetBounds(10, 95, 340, 30);
-                Button ok = new Button();
-                ok.Text = "Select";
-                ok.DialogResult = DialogResult.OK;
-                ok.SetBounds(190, 132, 75, 26);
-                Button cancel = new Button();
-                cancel.Text = "Cancel";
-                cancel.DialogResult = DialogResult.Cancel;
-                cancel.SetBounds(275, 132, 75, 26);
                 sources.DoubleClick += delegate { dialog.DialogResult = DialogResult.OK; };
-                dialog.Controls.AddRange(new Control[] { label, sources, page, ok, cancel });
-                dialog.AcceptButton = ok;
-                dialog.CancelButton = cancel;
                 // the one source is the current source whatever the answer
                 dialog.ShowDialog(m_Form);
             }
@@ -129,7 +110,7 @@ namespace TwainLib
                 return false;
             }
             m_PagePath = path;
-            if (m_Resolution <= 0) m_Resolution = PageResolution();
+            if (m_Resolution <= 0) m_Resolution = WholeDpi(m_Page.HorizontalResolution);
             return true;
         }
 
@@ -142,7 +123,6 @@ namespace TwainLib
         {
             bAuto = false;
             if (m_Page == null) return false;
-            if (m_Resolution <= 0) m_Resolution = PageResolution();
             if (!showOptions) return true;
             if (!ShowSettings())
             {
@@ -236,57 +216,70 @@ namespace TwainLib
             return string.IsNullOrEmpty(path) ? null : path;
         }
 
-        private float PageResolution()
+        /// <summary>
+        /// A page's resolution in whole dpi, as the scan's counts (a PNG's 5906 dots per metre are 150 dpi);
+        /// 96 when the page has none.
+        /// </summary>
+        private static float WholeDpi(float dpi)
         {
-            float dpi = m_Page != null ? m_Page.HorizontalResolution : 0;
             return dpi > 0 ? (float)Math.Round(dpi) : 96F;
+        }
+
+        /// <summary>
+        /// A fixed dialog (360 wide) with the given controls, then an accept button of the given text and
+        /// a Cancel button, side by side at the bottom right.
+        /// </summary>
+        private static Form OkCancelDialog(string text, int clientHeight, string okText, int buttonTop, params Control[] controls)
+        {
+            Form dialog = new Form();
+            dialog.Text = text;
+            dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+            dialog.MinimizeBox = false;
+            dialog.MaximizeBox = false;
+            dialog.ShowInTaskbar = false;
+            dialog.StartPosition = FormStartPosition.CenterParent;
+            dialog.ClientSize = new Size(360, clientHeight);
+
+            Button ok = new Button();
+            ok.Text = okText;
+            ok.DialogResult = DialogResult.OK;
+            ok.SetBounds(190, buttonTop, 75, 26);
+            Button cancel = new Button();
+            cancel.Text = "Cancel";
+            cancel.DialogResult = DialogResult.Cancel;
+            cancel.SetBounds(275, buttonTop, 75, 26);
+            dialog.Controls.AddRange(controls);
+            dialog.Controls.AddRange(new Control[] { ok, cancel });
+            dialog.AcceptButton = ok;
+            dialog.CancelButton = cancel;
+            return dialog;
         }
 
         /// <summary>The scanner's settings dialog; true when confirmed.</summary>
         private bool ShowSettings()
         {
-            using (Form dialog = new Form())
+            Label page = new Label();
+            page.Text = "Page: " + m_PagePath;
+            page.AutoEllipsis = true;
+            page.SetBounds(10, 10, 340, 20);
+            Label resolutionLabel = new Label();
+            resolutionLabel.Text = "Resolution (dpi):";
+            resolutionLabel.SetBounds(10, 42, 120, 20);
+            NumericUpDown resolution = new NumericUpDown();
+            resolution.Minimum = 10;
+            resolution.Maximum = 2400;
+            resolution.Value = Math.Max(resolution.Minimum, Math.Min(resolution.Maximum, (decimal)m_Resolution));
+            resolution.SetBounds(140, 40, 100, 22);
+            Label modeLabel = new Label();
+            modeLabel.Text = "Mode:";
+            modeLabel.SetBounds(10, 77, 120, 20);
+            ComboBox mode = new ComboBox();
+            mode.DropDownStyle = ComboBoxStyle.DropDownList;
+            mode.Items.AddRange(new object[] { "Colour", "Greyscale", "Black and white" });
+            mode.SelectedIndex = (int)m_Mode;
+            mode.SetBounds(140, 74, 150, 22);
+            using (Form dialog = OkCancelDialog(SourceName, 150, "Scan", 114, page, resolutionLabel, resolution, modeLabel, mode))
             {
-                dialog.Text = SourceName;
-                dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
-                dialog.MinimizeBox = false;
-                dialog.MaximizeBox = false;
-                dialog.ShowInTaskbar = false;
-                dialog.StartPosition = FormStartPosition.CenterParent;
-                dialog.ClientSize = new Size(360, 150);
-
-                Label page = new Label();
-                page.Text = "Page: " + m_PagePath;
-                page.AutoEllipsis = true;
-                page.SetBounds(10, 10, 340, 20);
-                Label resolutionLabel = new Label();
-                resolutionLabel.Text = "Resolution (dpi):";
-                resolutionLabel.SetBounds(10, 42, 120, 20);
-                NumericUpDown resolution = new NumericUpDown();
-                resolution.Minimum = 10;
-                resolution.Maximum = 2400;
-                resolution.Value = Math.Max(resolution.Minimum, Math.Min(resolution.Maximum, (decimal)m_Resolution));
-                resolution.SetBounds(140, 40, 100, 22);
-                Label modeLabel = new Label();
-                modeLabel.Text = "Mode:";
-                modeLabel.SetBounds(10, 77, 120, 20);
-                ComboBox mode = new ComboBox();
-                mode.DropDownStyle = ComboBoxStyle.DropDownList;
-                mode.Items.AddRange(new object[] { "Colour", "Greyscale", "Black and white" });
-                mode.SelectedIndex = (int)m_Mode;
-                mode.SetBounds(140, 74, 150, 22);
-                Button ok = new Button();
-                ok.Text = "Scan";
-                ok.DialogResult = DialogResult.OK;
-                ok.SetBounds(190, 114, 75, 26);
-                Button cancel = new Button();
-                cancel.Text = "Cancel";
-                cancel.DialogResult = DialogResult.Cancel;
-                cancel.SetBounds(275, 114, 75, 26);
-                dialog.Controls.AddRange(new Control[] { page, resolutionLabel, resolution, modeLabel, mode, ok, cancel });
-                dialog.AcceptButton = ok;
-                dialog.CancelButton = cancel;
-
                 if (dialog.ShowDialog(m_Form) != DialogResult.OK) return false;
                 m_Resolution = (float)resolution.Value;
                 m_Mode = (ScanMode)mode.SelectedIndex;
@@ -297,9 +290,8 @@ namespace TwainLib
         /// <summary>The current frame of the page, scanned at m_Resolution in m_Mode, as a packed DIB.</summary>
         private IntPtr ScanPage()
         {
-            // the page's resolution counts in whole dpi, as the scan's does (a PNG's 5906 dots per metre are 150 dpi)
-            float pageDpiX = m_Page.HorizontalResolution > 0 ? (float)Math.Round(m_Page.HorizontalResolution) : 96F;
-            float pageDpiY = m_Page.VerticalResolution > 0 ? (float)Math.Round(m_Page.VerticalResolution) : 96F;
+            float pageDpiX = WholeDpi(m_Page.HorizontalResolution);
+            float pageDpiY = WholeDpi(m_Page.VerticalResolution);
             int width = Math.Max(1, (int)Math.Round(m_Page.Width * m_Resolution / pageDpiX));
             int height = Math.Max(1, (int)Math.Round(m_Page.Height * m_Resolution / pageDpiY));
 
