@@ -3249,8 +3249,6 @@ namespace WinFormM
                     }
                     MdiChild1_Activated(this, null);
                     this.Invalidate(true);
-                    // Mono does not pass the form's invalidation on to the picture panel.
-                    this.MdiChild1Panel2.Invalidate();
                 }
                 else
                 {
@@ -3267,6 +3265,18 @@ namespace WinFormM
         }
         
         private bool m_bDscContentsChanged = false;
+
+        /// <summary>
+        /// Mono's Invalidate(true) reaches only the form's direct children, not the picture panel
+        /// inside the split container, so the panel is invalidated with the form.
+        /// </summary>
+        protected override void OnInvalidated(InvalidateEventArgs e)
+        {
+            base.OnInvalidated(e);
+            if (this.MdiChild1Panel2 != null)
+                this.MdiChild1Panel2.Invalidate();
+        }
+
         /// <summary>
         /// Only toggles the XML save commands. The description tree keeps no undo history here.
         /// </summary>

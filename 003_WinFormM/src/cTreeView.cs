@@ -4069,9 +4069,6 @@ namespace WinFormM
             set
             {
                 m_cMdiChild1.DscContentsChanged = value;
-                // Mono's Invalidate(true) reaches only direct children, not the drawing panel
-                // inside the split container, so the overlay is repainted here.
-                m_cMdiChild1.MdiChild1Panel2.Invalidate();
             }
         }
 
