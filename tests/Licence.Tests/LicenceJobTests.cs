@@ -40,6 +40,14 @@ namespace Licence.Tests
             }
         }
 
+        /// <summary>The "data" job, run once for both tests that read its output.</summary>
+        private static readonly Lazy<Tuple<string, int>> s_data = new Lazy<Tuple<string, int>>(() =>
+        {
+            int exitCode;
+            string output = Run("data", out exitCode);
+            return Tuple.Create(output, exitCode);
+        });
+
         [Fact]
         public void Start_WithoutLicence_ShowsTheDialogAndCancelEndsTheProgram()
         {
@@ -70,8 +78,8 @@ namespace Licence.Tests
         [Fact]
         public void DataPage_ShowsTheStoredLicence_WhichTheCheckRefuses()
         {
-            int exitCode;
-            string output = Run("data", out exitCode);
+            string output = s_data.Value.Item1;
+            int exitCode = s_data.Value.Item2;
 
             Assert.Contains("LICENSEE Refused Licensee", output);
             Assert.Contains("FUNCTIONS WinAuthM, WinFormM", output);
@@ -82,8 +90,7 @@ namespace Licence.Tests
         [Fact]
         public void FunctionsPage_ListsEachLicensedFunctionWithExpiryDateAndCount()
         {
-            int exitCode;
-            string output = Run("data", out exitCode);
+            string output = s_data.Value.Item1;
 
             Assert.Contains("ROW WinAuthM 2030-12-31 5", output);
             Assert.Contains("ROW WinFormM 2029-06-15 -", output);

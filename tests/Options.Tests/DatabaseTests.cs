@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
 using Opt = global::Options.Options;
 using static Options.Tests.ThroughThePages;
@@ -33,7 +32,7 @@ namespace Options.Tests
             {
                 m_bTemplateDirMade = !Directory.Exists(Path.GetDirectoryName(m_strTemplate));
                 Directory.CreateDirectory(Path.GetDirectoryName(m_strTemplate));
-                File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(typeof(DatabaseTests).Assembly.CodeBase).LocalPath), "Data", "OptionsDatabase.mdb"), m_strTemplate);
+                File.Copy(TemplateDatabase(), m_strTemplate);
                 m_bTemplateCopied = true;
             }
         }
@@ -56,13 +55,8 @@ namespace Options.Tests
         /// <summary>Saves the database choice as the pages do and builds the options with their dialog.</summary>
         private static Opt OpenOptions(int nId, string strName, string strFile)
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
-            {
-                key.SetValue("DatabaseId", nId, RegistryValueKind.DWord);
-                key.SetValue("DatabaseName", strName, RegistryValueKind.String);
-                key.SetValue("DatabaseFile", strFile, RegistryValueKind.String);
-            }
-            return new Opt(new ToolStripMenuItem(), (sender, strMessage, bError, bNonRemovable) => { });
+            SaveDatabase(nId, strName, strFile);
+            return NewOptions(new ToolStripMenuItem());
         }
 
         private static string[] Messages(Control page)

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
 using Opt = global::Options.Options;
 using static Options.Tests.ThroughThePages;
@@ -36,20 +35,10 @@ namespace Options.Tests
             return new Opt(new ToolStripMenuItem(), (sender, strMessage, bError, bNonRemovable) => m_messages.Add(Tuple.Create(strMessage, bError)));
         }
 
-        /// <summary>Trace level Off and the trace folder saved as the Trace page saves them.</summary>
-        private void SaveTraceFolder(string strDir)
-        {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
-            {
-                key.SetValue("TraceLevel", 0, RegistryValueKind.DWord);
-                key.SetValue("TracePath", strDir, RegistryValueKind.String);
-            }
-        }
-
         [Fact]
         public void TraceDeleteFiles_RemovesOnlyThisProgramsTraceFiles()
         {
-            SaveTraceFolder(m_strDir);
+            SaveTrace(0, m_strDir);   // Off
             Opt o = OpenOptions();
             string[] traces = { o.ProgramName + "_Trace_20260101_120000_0001.txt", o.ProgramName + "_Trace_20260102_080000_00A3.txt" };
             string[] others = { "Other_Trace_20260101_120000_0001.txt", o.ProgramName + "_Trace_notes.log" };
@@ -65,7 +54,7 @@ namespace Options.Tests
         [Fact]
         public void TraceDeleteFiles_TraceFolderGone_ReportsError()
         {
-            SaveTraceFolder(Path.Combine(m_strDir, "gone"));
+            SaveTrace(0, Path.Combine(m_strDir, "gone"));   // Off
             Opt o = OpenOptions();
 
             Click(Page(o, "m_OptionsTrace"), "btnDeleteFiles");
@@ -76,8 +65,7 @@ namespace Options.Tests
         [Fact]
         public void MusicPage_NoSavedFolder_UsesTheUsersMusicFolder()
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
-                key.DeleteValue("MusicPath", false);
+            DeleteValues("MusicPath");
 
             OpenOptions();
 

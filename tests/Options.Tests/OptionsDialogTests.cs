@@ -64,7 +64,7 @@ namespace Options.Tests
             return (T)parent.Controls.Find(strName, true).Single();
         }
 
-        /// <summary>Raises a control event the way a user's action does (OnClick, OnScroll, ...).</summary>
+        /// <summary>Raises a control event the way a user's action does (OnScroll, OnSelectionChangeCommitted, ...).</summary>
         private static void Raise(Control c, string strOnEvent)
         {
             c.GetType().GetMethod(strOnEvent, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null)
@@ -114,11 +114,6 @@ namespace Options.Tests
             if (error != null)
                 throw new Exception("step " + nDone + " failed", error);
             return nShown;
-        }
-
-        private static Opt NewOptions(ToolStripMenuItem menu)
-        {
-            return new Opt(menu, (sender, strMessage, bError, bNonRemovable) => { });
         }
 
         [Fact]
@@ -174,7 +169,7 @@ namespace Options.Tests
                     TrackBar tb = Find<TrackBar>(page, "tbThumbnailSize");
                     tb.Value = 7;
                     Raise(tb, "OnScroll");
-                    Raise(Find<CheckBox>(page, "cbIncludeSubfolder"), "OnClick");
+                    Click(page, "cbIncludeSubfolder");
                     Press(dlg, "btnApply");
                 },
                 dlg => {
@@ -204,7 +199,7 @@ namespace Options.Tests
                 TrackBar tb = Find<TrackBar>(Page(o, "m_OptionsThumbs"), "tbThumbnailSize");
                 tb.Value = 4;
                 Raise(tb, "OnScroll");
-                Raise(Find<CheckBox>(Page(o, "m_OptionsAssign"), "cbShellFileTypes"), "OnClick");
+                Click(Page(o, "m_OptionsAssign"), "cbShellFileTypes");
                 Press(dlg, "btnCancel");
             });
 
@@ -235,7 +230,7 @@ namespace Options.Tests
             Opt o = NewOptions(menu);
 
             Show(o, menu, dlg => {
-                Raise(Find<CheckBox>(Page(o, "m_OptionsAssign"), "cbShellFileTypes"), "OnClick");
+                Click(Page(o, "m_OptionsAssign"), "cbShellFileTypes");
                 Press(dlg, "btnOkay");
             });
 
@@ -248,10 +243,7 @@ namespace Options.Tests
         [Fact]
         public void Trace_LevelOffOk_StopsWritingToTheFile()
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath())) {
-                key.SetValue("TraceLevel", 4, RegistryValueKind.DWord);
-                key.SetValue("TracePath", m_strDir, RegistryValueKind.String);
-            }
+            SaveTrace(4, m_strDir);
             ToolStripMenuItem menu = new ToolStripMenuItem();
             Opt o = NewOptions(menu);   // level 4 from the registry: the trace file is opened
 
@@ -276,11 +268,8 @@ namespace Options.Tests
         public void Cancel_ClosesTheCddbConnection()
         {
             string strFile = Path.Combine(m_strDir, "cddb.mdb");
-            File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Opt).Assembly.CodeBase).LocalPath), "Data", "OptionsDatabase.mdb"), strFile);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath())) {
-                key.SetValue("DatabaseId", 0, RegistryValueKind.DWord);
-                key.SetValue("DatabaseFile", strFile, RegistryValueKind.String);
-            }
+            File.Copy(TemplateDatabase(), strFile);
+            SaveDatabase(0, null, strFile);
             ToolStripMenuItem menu = new ToolStripMenuItem();
             Opt o = NewOptions(menu);
             string s;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -21,6 +22,40 @@ namespace Options.Tests
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
                 foreach (string strName in names)
                     key.DeleteValue(strName, false);
+        }
+
+        /// <summary>The options as a host builds them, with a message handler that does nothing.</summary>
+        internal static Opt NewOptions(ToolStripMenuItem menu)
+        {
+            return new Opt(menu, (sender, strMessage, bError, bNonRemovable) => { });
+        }
+
+        /// <summary>The trace level and folder saved as the Trace page saves them.</summary>
+        internal static void SaveTrace(int nLevel, string strDir)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
+            {
+                key.SetValue("TraceLevel", nLevel, RegistryValueKind.DWord);
+                key.SetValue("TracePath", strDir, RegistryValueKind.String);
+            }
+        }
+
+        /// <summary>The database choice saved as the database pages save it; a null name is not written.</summary>
+        internal static void SaveDatabase(int nId, string strName, string strFile)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryPath()))
+            {
+                key.SetValue("DatabaseId", nId, RegistryValueKind.DWord);
+                if (strName != null)
+                    key.SetValue("DatabaseName", strName, RegistryValueKind.String);
+                key.SetValue("DatabaseFile", strFile, RegistryValueKind.String);
+            }
+        }
+
+        /// <summary>The empty database that the build puts in Data beside Options.dll.</summary>
+        internal static string TemplateDatabase()
+        {
+            return Path.Combine(Path.GetDirectoryName(new Uri(typeof(Opt).Assembly.CodeBase).LocalPath), "Data", "OptionsDatabase.mdb");
         }
 
         internal static T Field<T>(object o, string strName)

@@ -47,6 +47,8 @@ namespace WinFormM.Tests
         /// <summary>The main window as Main builds it, with the Load handler (licence check) removed.</summary>
         internal static MdiParent NewMainWindow(params string[] args)
         {
+            // as Program.Main does first (it may be called more than once)
+            Acrobat.MonoClipboard.CarryBitmaps();
             MdiParent main = new MdiParent(args);
             EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", Any).GetValue(main, null);
             FieldInfo load = typeof(Form).GetField("LoadEvent", BindingFlags.Static | BindingFlags.NonPublic)
@@ -63,12 +65,13 @@ namespace WinFormM.Tests
                 main.getRegistryKey + @"\Recent File List", true, 16));
         }
 
-        /// <summary>Disposes the main window's child windows, then the main window.</summary>
+        /// <summary>Disposes the main window's child windows, then the main window, and deletes its recent files.</summary>
         internal static void Close(MdiParent main)
         {
             foreach (Form child in main.MdiChildren)
                 child.Dispose();
             main.Dispose();
+            Registry.CurrentUser.DeleteSubKeyTree(main.getRegistryKey + @"\Recent File List", false);
         }
 
         internal static void DeleteValues(string strKey, params string[] names)

@@ -25,7 +25,6 @@ namespace WinFormM.Tests
         public EditTests()
         {
             English();
-            Acrobat.MonoClipboard.CarryBitmaps();
             m_main = NewMainWindow();
             RecentFiles(m_main);
             m_main.Show();
@@ -48,7 +47,6 @@ namespace WinFormM.Tests
         public void Dispose()
         {
             Close(m_main);
-            Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
             Directory.Delete(m_dir, true);
         }
 
@@ -235,8 +233,9 @@ namespace WinFormM.Tests
             Click("tsbtnUndo");
             Dialog("tsbtnHSLFiltering", 30);
             // hues from 30 on are kept, red (0) becomes black
-            Assert.Equal("0,0,0", Rgb(Saved(), 10, 10));
-            Assert.Equal("0,255,0", Rgb(Saved(), 150, 10));
+            Bitmap saved = Saved();
+            Assert.Equal("0,0,0", Rgb(saved, 10, 10));
+            Assert.Equal("0,255,0", Rgb(saved, 150, 10));
             Click("tsbtnUndo");
             Assert.Equal("128,64,32", Rgb(Picture, 150, 100));
         }

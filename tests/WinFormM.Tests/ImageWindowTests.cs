@@ -25,14 +25,11 @@ namespace WinFormM.Tests
         public ImageWindowTests()
         {
             English();
-            // as Program.Main does
-            Acrobat.MonoClipboard.CarryBitmaps();
         }
 
         public void Dispose()
         {
             Close(m_main);
-            Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
             DeleteValues(m_main.getRegistryKey, "ViewZoom");
             Directory.Delete(m_dir, true);
         }

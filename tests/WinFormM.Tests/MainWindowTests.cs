@@ -165,16 +165,13 @@ namespace WinFormM.Tests
         }
 
         [Theory]
-        [InlineData("menuInfo_Click", "cAbout")]
-        [InlineData("menuDisclainer_Click", "cDisclaimer")]
-        public void InfoAndDisclaimer_ShowTheirDialog(string strHandler, string strDialog)
+        [InlineData("menuInfo_Click", "cAbout", "Version 1.0.0.0")]
+        [InlineData("menuDisclainer_Click", "cDisclaimer", "without warranty")]
+        public void InfoAndDisclaimer_ShowTheirDialog(string strHandler, string strDialog, string strText)
         {
             string seen = WithDialog(() => Click(strHandler), f => f.GetType().Name + ":" + string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text)));
             Assert.StartsWith(strDialog + ":", seen);
-            if (strDialog == "cAbout")
-                Assert.Contains("Version 1.0.0.0", seen);
-            else
-                Assert.Contains("without warranty", seen);
+            Assert.Contains(strText, seen);
         }
 
         [Fact]

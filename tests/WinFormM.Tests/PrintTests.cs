@@ -38,7 +38,6 @@ namespace WinFormM.Tests
         public void Dispose()
         {
             Close(m_main);
-            Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
             DeleteValues(m_main.getRegistryKey, s_values);
             Directory.Delete(m_dir, true);
         }

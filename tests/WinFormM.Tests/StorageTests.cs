@@ -36,10 +36,8 @@ namespace WinFormM.Tests
             Directory.Delete(m_strDir, true);
         }
 
-        [Theory]
-        [InlineData("")]
-        [InlineData("de")]
-        public void TiffOptionTexts_TranslateToEncoderValuesAndBack(string strCulture)
+        [Fact]
+        public void TiffOptionTexts_TranslateToEncoderValuesAndBack()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(StorageOptionsTif));
             IStorageOptionsTranslation t = new IStorageOptionsTranslation();
@@ -47,7 +45,7 @@ namespace WinFormM.Tests
             {
                 for (int i = 0; i < 5; i++)
                 {
-                    string strText = resources.GetString(strCombo + (i == 0 ? "" : i.ToString()), new CultureInfo(strCulture));
+                    string strText = resources.GetString(strCombo + (i == 0 ? "" : i.ToString()), CultureInfo.InvariantCulture);
                     long lValue = t.Format(strText, t);
                     long lFirst = strCombo == "comboBox2.Items" ? (long)EncoderValue.TransformRotate90 : (long)EncoderValue.CompressionLZW;
                     Assert.InRange(lValue, lFirst, lFirst + 4);

@@ -24,8 +24,6 @@ namespace WinFormM.Tests
         public XmlDescriptionTests()
         {
             English();
-            // as Program.Main does
-            Acrobat.MonoClipboard.CarryBitmaps();
             m_image = Picture(Path.Combine(m_dir, "pic.png"), 200, 100, Color.White, System.Drawing.Imaging.ImageFormat.Png, 100);
             m_main = NewMainWindow();
             // as MdiParent_Initialise does
@@ -37,7 +35,6 @@ namespace WinFormM.Tests
         public void Dispose()
         {
             Close(m_main);
-            Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\Recent File List", false);
             DeleteValues(m_main.getRegistryKey, "WindowPositionColorDialogLeft", "WindowPositionColorDialogTop");
             Directory.Delete(m_dir, true);
         }
