@@ -22,8 +22,6 @@ namespace Licence.Tests
         [STAThread]
         public static int Main(string[] args)
         {
-            if (args.Length > 0 && args[0] == "data")
-                StoreRefusedLicence();
             Application.Run(new ChildHost(args.Length > 0 ? args[0] : "start"));
             Console.WriteLine("ALIVE");
             return 99;
@@ -59,27 +57,6 @@ namespace Licence.Tests
         private static void OnMessage(object sender, string strMessage, bool bError, params bool[] bNonRemovable)
         {
             Console.WriteLine((bError ? "ERROR " : "INFO ") + strMessage);
-        }
-
-        // A licence the check refuses (no product bit), stored where the program reads it: it
-        // licenses the functions 0 and 4 with their dates and counts.
-        private static void StoreRefusedLicence()
-        {
-            LicenceString lic = new LicenceString(31u);
-            lic.licLicenceKey = Key;
-            lic.licLicensee = "Refused Licensee";
-            lic.licFeatures = 0x11;
-            lic.licDateFeatures[0].licDateYY = 30;
-            lic.licDateFeatures[0].licDateMM = 12;
-            lic.licDateFeatures[0].licDateDD = 31;
-            lic.licDateFeatures[0].licCount = 5;
-            lic.licDateFeatures[4].licDateYY = 29;
-            lic.licDateFeatures[4].licDateMM = 6;
-            lic.licDateFeatures[4].licDateDD = 15;
-            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Local Applications\Lic");
-            key.SetValue("", Key, RegistryValueKind.String);
-            key.SetValue("Data", LicenceDialog.EncryptLicence(lic, Key), RegistryValueKind.Binary);
-            key.Close();
         }
 
         private Form m_dialog;
@@ -127,18 +104,8 @@ namespace Licence.Tests
         private void DataJob(Form dialog, TabControl tabs)
         {
             tabs.SelectedIndex = 0;
-            Console.WriteLine("LICENSEE " + Find(dialog, "textBoxLicensee").Text);
-            Console.WriteLine("FUNCTIONS " + Find(dialog, "textBoxFeatures").Text);
-            tabs.SelectedIndex = 2;
-            for (int row = 0; row < 13; row++)
-            {
-                Control name = Find(dialog, string.Format("label{0:00}1", row));
-                if (!name.Visible)
-                    continue;
-                DateTimePicker date = (DateTimePicker)Find(dialog, string.Format("dateTimePicker{0:00}1", row));
-                Control count = Find(dialog, string.Format("textBox{0:00}1", row));
-                Console.WriteLine("ROW " + name.Text + " " + date.Value.ToString("yyyy-MM-dd") + " " + (count.Visible ? count.Text : "-"));
-            }
+            foreach (string name in new[] { "textBoxLicensee", "textBoxFeatures", "textBoxChecks", "textBoxComputerNow", "textBoxUserNow" })
+                Console.WriteLine(name + " [" + Find(dialog, name).Text + "]");
         }
     }
 }

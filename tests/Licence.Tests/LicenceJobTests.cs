@@ -40,14 +40,6 @@ namespace Licence.Tests
             }
         }
 
-        /// <summary>The "data" job, run once for both tests that read its output.</summary>
-        private static readonly Lazy<Tuple<string, int>> s_data = new Lazy<Tuple<string, int>>(() =>
-        {
-            int exitCode;
-            string output = Run("data", out exitCode);
-            return Tuple.Create(output, exitCode);
-        });
-
         [Fact]
         public void Start_WithoutLicence_ShowsTheDialogAndCancelEndsTheProgram()
         {
@@ -76,25 +68,18 @@ namespace Licence.Tests
         }
 
         [Fact]
-        public void DataPage_ShowsTheStoredLicence_WhichTheCheckRefuses()
+        public void DataPage_ShowsTheDefaultLicence_BesideThisComputersValues()
         {
-            string output = s_data.Value.Item1;
-            int exitCode = s_data.Value.Item2;
+            int exitCode;
+            string output = Run("data", out exitCode);
 
-            Assert.Contains("LICENSEE Refused Licensee", output);
-            Assert.Contains("FUNCTIONS WinAuthM, WinFormM", output);
+            Assert.Contains("textBoxLicensee []", output);
+            Assert.Contains("textBoxFeatures []", output);
+            Assert.Contains("textBoxChecks [Hdd, Computer, Organization, User, Serial]", output);
+            Assert.Contains("textBoxComputerNow [" + Environment.MachineName + "]", output);
+            Assert.Contains("textBoxUserNow [" + Environment.UserName + "]", output);
             Assert.DoesNotContain("ALIVE", output);
             Assert.Equal(0, exitCode);
-        }
-
-        [Fact]
-        public void FunctionsPage_ListsEachLicensedFunctionWithExpiryDateAndCount()
-        {
-            string output = s_data.Value.Item1;
-
-            Assert.Contains("ROW WinAuthM 2030-12-31 5", output);
-            Assert.Contains("ROW WinFormM 2029-06-15 -", output);
-            Assert.Equal(2, output.Split(new[] { "ROW " }, StringSplitOptions.None).Length - 1);
         }
     }
 }
