@@ -18,7 +18,7 @@ using WinFormM.Properties;
 
 namespace WinFormM
 {
-    public class MdiChild1 : Form
+    public partial class MdiChild1 : Form
     {
         private IContainer components;
 
@@ -2238,6 +2238,11 @@ namespace WinFormM
                         tsudPage.NumericUpDownControl.Maximum = nPageCount;
                         tslblOf.Text = Resourcen.strOf + nPageCount.ToString();
                         CurrentBmp.SelectActiveFrame(FrameDimension.Page, nPageNumber);
+                        // The shown page alone, without the file's TIFF tags, which libgdiplus crashes on when
+                        // it writes them again (save, print); its copy keeps the TIFF format for the page spinner.
+                        Bitmap bmpPages = CurrentBmp;
+                        CurrentBmp = bmpPages.Clone(new Rectangle(Point.Empty, bmpPages.Size), bmpPages.PixelFormat);
+                        bmpPages.Dispose();
                         MdiChild1_Activated(this, null);
                     }
                 }
@@ -2726,9 +2731,8 @@ namespace WinFormM
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                // libgdiplus frees twice when it turns a drawn 24-bit picture in place, so a fresh copy is turned.
-                OldBmp = CurrentBmp;
-                CurrentBmp = (Bitmap)OldBmp.Clone();
+                OldBmp = (Bitmap)CurrentBmp.Clone();
+                ReleaseDrawingSurface(CurrentBmp);
                 CurrentBmp.RotateFlip(RotateFlipType.Rotate90FlipNone);
                 FunctionName = sender.ToString();
                 ImgContentsChanged = true;
@@ -2750,8 +2754,8 @@ namespace WinFormM
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                OldBmp = CurrentBmp;
-                CurrentBmp = (Bitmap)OldBmp.Clone();
+                OldBmp = (Bitmap)CurrentBmp.Clone();
+                ReleaseDrawingSurface(CurrentBmp);
                 CurrentBmp.RotateFlip(RotateFlipType.Rotate180FlipNone);
                 FunctionName = sender.ToString();
                 ImgContentsChanged = true;
@@ -2773,8 +2777,8 @@ namespace WinFormM
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                OldBmp = CurrentBmp;
-                CurrentBmp = (Bitmap)OldBmp.Clone();
+                OldBmp = (Bitmap)CurrentBmp.Clone();
+                ReleaseDrawingSurface(CurrentBmp);
                 CurrentBmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
                 FunctionName = sender.ToString();
                 ImgContentsChanged = true;

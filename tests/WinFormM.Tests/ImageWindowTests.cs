@@ -157,6 +157,24 @@ namespace WinFormM.Tests
         }
 
         [Fact]
+        public void Save_ATiffPageAfterATurn_WritesThatPageTurned()
+        {
+            string strFile = Tiff(new Size(20, 10), new Size(15, 12));
+            Start("-f", strFile);
+            Page(2);
+            Active.Refresh();
+            Get<ToolStripItem>(Active, "tsbtnRotateR90").PerformClick();
+            Click(Active, "menuBildSpeichern_Click");
+
+            Assert.EndsWith("pages.tif saved", Label("tslblMessage"));
+            using (Image saved = Image.FromFile(strFile))
+            {
+                Assert.Equal(ImageFormat.Tiff, saved.RawFormat);
+                Assert.Equal(new Size(12, 15), saved.Size);
+            }
+        }
+
+        [Fact]
         public void Open_PcxThroughFreeImage_PdfAPageAStep_AndAFileInNoKnownFormatIsRefused()
         {
             Start();

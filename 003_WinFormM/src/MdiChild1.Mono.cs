@@ -1,0 +1,18 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace WinFormM
+{
+    public partial class MdiChild1
+    {
+        /// <summary>
+        /// Once a 24-bit picture has been drawn, libgdiplus keeps a drawing surface on its pixels, and
+        /// turning the picture by 90, 180 or 270 degrees in place then frees those pixels twice.
+        /// Selecting the active frame again lets the surface go first.
+        /// </summary>
+        private static void ReleaseDrawingSurface(Bitmap bmp)
+        {
+            bmp.SelectActiveFrame(new FrameDimension(bmp.FrameDimensionsList[0]), 0);
+        }
+    }
+}
