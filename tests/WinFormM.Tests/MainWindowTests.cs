@@ -141,6 +141,7 @@ namespace WinFormM.Tests
             Assert.Equal("&Datei", menuDatei.Text);
             Assert.True(Field<ToolStripMenuItem>("menuGerman").Checked);
             Assert.Equal("de-DE", Registered("Language"));
+            Assert.Equal("Bild speichern", SaveImageTip());
 
             English();
             using (MdiParent next = NewMainWindow())
@@ -152,6 +153,14 @@ namespace WinFormM.Tests
             Click("mnuEnglish_Click");
             Assert.Equal("&File", menuDatei.Text);
             Assert.Equal("en-US", Registered("Language"));
+            Assert.Equal("Save image", SaveImageTip());
+        }
+
+        /// <summary>The "Save image" tool tip of a new image window.</summary>
+        private string SaveImageTip()
+        {
+            using (MdiChild1 image = (MdiChild1)Call("newMdiChild1"))
+                return Get<ToolStripButton>(image, "tsbtnBildSpeichern").ToolTipText;
         }
 
         [Fact]
