@@ -1350,7 +1350,7 @@ namespace WinFormM
         }
 
         /// <summary>
-        /// On resize, the zoom is recomputed to fit the client area. The saved value stays -1 or -2
+        /// On resize, the zoom is recomputed to fit the picture panel. The saved value stays -1 or -2
         /// when one of those modes is active, so the mode survives a restart.
         /// </summary>
         internal void MdiChild1_ClientSizeChanged(object sender, EventArgs e)
@@ -1358,11 +1358,11 @@ namespace WinFormM
             if(CurrentBmp != null)
             {
                 double dblZoomWidth, dblZoomHeight;
-                // Fit zoom is the smaller of the horizontal and vertical ratios. Example: client
+                // Fit zoom is the smaller of the horizontal and vertical ratios. Example: panel
                 // width 1000, border left 10, border width 20 and image width 1940 give 970 / 1940
                 // = 0.5.
-                dblZoomWidth = ((double)ClientSize.Width - (double)MdiChild1Panel2.PaintBorders.Left - (double)MdiChild1Panel2.PaintBorders.Width) / (double)CurrentBmp.Width;
-                dblZoomHeight = ((double)ClientSize.Height - (double)MdiChild1Panel2.PaintBorders.Top - (double)MdiChild1Panel2.PaintBorders.Height) / (double)CurrentBmp.Height;
+                dblZoomWidth = ((double)MdiChild1Panel2.ClientSize.Width - (double)MdiChild1Panel2.PaintBorders.Left - (double)MdiChild1Panel2.PaintBorders.Width) / (double)CurrentBmp.Width;
+                dblZoomHeight = ((double)MdiChild1Panel2.ClientSize.Height - (double)MdiChild1Panel2.PaintBorders.Top - (double)MdiChild1Panel2.PaintBorders.Height) / (double)CurrentBmp.Height;
                 Zoom = Math.Min(dblZoomWidth, dblZoomHeight);
                 if (tsbtnZoomOrg.Checked)
                 {
@@ -2591,8 +2591,8 @@ namespace WinFormM
                 this.tsbtnZoomIn.Enabled = true;
                 this.tsbtnZoomOut.Enabled = true;
                 double dblZoomWidth, dblZoomHeight;
-                dblZoomWidth = ((double)ClientSize.Width - (double)MdiChild1Panel2.PaintBorders.Left - (double)MdiChild1Panel2.PaintBorders.Width) / (double)CurrentBmp.Width;
-                dblZoomHeight = ((double)ClientSize.Height - (double)MdiChild1Panel2.PaintBorders.Top - (double)MdiChild1Panel2.PaintBorders.Height) / (double)CurrentBmp.Height;
+                dblZoomWidth = ((double)MdiChild1Panel2.ClientSize.Width - (double)MdiChild1Panel2.PaintBorders.Left - (double)MdiChild1Panel2.PaintBorders.Width) / (double)CurrentBmp.Width;
+                dblZoomHeight = ((double)MdiChild1Panel2.ClientSize.Height - (double)MdiChild1Panel2.PaintBorders.Top - (double)MdiChild1Panel2.PaintBorders.Height) / (double)CurrentBmp.Height;
                 Zoom = Math.Min(dblZoomWidth, dblZoomHeight);
                 this.SaveViewZoomToRegistry(-2);
                 FireMessage(this

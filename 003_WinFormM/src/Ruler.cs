@@ -134,6 +134,14 @@ namespace WinFormM
 			return step;
 		}
 
+		/// <summary>
+		/// The picture beside the rulers is drawn at a fixed offset (the panel's PaintBorders), so a
+		/// ruler keeps its designed place and thickness when the panel scales its controls to its font.
+		/// </summary>
+		protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+		{
+		}
+
 		protected override void OnParentChanged(EventArgs e)
 		{
 			base.OnParentChanged(e);

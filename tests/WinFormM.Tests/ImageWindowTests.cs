@@ -224,9 +224,12 @@ namespace WinFormM.Tests
             Application.DoEvents();
             double zoom = Get<double>(Active, "Zoom");
             Assert.Equal(Math.Round(zoom * 100) + "%", Label("tslblZoom"));
-            Assert.True(zoom > 1 && 320 * zoom <= Active.ClientSize.Width && 200 * zoom <= Active.ClientSize.Height, zoom.ToString());
-
+            // the whole picture in the picture panel, beside the description panel, and past the rulers
             Rectangle drawn = Get<Rectangle>(panel, "m_drawRect");
+            Assert.True(zoom > 1 && drawn.Right <= panel.ClientSize.Width && drawn.Bottom <= panel.ClientSize.Height, zoom + " " + drawn + " " + panel.ClientSize);
+            Assert.True(Math.Abs(drawn.Right + 3 - panel.ClientSize.Width) <= 1 || Math.Abs(drawn.Bottom + 3 - panel.ClientSize.Height) <= 1, drawn + " " + panel.ClientSize);
+            Assert.Equal(drawn.Location, new Point(Get<Ruler>(panel, "ruler2").Right + 1, Get<Ruler>(panel, "ruler1").Bottom + 1));
+
             Call(panel, "MdiChild1Panel2_MouseMove", panel, new MouseEventArgs(MouseButtons.None, 0, drawn.X + (int)Math.Ceiling(5.2 * zoom), drawn.Y + (int)Math.Ceiling(7.2 * zoom), 0));
             Assert.Equal("(5,7)", Label("tslblPosition"));
             Assert.Equal("R:10 G:20 B:30", Label("tslblColor"));
