@@ -1,10 +1,21 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Windows.Forms;
 
 namespace WinFormM
 {
     public partial class MdiChild1
     {
+        /// <summary>
+        /// When the main window closes, Windows asks only the child windows that are still open, as
+        /// Mono does not: it also asks those that "No for all" has closed meanwhile.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (IsHandleCreated)
+                base.OnFormClosing(e);
+        }
+
         /// <summary>
         /// Once a 24-bit picture has been drawn, libgdiplus keeps a drawing surface on its pixels, and
         /// turning the picture by 90, 180 or 270 degrees in place then frees those pixels twice.

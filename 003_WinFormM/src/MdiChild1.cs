@@ -1217,6 +1217,7 @@ namespace WinFormM
         {
             InitializeComponent();
             this.MdiParent = mdiParent;
+            WinFormM.MdiParent.KeepStandardPrintController(this, this.printDocument1);
             this.OnMessage += new MessageHandler(OnMessage);
             this.OnProgress += new ProgressBar(OnProgress);
             this.OnCursor += new WaitCursor(OnCursor);
@@ -3209,7 +3210,14 @@ namespace WinFormM
         internal Bitmap CurrentBmp
         {
             get { return this.m_CurBmp; }
-            set { this.m_CurBmp = value; }
+            set
+            {
+                // libgdiplus reads 0 dpi where a BMP, JPEG or TIFF file stores no resolution, GDI+ on
+                // Windows the screen's 96; the description's scale and fonts divide by it.
+                if (value != null && value.HorizontalResolution == 0)
+                    value.SetResolution(96, 96);
+                this.m_CurBmp = value;
+            }
         }
         protected Bitmap m_CurBmp;
 

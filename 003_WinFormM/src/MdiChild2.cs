@@ -721,6 +721,7 @@ namespace WinFormM
 			//
 			InitializeComponent();
 			this.MdiParent = mdiParent;
+			WinFormM.MdiParent.KeepStandardPrintController(this, this.printDocument1);
 			this.OnMessage += new MessageHandler(OnMessage);
 			this.OnProgress += new ProgressBar(OnProgress);
 			this.OnCursor += new WaitCursor(OnCursor);

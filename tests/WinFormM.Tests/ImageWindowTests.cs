@@ -278,6 +278,36 @@ namespace WinFormM.Tests
         }
 
         [Fact]
+        public void Exit_WithChangedWindows_NoForAllEndsWithoutSaving()
+        {
+            Start();
+            Clipboard.SetImage(new Bitmap(30, 20));
+            Click(m_main, "menuEinfügen_Click");
+            Click(m_main, "menuEinfügen_Click");
+            Assert.Equal(2, m_main.MdiChildren.Length);
+
+            string seen = Answering(() => Click(m_main, "menuBeenden_Click"), "No for all");
+            Assert.Single(seen.Split(new[] { "has been changed" }, StringSplitOptions.None).Skip(1));
+            Assert.True(m_main.IsDisposed);
+        }
+
+        [Fact]
+        public void Description_OverAPictureThatStoresNoResolution_IsDrawnWithoutAnError()
+        {
+            string strFile = Tiff(new Size(40, 30));
+            Start("-f", strFile);
+            string strDsc = Path.ChangeExtension(strFile, ".dsc");
+            File.WriteAllText(strDsc, "<?xml version=\"1.0\"?>\n<WinFormM xRes=\"96\" yRes=\"96\"><Default><Font><Name>Arial</Name><Size>10</Size></Font></Default>"
+                + "<Text><Left>0</Left><Top>0</Top><Description>Hello</Description></Text></WinFormM>");
+            Assert.True((bool)Call(Active, "dateiXmlOeffnen", strDsc));
+            Get<MdiChild1Panel2>(Active, "MdiChild1Panel2").Refresh();
+            Application.DoEvents();
+
+            Assert.Equal("96 dpi", Label("tslblDpi"));
+            Assert.EndsWith("pages.dsc\" opened", Label("tslblMessage").Replace("\n", " "));
+        }
+
+        [Fact]
         public void Close_WithChanges_Asks_CancelOrACancelledSaveKeepsTheWindow_YesSaves()
         {
             Start();

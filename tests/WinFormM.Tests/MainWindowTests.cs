@@ -105,6 +105,7 @@ namespace WinFormM.Tests
         public void WindowMenu_ArrangesAndClosesTheChildWindows()
         {
             m_main.Show();
+            int nTools = Field<ToolStrip>("toolStrip").Items.Count;
             Click("menuThumbnails_Click");
             Click("menuThumbnails_Click");
             Form[] children = m_main.MdiChildren;
@@ -131,6 +132,12 @@ namespace WinFormM.Tests
             Click("menuSchliessen_Click");
             Application.DoEvents();
             Assert.Single(m_main.MdiChildren);
+            // with the last one closed, the Window menu is off and the child's tool bar is taken out again
+            Click("menuSchliessen_Click");
+            Application.DoEvents();
+            Assert.Empty(m_main.MdiChildren);
+            Assert.False(Field<ToolStripMenuItem>("menuFenster").Enabled);
+            Assert.Equal(nTools, Field<ToolStrip>("toolStrip").Items.Count);
         }
 
         [Fact]

@@ -86,11 +86,18 @@ namespace WinFormM.Tests
         }
 
         [Fact]
-        public void ImageWindow_DirectPrint_WritesThePictureZoomedToTheMarginsIntoThePdfPrinter()
+        public void ImageWindow_DirectPrintAfterAPreview_WritesThePictureZoomedToTheMarginsIntoThePdfPrinter()
         {
             string strOut = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             DateTime start = DateTime.Now.AddSeconds(-1);
             MdiChild1 child = ImageWindow(null);
+            Answering(() => Click(child, "menuPrintPreview_Click"), preview =>
+            {
+                preview.Refresh();
+                preview.Close();
+                return null;
+            });
+            Application.DoEvents();
 
             Click(child, "menuPrintDirect_Click");
 
