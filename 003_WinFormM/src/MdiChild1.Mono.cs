@@ -7,8 +7,8 @@ namespace WinFormM
     public partial class MdiChild1
     {
         /// <summary>
-        /// When the main window closes, Windows asks only the child windows that are still open, as
-        /// Mono does not: it also asks those that "No for all" has closed meanwhile.
+        /// When the main window closes, Windows asks only the child windows that are still open; Mono
+        /// also asks those that "No for all" has closed meanwhile, which have no parent any more.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
