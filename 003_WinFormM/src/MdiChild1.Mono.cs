@@ -7,12 +7,13 @@ namespace WinFormM
     public partial class MdiChild1
     {
         /// <summary>
-        /// When the main window closes, Windows asks only the child windows that are still open; Mono
-        /// also asks those that "No for all" has closed meanwhile, which have no parent any more.
+        /// When the main window closes, Windows asks the child windows that are still open until one
+        /// cancels; Mono asks the others after a Cancel too, and also those that "No for all" has closed
+        /// meanwhile, which have no parent any more.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (IsHandleCreated)
+            if (IsHandleCreated && !e.Cancel)
                 base.OnFormClosing(e);
         }
 

@@ -278,7 +278,7 @@ namespace WinFormM.Tests
         }
 
         [Fact]
-        public void Exit_WithChangedWindows_NoForAllEndsWithoutSaving()
+        public void Exit_WithChangedWindows_CancelKeepsThem_NoForAllEndsWithoutSaving()
         {
             Start();
             Clipboard.SetImage(new Bitmap(30, 20));
@@ -286,7 +286,12 @@ namespace WinFormM.Tests
             Click(m_main, "menuEinfügen_Click");
             Assert.Equal(2, m_main.MdiChildren.Length);
 
-            string seen = Answering(() => Click(m_main, "menuBeenden_Click"), "No for all");
+            // Cancel at the first prompt keeps every window, and no other prompt follows
+            string seen = Answering(() => Click(m_main, "menuBeenden_Click"), "Cancel", "Cancel");
+            Assert.Single(seen.Split(new[] { "has been changed" }, StringSplitOptions.None).Skip(1));
+            Assert.Equal(2, m_main.MdiChildren.Length);
+
+            seen = Answering(() => Click(m_main, "menuBeenden_Click"), "No for all");
             Assert.Single(seen.Split(new[] { "has been changed" }, StringSplitOptions.None).Skip(1));
             Assert.True(m_main.IsDisposed);
         }
