@@ -6,15 +6,28 @@ namespace WinFormM
 {
 	public partial class MdiParent
 	{
+		/// <summary>The active child when MdiChildActivate was last raised.</summary>
+		private Form m_mdiChildActivated;
+
 		/// <summary>
-		/// Windows raises MdiChildActivate with no active child once the last child window has
-		/// closed; Mono raises none, so the MDI client's removal of the last child raises it here.
+		/// Windows raises MdiChildActivate whenever another child, or none, becomes active. Mono raises it
+		/// only when a child is activated through Form.Activate: not when one is chosen from the Window
+		/// list or clicked, nor when a child closes. Each of these lays out the MDI client, whose first
+		/// visible child is the active one, so its layout raises MdiChildActivate once that has changed.
+		/// This also takes a closing child's merged tool bar back before the child and its tool bar are
+		/// disposed.
 		/// </summary>
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
 			base.OnControlAdded(e);
 			if (e.Control is MdiClient)
-				e.Control.ControlRemoved += delegate { if (MdiChildren.Length == 0) OnMdiChildActivate(EventArgs.Empty); };
+				e.Control.Layout += delegate { if (ActiveMdiChild != m_mdiChildActivated) OnMdiChildActivate(EventArgs.Empty); };
+		}
+
+		protected override void OnMdiChildActivate(EventArgs e)
+		{
+			m_mdiChildActivated = ActiveMdiChild;
+			base.OnMdiChildActivate(e);
 		}
 
 		/// <summary>

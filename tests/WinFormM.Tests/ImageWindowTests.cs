@@ -297,6 +297,19 @@ namespace WinFormM.Tests
         }
 
         [Fact]
+        public void WindowClose_DisposesTheClosedWindowsUpDownBoxes_WhileItsToolBarIsMerged()
+        {
+            Start("-f", Png("a.png", 40, 30, Color.Red), "-f", Png("b.png", 30, 40, Color.Blue));
+            Call(m_main, "menuArrangeWindows_Click", Get<object>(m_main, "menuUebereinander"), EventArgs.Empty);
+            MdiChild1 closed = Active;
+            Click(m_main, "menuSchliessen_Click");
+            Application.DoEvents();
+
+            Assert.True(Get<ToolStripItem>(closed, "tsudPage").IsDisposed);
+            Assert.True(Get<ToolStripItem>(closed, "tsudRotateDegree").IsDisposed);
+        }
+
+        [Fact]
         public void Description_OverAPictureThatStoresNoResolution_IsDrawnWithoutAnError()
         {
             string strFile = Tiff(new Size(40, 30));

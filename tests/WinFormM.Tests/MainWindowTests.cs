@@ -113,6 +113,12 @@ namespace WinFormM.Tests
             foreach (Form child in children)
                 child.WindowState = FormWindowState.Normal;
             Size client = children[0].Parent.ClientSize;
+            ToolStrip toolStrip = Field<ToolStrip>("toolStrip");
+
+            // choosing the first window from the Window list merges its own tool bar
+            Field<ToolStripMenuItem>("menuFenster").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text.EndsWith(" " + children[0].Text)).PerformClick();
+            Assert.Same(children[0], m_main.ActiveMdiChild);
+            Assert.Same(toolStrip, Get<ToolStripItem>(children[0], "tstb").GetCurrentParent());
 
             Click("menuArrangeWindows_Click", "menuUeberlappend");
             Assert.NotEqual(children[0].Location, children[1].Location);
@@ -132,12 +138,13 @@ namespace WinFormM.Tests
             Click("menuSchliessen_Click");
             Application.DoEvents();
             Assert.Single(m_main.MdiChildren);
+            Assert.Same(toolStrip, Get<ToolStripItem>(m_main.MdiChildren[0], "tstb").GetCurrentParent());
             // with the last one closed, the Window menu is off and the child's tool bar is taken out again
             Click("menuSchliessen_Click");
             Application.DoEvents();
             Assert.Empty(m_main.MdiChildren);
             Assert.False(Field<ToolStripMenuItem>("menuFenster").Enabled);
-            Assert.Equal(nTools, Field<ToolStrip>("toolStrip").Items.Count);
+            Assert.Equal(nTools, toolStrip.Items.Count);
         }
 
         [Fact]
