@@ -105,7 +105,8 @@ namespace WinFormM.Tests
         public void WindowMenu_ArrangesAndClosesTheChildWindows()
         {
             m_main.Show();
-            int nTools = Field<ToolStrip>("toolStrip").Items.Count;
+            ToolStrip toolStrip = Field<ToolStrip>("toolStrip");
+            int nTools = toolStrip.Items.Count;
             Click("menuThumbnails_Click");
             Click("menuThumbnails_Click");
             Form[] children = m_main.MdiChildren;
@@ -113,7 +114,6 @@ namespace WinFormM.Tests
             foreach (Form child in children)
                 child.WindowState = FormWindowState.Normal;
             Size client = children[0].Parent.ClientSize;
-            ToolStrip toolStrip = Field<ToolStrip>("toolStrip");
 
             // choosing the first window from the Window list merges its own tool bar
             Field<ToolStripMenuItem>("menuFenster").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text.EndsWith(" " + children[0].Text)).PerformClick();
