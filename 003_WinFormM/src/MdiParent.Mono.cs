@@ -16,12 +16,21 @@ namespace WinFormM
 		/// visible child is the active one, so its layout raises MdiChildActivate once that has changed.
 		/// This also takes a closing child's merged tool bar back before the child and its tool bar are
 		/// disposed.
+		/// Windows also activates the child that is left after a close, once the closed one is gone;
+		/// Mono does not, or does so before the closing one clears the status bar, so the image window
+		/// that is left is given its activation once the close has ended.
 		/// </summary>
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
 			base.OnControlAdded(e);
 			if (e.Control is MdiClient)
+			{
 				e.Control.Layout += delegate { if (ActiveMdiChild != m_mdiChildActivated) OnMdiChildActivate(EventArgs.Empty); };
+				e.Control.ControlRemoved += delegate
+				{
+					BeginInvoke((MethodInvoker)delegate { if (ActiveMdiChild is MdiChild1) ((MdiChild1)ActiveMdiChild).MdiChild1_Activated(this, EventArgs.Empty); });
+				};
+			}
 		}
 
 		protected override void OnMdiChildActivate(EventArgs e)

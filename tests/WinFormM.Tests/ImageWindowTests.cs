@@ -310,6 +310,18 @@ namespace WinFormM.Tests
         }
 
         [Fact]
+        public void WindowClose_TheWindowLeftShowsItsOwnStatus()
+        {
+            Start("-f", Png("a.png", 40, 30, Color.Red), "-f", Png("b.png", 30, 40, Color.Blue));
+            Click(m_main, "menuSchliessen_Click");
+            Application.DoEvents();
+
+            Assert.Equal("40 x 30|24 bpp|96 dpi", string.Join("|", Label("tslblSize"), Label("tslblBpp"), Label("tslblDpi")));
+            Assert.EndsWith("%", Label("tslblZoom"));
+            Assert.NotEqual("", Label("tslblByte"));
+        }
+
+        [Fact]
         public void Description_OverAPictureThatStoresNoResolution_IsDrawnWithoutAnError()
         {
             string strFile = Tiff(new Size(40, 30));
