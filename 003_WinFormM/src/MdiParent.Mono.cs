@@ -17,8 +17,8 @@ namespace WinFormM
 		/// This also takes a closing child's merged tool bar back before the child and its tool bar are
 		/// disposed.
 		/// Windows also activates the child that is left after a close, once the closed one is gone;
-		/// Mono does not, or does so before the closing one clears the status bar, so the image window
-		/// that is left is given its activation once the close has ended.
+		/// Mono does not, or does so while the closing one is still there, so the image window that is
+		/// left is given its activation once the close has ended.
 		/// </summary>
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
