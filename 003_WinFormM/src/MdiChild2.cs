@@ -1309,7 +1309,7 @@ namespace WinFormM
 		/// On activation, sends empty non-error messages for labels 3 to 7, then refreshes this
 		/// window's menu state.
 		/// </summary>
-		private void MdiChild2_Activated(object sender, EventArgs e)
+		internal void MdiChild2_Activated(object sender, EventArgs e)
 		{
 			this.FireMessage(this, "", false, 3);
 			this.FireMessage(this, "", false, 4);

@@ -17,8 +17,8 @@ namespace WinFormM
 		/// This also takes a closing child's merged tool bar back before the child and its tool bar are
 		/// disposed.
 		/// Windows also activates the child that is left after a close, once the closed one is gone;
-		/// Mono does not, or does so while the closing one is still there, so the image window that is
-		/// left is given its activation once the close has ended.
+		/// Mono does not, or does so while the closing one is still there, so the image or thumbnail
+		/// window that is left is given its activation once the close has ended.
 		/// </summary>
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
@@ -28,7 +28,11 @@ namespace WinFormM
 				e.Control.Layout += delegate { if (ActiveMdiChild != m_mdiChildActivated) OnMdiChildActivate(EventArgs.Empty); };
 				e.Control.ControlRemoved += delegate
 				{
-					BeginInvoke((MethodInvoker)delegate { if (ActiveMdiChild is MdiChild1) ((MdiChild1)ActiveMdiChild).MdiChild1_Activated(this, EventArgs.Empty); });
+					BeginInvoke((MethodInvoker)delegate
+					{
+						if (ActiveMdiChild is MdiChild1) ((MdiChild1)ActiveMdiChild).MdiChild1_Activated(this, EventArgs.Empty);
+						else if (ActiveMdiChild is MdiChild2) ((MdiChild2)ActiveMdiChild).MdiChild2_Activated(this, EventArgs.Empty);
+					});
 				};
 			}
 		}

@@ -319,6 +319,16 @@ namespace WinFormM.Tests
             Assert.Equal("40 x 30|24 bpp|96 dpi", string.Join("|", Label("tslblSize"), Label("tslblBpp"), Label("tslblDpi")));
             Assert.EndsWith("%", Label("tslblZoom"));
             Assert.NotEqual("", Label("tslblByte"));
+
+            // a thumbnail window left greys "Take over open images" once no image window is open
+            Click(m_main, "menuThumbnails_Click");
+            MdiChild2 thumbs = (MdiChild2)m_main.ActiveMdiChild;
+            Assert.True(Get<ToolStripButton>(thumbs, "tsbtnTransfer").Enabled);
+            m_main.MdiChildren.OfType<MdiChild1>().Single().Activate();
+            Click(m_main, "menuSchliessen_Click");
+            Application.DoEvents();
+            Assert.False(Get<ToolStripButton>(thumbs, "tsbtnTransfer").Enabled || Get<ToolStripMenuItem>(thumbs, "menuTransfer").Enabled);
+            Assert.Equal("||", string.Join("|", Label("tslblSize"), Label("tslblZoom"), Label("tslblByte")));
         }
 
         [Fact]
