@@ -796,19 +796,19 @@ namespace WinFormM
                             {
                                 string s = tnn.FirstNode.Text.ToLower();
 
-                                // Matching is by substring and the first hit wins, so the order of
-                                // these tests decides the style for any value that contains more
-                                // than one style name. A value that matches nothing keeps the
-                                // previous style, which starts as Horizontal.
-                                if (s.IndexOf(cTreeNode.strFillStyleHorizontal.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                // Matching is by substring and the first hit wins, so Horizontal,
+                                // Vertical and Cross, which are part of longer names, must match the
+                                // whole value. A value that matches nothing keeps the previous
+                                // style, which starts as Horizontal.
+                                if (s == cTreeNode.strFillStyleHorizontal.ToLower())
                                 { hStyle = HatchStyle.Horizontal; }
-                                else if (s.IndexOf(cTreeNode.strFillStyleVertical.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                else if (s == cTreeNode.strFillStyleVertical.ToLower())
                                 { hStyle = HatchStyle.Vertical; }
                                 else if (s.IndexOf(cTreeNode.strFillStyleForwardDiagonal.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { hStyle = HatchStyle.ForwardDiagonal; }
                                 else if (s.IndexOf(cTreeNode.strFillStyleBackwardDiagonal.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { hStyle = HatchStyle.BackwardDiagonal; }
-                                else if (s.IndexOf(cTreeNode.strFillStyleCross.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                else if (s == cTreeNode.strFillStyleCross.ToLower())
                                 { hStyle = HatchStyle.Cross; }
                                 else if (s.IndexOf(cTreeNode.strFillStyleDiagonalCross.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { hStyle = HatchStyle.DiagonalCross; }
@@ -1173,12 +1173,12 @@ namespace WinFormM
                             try
                             {
                                 string s = tnn.FirstNode.Text.ToLower();
-                                // Matching is by substring and the first hit wins, so the order of
-                                // the tests decides which style a value containing several names
-                                // gets. A value that matches nothing keeps Solid.
-                                if (s.IndexOf(cTreeNode.strDashStyleDash.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                // Matching is by substring and the first hit wins, so Dash and
+                                // DashDot, which are part of longer names, must match the whole
+                                // value. A value that matches nothing keeps Solid.
+                                if (s == cTreeNode.strDashStyleDash.ToLower())
                                 { d = DashStyle.Dash; }
-                                else if (s.IndexOf(cTreeNode.strDashStyleDashDot.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                else if (s == cTreeNode.strDashStyleDashDot.ToLower())
                                 { d = DashStyle.DashDot; }
                                 else if (s.IndexOf(cTreeNode.strDashStyleDashDotDot.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { d = DashStyle.DashDotDot; }
@@ -1224,9 +1224,9 @@ namespace WinFormM
                             try
                             {
                                 string s = tnn.FirstNode.Text.ToLower();
-                                // Matching is by substring and the first hit wins, so the order of
-                                // the tests decides results for names that contain one another. A
-                                // value that matches nothing keeps Flat.
+                                // Matching is by substring and the first hit wins, so Round and
+                                // Square, which are part of the anchor names, must match the whole
+                                // value. A value that matches nothing keeps Flat.
                                 if (s.IndexOf(cTreeNode.strLineCapAnchorMask.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { l = System.Drawing.Drawing2D.LineCap.AnchorMask; }
                                 else if (s.IndexOf(cTreeNode.strLineCapArrowAnchor.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
@@ -1237,11 +1237,11 @@ namespace WinFormM
                                 { l = System.Drawing.Drawing2D.LineCap.Flat; }
                                 else if (s.IndexOf(cTreeNode.strLineCapNoAnchor.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { l = System.Drawing.Drawing2D.LineCap.NoAnchor; }
-                                else if (s.IndexOf(cTreeNode.strLineCapRound.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                else if (s == cTreeNode.strLineCapRound.ToLower())
                                 { l = System.Drawing.Drawing2D.LineCap.Round; }
                                 else if (s.IndexOf(cTreeNode.strLineCapRoundAnchor.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { l = System.Drawing.Drawing2D.LineCap.RoundAnchor; }
-                                else if (s.IndexOf(cTreeNode.strLineCapSquare.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                else if (s == cTreeNode.strLineCapSquare.ToLower())
                                 { l = System.Drawing.Drawing2D.LineCap.Square; }
                                 else if (s.IndexOf(cTreeNode.strLineCapSquareAnchor.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { l = System.Drawing.Drawing2D.LineCap.SquareAnchor; }
@@ -1283,7 +1283,7 @@ namespace WinFormM
                                 string s = tnn.FirstNode.Text.ToLower();
                                 if (s.IndexOf(cTreeNode.strLineJoinBevel.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { l = System.Drawing.Drawing2D.LineJoin.Bevel; }
-                                else if (s.IndexOf(cTreeNode.strLineJoinMiter.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
+                                else if (s == cTreeNode.strLineJoinMiter.ToLower())
                                 { l = System.Drawing.Drawing2D.LineJoin.Miter; }
                                 else if (s.IndexOf(cTreeNode.strLineJoinMiterClipped.ToLower(), System.StringComparison.CurrentCultureIgnoreCase) >= 0)
                                 { l = System.Drawing.Drawing2D.LineJoin.MiterClipped; }
