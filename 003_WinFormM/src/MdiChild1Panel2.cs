@@ -470,10 +470,8 @@ namespace WinFormM
                 p = new Pen(b, fltPenWidth);
                 p.DashCap = this.MdiChild1Panel2_SelectDashCap(tnNodes);
                 p.DashStyle = this.MdiChild1Panel2_SelectDashStyle(tnNodes);
-                p.EndCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes);
-                // Both caps get the same value because the lookup takes whichever start or end cap
-                // node it meets first.
-                p.StartCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes);
+                p.EndCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes, cTreeNode.strEndLineCap);
+                p.StartCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes, cTreeNode.strStartLineCap);
                 p.LineJoin = this.MdiChild1Panel2_SelectLineJoin(tnNodes);
                 p.MiterLimit = this.MdiChild1Panel2_SelectMiterLimit(tnNodes);
             }
@@ -504,8 +502,8 @@ namespace WinFormM
                 p = new Pen(b, fltPenWidth);
                 p.DashCap = this.MdiChild1Panel2_SelectDashCap(tnNodes);
                 p.DashStyle = this.MdiChild1Panel2_SelectDashStyle(tnNodes);
-                p.EndCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes);
-                p.StartCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes);
+                p.EndCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes, cTreeNode.strEndLineCap);
+                p.StartCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes, cTreeNode.strStartLineCap);
                 p.LineJoin = this.MdiChild1Panel2_SelectLineJoin(tnNodes);
                 p.MiterLimit = this.MdiChild1Panel2_SelectMiterLimit(tnNodes);
             }
@@ -546,8 +544,8 @@ namespace WinFormM
                 p = new Pen(b, fltPenWidth);
                 p.DashCap = this.MdiChild1Panel2_SelectDashCap(tnNodes);
                 p.DashStyle = this.MdiChild1Panel2_SelectDashStyle(tnNodes);
-                p.EndCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes);
-                p.StartCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes);
+                p.EndCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes, cTreeNode.strEndLineCap);
+                p.StartCap = this.MdiChild1Panel2_SelectStartEndLineCap(tnNodes, cTreeNode.strStartLineCap);
                 p.LineJoin = this.MdiChild1Panel2_SelectLineJoin(tnNodes);
                 p.MiterLimit = this.MdiChild1Panel2_SelectMiterLimit(tnNodes);
             }
@@ -1203,7 +1201,7 @@ namespace WinFormM
 
         //***********************************************************************
 
-        private LineCap MdiChild1Panel2_SelectStartEndLineCap(TreeNodeCollection tnNodes)
+        private LineCap MdiChild1Panel2_SelectStartEndLineCap(TreeNodeCollection tnNodes, string strLineCap)
         {
             // Flat is used when no cap is given or when the value matches none of the names.
             LineCap l = System.Drawing.Drawing2D.LineCap.Flat;
@@ -1215,11 +1213,9 @@ namespace WinFormM
                     foreach (cTreeNode tnn in tnPen)
                     {
                         tnn.resetStateImageIndex = cTreeNode.TNSII.NOERROR;
-                        // Start and end caps share one lookup, and the first matching node ends
-                        // the search. A layout cannot give the two ends different caps, and the
-                        // one listed first sets both.
-                        if ((tnn.Text.ToLower() == cTreeNode.strStartLineCap.ToLower() ||
-                            tnn.Text.ToLower() == cTreeNode.strEndLineCap.ToLower()))
+                        // Start and end caps share one lookup, which looks for the cap node
+                        // named by strLineCap, and the first matching node ends the search.
+                        if ((tnn.Text.ToLower() == strLineCap.ToLower()))
                         {
                             try
                             {

@@ -216,20 +216,22 @@ namespace WinFormM.Tests
         }
 
         [Fact]
-        public void PenAndFillStyles_ThatArePartOfLongerNames_AreTakenAsNamed()
+        public void PenAndFillStyles_ThatArePartOfLongerNames_AreTakenAsNamed_AndEachLineEndGetsItsOwnCap()
         {
             string[] dash = { "Dash", "DashDot", "DashDotDot", "Dot" };
             string[] caps = { "Round", "RoundAnchor", "Square", "SquareAnchor" };
             string[] joins = { "Miter", "MiterClipped", "Round", "Bevel" };
             string[] fills = { "Horizontal", "LightHorizontal", "DashedVertical", "HorizontalBrick", "Cross", "DiagonalCross" };
             Call(Child, "dateiXmlOeffnen", Write("styles.dsc", string.Concat(dash.Select((d, i) => "<Line><Pen><DashStyle>" + d + "</DashStyle><StartLineCap>"
-                + caps[i] + "</StartLineCap><LineJoin>" + joins[i] + "</LineJoin></Pen></Line>"))
+                + caps[i] + "</StartLineCap><EndLineCap>ArrowAnchor</EndLineCap><LineJoin>" + joins[i] + "</LineJoin></Pen></Line>"))
                 + string.Concat(fills.Select(f => "<Rectangle><Fill><FillStyle>" + f + "</FillStyle></Fill></Rectangle>"))));
             MdiChild1Panel2 panel = Get<MdiChild1Panel2>(Child, "MdiChild1Panel2");
             TreeNode[] shapes = Tree.Nodes[0].Nodes.Cast<TreeNode>().ToArray();
             Func<string, string[]> lines = m => shapes.Take(4).Select(l => Call(panel, "MdiChild1Panel2_Select" + m, l.Nodes).ToString()).ToArray();
             Assert.Equal(dash, lines("DashStyle"));
-            Assert.Equal(caps, lines("StartEndLineCap"));
+            Func<string, string[]> ends = e => shapes.Take(4).Select(l => Call(panel, "MdiChild1Panel2_SelectStartEndLineCap", l.Nodes, e).ToString()).ToArray();
+            Assert.Equal(caps, ends("StartLineCap"));
+            Assert.Equal(Enumerable.Repeat("ArrowAnchor", 4), ends("EndLineCap"));
             Assert.Equal(joins, lines("LineJoin"));
             Assert.Equal(fills.Select(f => Enum.Parse(typeof(System.Drawing.Drawing2D.HatchStyle), f)),
                 shapes.Skip(4).Select(r => (object)((System.Drawing.Drawing2D.HatchBrush)Call(panel, "MdiChild1Panel2_SelectFill", r.Nodes)).HatchStyle));
