@@ -590,7 +590,7 @@ namespace WinFormM
                 {
                     g.DrawImage(b, rF);
                 }
-                
+                b.Dispose();
             }
         }
 
