@@ -366,6 +366,7 @@ namespace WinFormM
                             tnDef = tnExtCollection[defIdx].Nodes;
 
                             //Font
+                            if ((this.m_fntDefaultFont != null)) this.m_fntDefaultFont.Dispose();
                             this.m_fntDefaultFont = this.MdiChild1Panel2_SelectFont(tnDef, dZoom);
 
                             //Color
@@ -481,6 +482,8 @@ namespace WinFormM
                      , r.Top + this.PaintBorders.Top
                      , r.Right + this.PaintBorders.Left + this.PaintBorders.Width
                      , r.Bottom + this.PaintBorders.Top + this.PaintBorders.Height);
+            p.Dispose();
+            b.Dispose();
         }
 
         //***********************************************************************
@@ -512,6 +515,8 @@ namespace WinFormM
                           , r.Top + this.PaintBorders.Top
                           , r.Width + this.PaintBorders.Width
                           , r.Height + this.PaintBorders.Height);
+            p.Dispose();
+            b.Dispose();
 
             //fill
             Brush fBrush = this.MdiChild1Panel2_SelectFill(tnNodes);
@@ -523,6 +528,7 @@ namespace WinFormM
                               , r.Top + this.PaintBorders.Top
                               , r.Width + this.PaintBorders.Width
                               , r.Height + this.PaintBorders.Height);
+            if ((fBrush != null)) fBrush.Dispose();
         }
 
         //***********************************************************************
@@ -554,6 +560,8 @@ namespace WinFormM
                           , r.Top + this.PaintBorders.Top
                           , r.Width + this.PaintBorders.Width
                           , r.Height + this.PaintBorders.Height);
+            p.Dispose();
+            b.Dispose();
 
             //fill
             Brush fBrush = this.MdiChild1Panel2_SelectFill(tnNodes);
@@ -564,6 +572,7 @@ namespace WinFormM
                               , r.Top + this.PaintBorders.Top
                               , r.Width + this.PaintBorders.Width
                               , r.Height + this.PaintBorders.Height);
+            if ((fBrush != null)) fBrush.Dispose();
         }
 
         //***********************************************************************
@@ -628,6 +637,8 @@ namespace WinFormM
                 {
                     g.DrawString(s, f, b, rF);
                 }
+                b.Dispose();
+                if ((f != this.m_fntDefaultFont)) f.Dispose();
             }
         }
         #endregion
