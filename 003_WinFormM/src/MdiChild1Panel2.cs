@@ -480,8 +480,8 @@ namespace WinFormM
             g.DrawLine(p
                      , r.Left + this.PaintBorders.Left
                      , r.Top + this.PaintBorders.Top
-                     , r.Right + this.PaintBorders.Left + this.PaintBorders.Width
-                     , r.Bottom + this.PaintBorders.Top + this.PaintBorders.Height);
+                     , r.Right + this.PaintBorders.Left
+                     , r.Bottom + this.PaintBorders.Top);
             p.Dispose();
             b.Dispose();
         }
