@@ -513,8 +513,8 @@ namespace WinFormM
             g.DrawRectangle(p
                           , r.Left + this.PaintBorders.Left
                           , r.Top + this.PaintBorders.Top
-                          , r.Width + this.PaintBorders.Width
-                          , r.Height + this.PaintBorders.Height);
+                          , r.Width
+                          , r.Height);
             p.Dispose();
             b.Dispose();
 
@@ -526,8 +526,8 @@ namespace WinFormM
                 g.FillRectangle(fBrush
                               , r.Left + this.PaintBorders.Left
                               , r.Top + this.PaintBorders.Top
-                              , r.Width + this.PaintBorders.Width
-                              , r.Height + this.PaintBorders.Height);
+                              , r.Width
+                              , r.Height);
             if ((fBrush != null)) fBrush.Dispose();
         }
 
@@ -558,8 +558,8 @@ namespace WinFormM
             g.DrawEllipse(p
                           , r.Left + this.PaintBorders.Left
                           , r.Top + this.PaintBorders.Top
-                          , r.Width + this.PaintBorders.Width
-                          , r.Height + this.PaintBorders.Height);
+                          , r.Width
+                          , r.Height);
             p.Dispose();
             b.Dispose();
 
@@ -570,8 +570,8 @@ namespace WinFormM
                 g.FillEllipse(fBrush
                               , r.Left + this.PaintBorders.Left
                               , r.Top + this.PaintBorders.Top
-                              , r.Width + this.PaintBorders.Width
-                              , r.Height + this.PaintBorders.Height);
+                              , r.Width
+                              , r.Height);
             if ((fBrush != null)) fBrush.Dispose();
         }
 
@@ -585,8 +585,8 @@ namespace WinFormM
 
                 RectangleF rF = new RectangleF(r.Left + this.PaintBorders.Left
                               , r.Top + this.PaintBorders.Top
-                              , r.Width + this.PaintBorders.Width
-                              , r.Height + this.PaintBorders.Height);
+                              , r.Width
+                              , r.Height);
 
                 // With no Right and Bottom in the layout, width and height stay 0. The picture is
                 // then drawn at its own size at Left/Top instead of being stretched into the
@@ -625,8 +625,8 @@ namespace WinFormM
                 string s = this.MdiChild1Panel2_SelectDescription(tnNodes);
                 RectangleF rF = new RectangleF(r.Left + this.PaintBorders.Left
                               , r.Top + this.PaintBorders.Top
-                              , r.Width + this.PaintBorders.Width
-                              , r.Height + this.PaintBorders.Height);
+                              , r.Width
+                              , r.Height);
                 // A zero-sized entry draws the text from a point without wrapping. Otherwise the
                 // text wraps and clips inside the rectangle.
                 if (r.Width == 0 && r.Height == 0)

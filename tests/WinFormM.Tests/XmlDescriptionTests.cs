@@ -238,6 +238,21 @@ namespace WinFormM.Tests
         }
 
         [Fact]
+        public void ShapesOnScreen_EndAtTheirRightAndBottom()
+        {
+            Call(Child, "dateiXmlOeffnen", Write("screen.dsc", "<Rectangle><Left>20px</Left><Top>20px</Top><Right>50px</Right><Bottom>60px</Bottom>"
+                + "<Pen><Brush>Red</Brush></Pen></Rectangle>"));
+            using (Bitmap screen = new Bitmap(150, 150))
+            {
+                using (Graphics g = Graphics.FromImage(screen))
+                    Call(Get<MdiChild1Panel2>(Child, "MdiChild1Panel2"), "MdiChild1Panel2_PaintXml", g, 1.0, Tree);
+                // the picture starts 40 pixels in, after the rulers
+                Assert.Equal(Color.Red.ToArgb(), screen.GetPixel(90, 80).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), screen.GetPixel(75, 100).ToArgb());
+            }
+        }
+
+        [Fact]
         public void ImageAndXml_OpensACopyWithTheOverlayDrawnIn()
         {
             Call(Child, "dateiXmlOeffnen", Write("pic.dsc", "<Rectangle><Left>20px</Left><Top>20px</Top><Right>0.5in</Right><Bottom>60px</Bottom>"
