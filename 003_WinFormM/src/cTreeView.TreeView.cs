@@ -28,9 +28,10 @@ namespace WinFormM
             dragNode = (System.Windows.Forms.TreeNode)e.Item;
             SelectedNode = dragNode;
 
-            // Create the image for drag-drop
+            // Create the image for drag-drop; an image list takes at most 256 pixels a side, so the
+            // image of a wider node is cut off there.
             imageListDrag.Images.Clear();
-            imageListDrag.ImageSize = new Size(dragNode.Bounds.Size.Width + Indent, dragNode.Bounds.Height);
+            imageListDrag.ImageSize = new Size(Math.Min(dragNode.Bounds.Size.Width + Indent, 256), dragNode.Bounds.Height);
 
             // Draw the node in imageList
             Bitmap bmp;
@@ -39,7 +40,7 @@ namespace WinFormM
             int dx;
             int dy;
             {
-                bmp = new Bitmap(dragNode.Bounds.Width + Indent, dragNode.Bounds.Height);
+                bmp = new Bitmap(imageListDrag.ImageSize.Width, dragNode.Bounds.Height);
                 gfx = Graphics.FromImage(bmp);
                 if (dragNode.StateImageIndex > -1)
                 {
