@@ -141,8 +141,9 @@ namespace WinFormM
 
             // The dragged node is detached and put back next to the target. On a top-level target
             // it becomes that target's first child; otherwise it is inserted right after the
-            // target among the target's siblings.
-            if (dragNode != dropNode)
+            // target among the target's siblings. A drop that no node drag of this tree started
+            // (data from another program) has no dragged node and changes nothing.
+            if (dragNode != null && dragNode != dropNode)
             {
                 if (dragNode.Parent == null)
                 {
