@@ -3231,8 +3231,8 @@ namespace WinFormM
         /// 
         private void m_ListBoxSingle_Leave(object sender, EventArgs e)
         {
-            // Wert in tn übertragen
-            SelectedNode.Text = (string)m_ListBoxSingle.SelectedItem;
+            // Wert in tn übertragen; with no item chosen the node keeps the value it had
+            SelectedNode.Text = (string)m_ListBoxSingle.SelectedItem ?? m_TextBeforeEdit_ListBoxSingle;
             m_ListBoxSingle.Visible = false;
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxSingle)           // Änderungen records
             {
@@ -3251,8 +3251,9 @@ namespace WinFormM
         {
             if (e.KeyChar == '\r')
             {
-                // Enter commits the list's current text; Escape restores the original value.
-                SelectedNode.Text = m_ListBoxSingle.Text;    // Wert in tn übertragen
+                // Enter commits the chosen item, or with none chosen the original value; Escape
+                // restores the original value.
+                SelectedNode.Text = (string)m_ListBoxSingle.SelectedItem ?? m_TextBeforeEdit_ListBoxSingle;    // Wert in tn übertragen
                 m_ListBoxSingle.Visible = false;
             }
             else if (e.KeyChar == (char)Keys.Escape)
