@@ -4100,9 +4100,10 @@ namespace WinFormM
         /// <summary>
         /// Makes strRelative relative to the folder of strBaseFile, using backslashes. Example:
         /// base C:\a\b\x.xml and file C:\a\c\p.png split into [C:,a,b] and [C:,a,c]. The first
-        /// difference is at index 2, which gives "c\p.png" and then one "..\": "..\c\p.png". A file
-        /// in the base folder gives ".\p.png". On any exception, the input path is returned as it
-        /// was.
+        /// difference is at index 2, which gives "c\p.png" and then one "..\": "..\c\p.png". Where one
+        /// folder holds the other, the first part beyond the shorter one counts as the difference:
+        /// C:\a\b\sub\p.png gives "sub\p.png", C:\a\p.png gives "..\p.png". A file in the base folder
+        /// gives ".\p.png". On any exception, the input path is returned as it was.
         /// </summary>
         private string ReduceToRelativeFilename(string strBaseFile, string strRelative)
         {
@@ -4118,9 +4119,9 @@ namespace WinFormM
                 {
                     int nMinLen = Math.Min(strSplitBaseDirectory.Length, strSplitRelativeDirectory.Length);
                     int i;
-                    for (i = 0; i < nMinLen; i++)
+                    for (i = 0; i < Math.Max(strSplitBaseDirectory.Length, strSplitRelativeDirectory.Length); i++)
                     {
-                        if (strSplitBaseDirectory[i] != strSplitRelativeDirectory[i])
+                        if (i == nMinLen || strSplitBaseDirectory[i] != strSplitRelativeDirectory[i])
                         {
                             strRes = System.IO.Path.GetFileName(strRelative);
                             for (int j = strSplitRelativeDirectory.Length - 1; j >= i; j--)
