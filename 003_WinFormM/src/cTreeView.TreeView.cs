@@ -72,9 +72,8 @@ namespace WinFormM
         {
             // Compute drag position and move image
             System.Drawing.Point formP = this.PointToClient(new System.Drawing.Point(e.X, e.Y));
-            // The drag image is positioned in client coordinates relative to the control's
-            // position.
-            DragHelper.ImageList_DragMove(formP.X - this.Left, formP.Y - this.Top);
+            // The drag image is positioned relative to this tree's window, which DragEnter locked.
+            DragHelper.ImageList_DragMove(formP.X, formP.Y);
 
             // Get actual drop node
             System.Windows.Forms.TreeNode dropNode = this.GetNodeAt(this.PointToClient(new System.Drawing.Point(e.X, e.Y)));
@@ -174,7 +173,7 @@ namespace WinFormM
         private void treeView1_DragEnter(object sender, DragEventArgs e)
         {
             // Shows the drag image locked to this window and starts the edge-scroll timer.
-            DragHelper.ImageList_DragEnter(this.Handle, e.X - this.Left, e.Y - this.Top);
+            DragHelper.ImageList_DragEnter(this.Handle, this.PointToClient(new System.Drawing.Point(e.X, e.Y)).X, this.PointToClient(new System.Drawing.Point(e.X, e.Y)).Y);
             timer.Enabled = true;
         }
 
