@@ -50,7 +50,11 @@ namespace WinFormM
                 {
                     gfx.DrawImage(this.ImageList.Images[dragNode.ImageIndex], 0, 0);
                 }
-                gfx.DrawString(dragNode.Text, this.Font, new System.Drawing.SolidBrush(this.ForeColor), (float)Indent, 1.0f);
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(this.ForeColor))
+                {
+                    gfx.DrawString(dragNode.Text, this.Font, brush, (float)Indent, 1.0f);
+                }
+                gfx.Dispose();
                 imageListDrag.Images.Add(bmp);
 
                 // Get the cursor position, relative to the treeview
@@ -65,6 +69,7 @@ namespace WinFormM
                     // End dragging
                     DragHelper.ImageList_EndDrag();
                 }
+                bmp.Dispose();
             }
         }
 
