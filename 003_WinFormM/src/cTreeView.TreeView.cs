@@ -65,7 +65,7 @@ namespace WinFormM
                 if (DragHelper.ImageList_BeginDrag(imageListDrag.Handle, 0, dx, dy))
                 {
                     // Start dragging
-                    this.DoDragDrop(bmp, DragDropEffects.Copy | DragDropEffects.Move);
+                    this.DoDragDrop(bmp, DragDropEffects.Move);
                     // End dragging
                     DragHelper.ImageList_EndDrag();
                 }
@@ -92,7 +92,7 @@ namespace WinFormM
                 e.Effect = DragDropEffects.Move;
                 // KeyState bit 4 is Shift, which asks for a move; bit 8 is Ctrl, which asks for a
                 // copy, if the source allows it. Otherwise the effect is Move. The drop handler
-                // always moves the node.
+                // always moves the node, so a node drag allows Move alone and Ctrl shows no copy.
                 if ((e.KeyState & 4) == 4 && (e.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move)
                 {
                     e.Effect = DragDropEffects.Move;
