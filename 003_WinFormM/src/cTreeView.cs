@@ -3896,9 +3896,16 @@ namespace WinFormM
             textWriter.WriteStartDocument();
             // Puts the root element on its own line after the declaration.
             textWriter.WriteRaw("\r\n"); // newline after declaration
-            // serializing the treenodes in the textwriter
-            SaveNodes(this.Nodes, textWriter); // calls itself recursivly
-            textWriter.Close();
+            // serializing the treenodes in the textwriter; the writer is closed also when a node
+            // cannot be written, so the file is not left open
+            try
+            {
+                SaveNodes(this.Nodes, textWriter); // calls itself recursivly
+            }
+            finally
+            {
+                textWriter.Close();
+            }
             return true;
         }
 
