@@ -2519,15 +2519,16 @@ namespace WinFormM
         /// <summary>
         /// Sets the step power from the digit under the mouse. The loop measures growing prefixes
         /// until one is wider than the click X. The last two characters are left out as the unit. p
-        /// is 1 until a decimal separator has been passed, so integer digits get one extra place.
+        /// counts the decimal separator still to the right of the click: 1 before it, 0 once it has
+        /// been passed or in a value without one.
         /// </summary>
         private void m_DomainUpDown_MouseClick(object sender, MouseEventArgs e)
         {
             int i = 0;
             int l = m_DomainUpDown.Text.Length - 2;
             Graphics g = m_DomainUpDown.CreateGraphics();
-            int p = 1;
             string decimalSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            int p = m_DomainUpDown.Text.Contains(decimalSeparator) ? 1 : 0;
             for (i = 0; i < l; i++)
             {
                 if (m_DomainUpDown.Text.Substring(i,1) == decimalSeparator)
@@ -2539,8 +2540,9 @@ namespace WinFormM
                     break;
                 }
             }
-            // Example, "123px": a click on "1" stops at i = 0, which gives 3 - 0 - 1 - 1 = 1 and a
-            // power of 10. A click on "3" gives -1, which is clamped to 0, so the power is 1.
+            g.Dispose();
+            // Example, "123px": a click on "1" stops at i = 0, which gives 3 - 0 - 0 - 1 = 2 and a
+            // power of 100. A click on "3" gives 0, so the power is 1.
             i = (l - i) - p - 1;
             if (i < 0)
             {
@@ -3116,7 +3118,9 @@ namespace WinFormM
                     case ObjectType.NAME:
                         // The font name list comes from the families installed on this machine, so
                         // its contents depend on the system.
-                        System.Drawing.FontFamily[] ffListOfFontFamilies = System.Drawing.FontFamily.GetFamilies(this.CreateGraphics());
+                        Graphics gFamilies = this.CreateGraphics();
+                        System.Drawing.FontFamily[] ffListOfFontFamilies = System.Drawing.FontFamily.GetFamilies(gFamilies);
+                        gFamilies.Dispose();
                         strNodes = new string[ffListOfFontFamilies.Length];
                         for (int i = 0; i < ffListOfFontFamilies.Length; i++)
                         {
