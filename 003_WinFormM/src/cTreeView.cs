@@ -190,8 +190,8 @@ namespace WinFormM
             m_DomainUpDown.AutoSize = true;
             m_DomainUpDown.Visible = false;
             m_DomainUpDown.InterceptArrowKeys = true;
-            // Sorted is set, so the item order the control shows is its own sort of the three
-            // value strings.
+            // Sorted sorts items added one at a time; the three values are added with AddRange,
+            // which does not sort, so they keep the order [value + step, value, value - step].
             m_DomainUpDown.Sorted = true;
             m_DomainUpDown.Leave += new EventHandler(this.m_DomainUpDown_Leave);
             m_DomainUpDown.KeyPress += new KeyPressEventHandler(this.m_DomainUpDown_KeyPress);
