@@ -216,6 +216,39 @@ namespace WinFormM.Tests
         }
 
         [Fact]
+        public void DropWithoutANodeDrag_LeavesTheTree()
+        {
+            // data from another program, or a second drop after the node drag's own
+            Call(Child, "dateiXmlOeffnen", Write("drop.dsc", "<Line /><Circle />"));
+            TreeNodeCollection nodes = Tree.Nodes[0].Nodes;
+            Point target = Tree.PointToScreen(new Point(nodes[1].Bounds.X + 2, nodes[1].Bounds.Y + 2));
+            Call(Tree, "treeView1_DragDrop", Tree, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { m_image }), 0, target.X, target.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            Assert.Equal("Line|Circle", string.Join("|", nodes.Cast<TreeNode>().Select(n => n.Text)));
+            Assert.False(Changed);
+        }
+
+        [Fact]
+        public void ListEditor_LeftOrEnteredWithNoItemChosen_KeepsTheValue()
+        {
+            Call(Child, "dateiXmlOeffnen", Write("list.dsc", "<Line><Pen><DashStyle>Wavy</DashStyle><LineJoin>Odd</LineJoin></Pen></Line>"));
+            cTreeNode pen = Node(Tree.Nodes[0].Nodes, "Line", "Pen");
+            DoubleClick(Node(pen.Nodes, "DashStyle").FirstNode);
+            Call(Tree, "m_ListBoxSingle_Leave", Tree, EventArgs.Empty);
+            DoubleClick(Node(pen.Nodes, "LineJoin").FirstNode);
+            Call(Tree, "m_ListBoxSingle_KeyPress", Tree, new KeyPressEventArgs('\r'));
+            Assert.Equal(new[] { "Wavy", "Odd" }, new[] { "DashStyle", "LineJoin" }.Select(n => Node(pen.Nodes, n).FirstNode.Text));
+        }
+
+        [Fact]
+        public void PictureInASubfolder_KeepsTheSubfolderInItsRelativePath()
+        {
+            string strPicture = Picture(Path.Combine(Directory.CreateDirectory(Path.Combine(m_dir, "sub")).FullName, "p.png"), 20, 20, Color.Red, System.Drawing.Imaging.ImageFormat.Png);
+            Call(Child, "dateiXmlOeffnen", Write("sub.dsc", ""));
+            Answering(() => Menu(Tree.Nodes[0], "Insert", "Image"), strPicture);
+            Assert.Equal(@"sub\p.png", Node(Tree.Nodes[0].Nodes, "Image", "Picture").FirstNode.Text);
+        }
+
+        [Fact]
         public void ImageAndXml_OpensACopyWithTheOverlayDrawnIn()
         {
             Call(Child, "dateiXmlOeffnen", Write("pic.dsc", "<Rectangle><Left>20px</Left><Top>20px</Top><Right>0.5in</Right><Bottom>60px</Bottom>"
