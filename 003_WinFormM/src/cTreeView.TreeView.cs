@@ -28,9 +28,10 @@ namespace WinFormM
             dragNode = (System.Windows.Forms.TreeNode)e.Item;
             SelectedNode = dragNode;
 
-            // Create the image for drag-drop
+            // Create the image for drag-drop; an image list takes at most 256 pixels a side, so the
+            // image of a wider node is cut off there.
             imageListDrag.Images.Clear();
-            imageListDrag.ImageSize = new Size(dragNode.Bounds.Size.Width + Indent, dragNode.Bounds.Height);
+            imageListDrag.ImageSize = new Size(Math.Min(dragNode.Bounds.Size.Width + Indent, 256), dragNode.Bounds.Height);
 
             // Draw the node in imageList
             Bitmap bmp;
@@ -39,7 +40,7 @@ namespace WinFormM
             int dx;
             int dy;
             {
-                bmp = new Bitmap(dragNode.Bounds.Width + Indent, dragNode.Bounds.Height);
+                bmp = new Bitmap(imageListDrag.ImageSize.Width, dragNode.Bounds.Height);
                 gfx = Graphics.FromImage(bmp);
                 if (dragNode.StateImageIndex > -1)
                 {
@@ -49,7 +50,11 @@ namespace WinFormM
                 {
                     gfx.DrawImage(this.ImageList.Images[dragNode.ImageIndex], 0, 0);
                 }
-                gfx.DrawString(dragNode.Text, this.Font, new System.Drawing.SolidBrush(this.ForeColor), (float)Indent, 1.0f);
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(this.ForeColor))
+                {
+                    gfx.DrawString(dragNode.Text, this.Font, brush, (float)Indent, 1.0f);
+                }
+                gfx.Dispose();
                 imageListDrag.Images.Add(bmp);
 
                 // Get the cursor position, relative to the treeview
@@ -60,10 +65,11 @@ namespace WinFormM
                 if (DragHelper.ImageList_BeginDrag(imageListDrag.Handle, 0, dx, dy))
                 {
                     // Start dragging
-                    this.DoDragDrop(bmp, DragDropEffects.Copy | DragDropEffects.Move);
+                    this.DoDragDrop(bmp, DragDropEffects.Move);
                     // End dragging
                     DragHelper.ImageList_EndDrag();
                 }
+                bmp.Dispose();
             }
         }
 
@@ -71,9 +77,8 @@ namespace WinFormM
         {
             // Compute drag position and move image
             System.Drawing.Point formP = this.PointToClient(new System.Drawing.Point(e.X, e.Y));
-            // The drag image is positioned in client coordinates relative to the control's
-            // position.
-            DragHelper.ImageList_DragMove(formP.X - this.Left, formP.Y - this.Top);
+            // The drag image is positioned relative to this tree's window, which DragEnter locked.
+            DragHelper.ImageList_DragMove(formP.X, formP.Y);
 
             // Get actual drop node
             System.Windows.Forms.TreeNode dropNode = this.GetNodeAt(this.PointToClient(new System.Drawing.Point(e.X, e.Y)));
@@ -87,7 +92,7 @@ namespace WinFormM
                 e.Effect = DragDropEffects.Move;
                 // KeyState bit 4 is Shift, which asks for a move; bit 8 is Ctrl, which asks for a
                 // copy, if the source allows it. Otherwise the effect is Move. The drop handler
-                // always moves the node.
+                // always moves the node, so a node drag allows Move alone and Ctrl shows no copy.
                 if ((e.KeyState & 4) == 4 && (e.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move)
                 {
                     e.Effect = DragDropEffects.Move;
@@ -140,8 +145,9 @@ namespace WinFormM
 
             // The dragged node is detached and put back next to the target. On a top-level target
             // it becomes that target's first child; otherwise it is inserted right after the
-            // target among the target's siblings.
-            if (dragNode != dropNode)
+            // target among the target's siblings. A drop that no node drag of this tree started
+            // (data from another program) has no dragged node and changes nothing.
+            if (dragNode != null && dragNode != dropNode)
             {
                 if (dragNode.Parent == null)
                 {
@@ -172,7 +178,7 @@ namespace WinFormM
         private void treeView1_DragEnter(object sender, DragEventArgs e)
         {
             // Shows the drag image locked to this window and starts the edge-scroll timer.
-            DragHelper.ImageList_DragEnter(this.Handle, e.X - this.Left, e.Y - this.Top);
+            DragHelper.ImageList_DragEnter(this.Handle, this.PointToClient(new System.Drawing.Point(e.X, e.Y)).X, this.PointToClient(new System.Drawing.Point(e.X, e.Y)).Y);
             timer.Enabled = true;
         }
 

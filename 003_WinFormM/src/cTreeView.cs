@@ -190,8 +190,8 @@ namespace WinFormM
             m_DomainUpDown.AutoSize = true;
             m_DomainUpDown.Visible = false;
             m_DomainUpDown.InterceptArrowKeys = true;
-            // Sorted is set, so the item order the control shows is its own sort of the three
-            // value strings.
+            // Sorted sorts items added one at a time; the three values are added with AddRange,
+            // which does not sort, so they keep the order [value + step, value, value - step].
             m_DomainUpDown.Sorted = true;
             m_DomainUpDown.Leave += new EventHandler(this.m_DomainUpDown_Leave);
             m_DomainUpDown.KeyPress += new KeyPressEventHandler(this.m_DomainUpDown_KeyPress);
@@ -2519,15 +2519,16 @@ namespace WinFormM
         /// <summary>
         /// Sets the step power from the digit under the mouse. The loop measures growing prefixes
         /// until one is wider than the click X. The last two characters are left out as the unit. p
-        /// is 1 until a decimal separator has been passed, so integer digits get one extra place.
+        /// counts the decimal separator still to the right of the click: 1 before it, 0 once it has
+        /// been passed or in a value without one.
         /// </summary>
         private void m_DomainUpDown_MouseClick(object sender, MouseEventArgs e)
         {
             int i = 0;
             int l = m_DomainUpDown.Text.Length - 2;
             Graphics g = m_DomainUpDown.CreateGraphics();
-            int p = 1;
             string decimalSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            int p = m_DomainUpDown.Text.Contains(decimalSeparator) ? 1 : 0;
             for (i = 0; i < l; i++)
             {
                 if (m_DomainUpDown.Text.Substring(i,1) == decimalSeparator)
@@ -2539,8 +2540,9 @@ namespace WinFormM
                     break;
                 }
             }
-            // Example, "123px": a click on "1" stops at i = 0, which gives 3 - 0 - 1 - 1 = 1 and a
-            // power of 10. A click on "3" gives -1, which is clamped to 0, so the power is 1.
+            g.Dispose();
+            // Example, "123px": a click on "1" stops at i = 0, which gives 3 - 0 - 0 - 1 = 2 and a
+            // power of 100. A click on "3" gives 0, so the power is 1.
             i = (l - i) - p - 1;
             if (i < 0)
             {
@@ -3116,7 +3118,9 @@ namespace WinFormM
                     case ObjectType.NAME:
                         // The font name list comes from the families installed on this machine, so
                         // its contents depend on the system.
-                        System.Drawing.FontFamily[] ffListOfFontFamilies = System.Drawing.FontFamily.GetFamilies(this.CreateGraphics());
+                        Graphics gFamilies = this.CreateGraphics();
+                        System.Drawing.FontFamily[] ffListOfFontFamilies = System.Drawing.FontFamily.GetFamilies(gFamilies);
+                        gFamilies.Dispose();
                         strNodes = new string[ffListOfFontFamilies.Length];
                         for (int i = 0; i < ffListOfFontFamilies.Length; i++)
                         {
@@ -3231,8 +3235,8 @@ namespace WinFormM
         /// 
         private void m_ListBoxSingle_Leave(object sender, EventArgs e)
         {
-            // Wert in tn übertragen
-            SelectedNode.Text = (string)m_ListBoxSingle.SelectedItem;
+            // Wert in tn übertragen; with no item chosen the node keeps the value it had
+            SelectedNode.Text = (string)m_ListBoxSingle.SelectedItem ?? m_TextBeforeEdit_ListBoxSingle;
             m_ListBoxSingle.Visible = false;
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxSingle)           // Änderungen records
             {
@@ -3251,8 +3255,9 @@ namespace WinFormM
         {
             if (e.KeyChar == '\r')
             {
-                // Enter commits the list's current text; Escape restores the original value.
-                SelectedNode.Text = m_ListBoxSingle.Text;    // Wert in tn übertragen
+                // Enter commits the chosen item, or with none chosen the original value; Escape
+                // restores the original value.
+                SelectedNode.Text = (string)m_ListBoxSingle.SelectedItem ?? m_TextBeforeEdit_ListBoxSingle;    // Wert in tn übertragen
                 m_ListBoxSingle.Visible = false;
             }
             else if (e.KeyChar == (char)Keys.Escape)
@@ -3895,9 +3900,16 @@ namespace WinFormM
             textWriter.WriteStartDocument();
             // Puts the root element on its own line after the declaration.
             textWriter.WriteRaw("\r\n"); // newline after declaration
-            // serializing the treenodes in the textwriter
-            SaveNodes(this.Nodes, textWriter); // calls itself recursivly
-            textWriter.Close();
+            // serializing the treenodes in the textwriter; the writer is closed also when a node
+            // cannot be written, so the file is not left open
+            try
+            {
+                SaveNodes(this.Nodes, textWriter); // calls itself recursivly
+            }
+            finally
+            {
+                textWriter.Close();
+            }
             return true;
         }
 
@@ -4099,9 +4111,10 @@ namespace WinFormM
         /// <summary>
         /// Makes strRelative relative to the folder of strBaseFile, using backslashes. Example:
         /// base C:\a\b\x.xml and file C:\a\c\p.png split into [C:,a,b] and [C:,a,c]. The first
-        /// difference is at index 2, which gives "c\p.png" and then one "..\": "..\c\p.png". A file
-        /// in the base folder gives ".\p.png". On any exception, the input path is returned as it
-        /// was.
+        /// difference is at index 2, which gives "c\p.png" and then one "..\": "..\c\p.png". Where one
+        /// folder holds the other, the first part beyond the shorter one counts as the difference:
+        /// C:\a\b\sub\p.png gives "sub\p.png", C:\a\p.png gives "..\p.png". A file in the base folder
+        /// gives ".\p.png". On any exception, the input path is returned as it was.
         /// </summary>
         private string ReduceToRelativeFilename(string strBaseFile, string strRelative)
         {
@@ -4117,9 +4130,9 @@ namespace WinFormM
                 {
                     int nMinLen = Math.Min(strSplitBaseDirectory.Length, strSplitRelativeDirectory.Length);
                     int i;
-                    for (i = 0; i < nMinLen; i++)
+                    for (i = 0; i < Math.Max(strSplitBaseDirectory.Length, strSplitRelativeDirectory.Length); i++)
                     {
-                        if (strSplitBaseDirectory[i] != strSplitRelativeDirectory[i])
+                        if (i == nMinLen || strSplitBaseDirectory[i] != strSplitRelativeDirectory[i])
                         {
                             strRes = System.IO.Path.GetFileName(strRelative);
                             for (int j = strSplitRelativeDirectory.Length - 1; j >= i; j--)
