@@ -81,6 +81,9 @@ namespace WinFormM
 
 		private void StorageOptions_Activated(object sender, EventArgs e)
 		{
+			// The saved position is read at the first activation only, so a move made while the
+			// dialog is open stays when it is activated again; FormClosed saves it.
+			Activated -= StorageOptions_Activated;
 			ReadWindowPositionFromRegistry();
 		}
 

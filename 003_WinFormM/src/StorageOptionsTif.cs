@@ -114,13 +114,15 @@ namespace WinFormM
 
     /// <summary>
     /// Shared by the checkbox Click and the combo TextChanged. Both controls are read every time,
-    /// so the flag and value stay paired whichever one fired. The combo text must parse as an
-    /// integer.
+    /// so the flag and value stay paired whichever one fired. Combo text that is no integer, such
+    /// as an emptied box while typing, keeps the last colour depth.
     /// </summary>
     private void checkBox1_Click_And_comboBox1_TextChanged(object sender, System.EventArgs e)
     {
+      int nColorDepthValue;
       m_bColorDepth                           =   this.checkBox1.Checked;
-      m_lColorDepthValue                      =   Convert.ToInt32(this.comboBox1.Text);
+      if (int.TryParse(this.comboBox1.Text, out nColorDepthValue))
+        m_lColorDepthValue                    =   nColorDepthValue;
       this.comboBox1.Enabled                  =   m_bColorDepth;
       SaveOptionsTifToRegistry();
       GenerateEncoderInfo();

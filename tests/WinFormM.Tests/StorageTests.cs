@@ -31,6 +31,8 @@ namespace WinFormM.Tests
         public void Dispose()
         {
             Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\OptionsJpg", false);
+            Registry.CurrentUser.DeleteSubKeyTree(m_main.getRegistryKey + @"\OptionsTif", false);
+            DeleteValues(m_main.getRegistryKey, "WindowPositionStorageOptionsLeft", "WindowPositionStorageOptionsTop");
             typeof(StorageOptions).GetField("m_jpg", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             m_main.Dispose();
             Directory.Delete(m_strDir, true);
@@ -53,6 +55,33 @@ namespace WinFormM.Tests
                 }
             }
             Assert.Equal(0L, t.Format(t.Format(0L, t), t));
+        }
+
+        [Fact]
+        public void StorageOptionsDialog_KeepsAMoveWhenActivatedAgain_AndItsColourDepthBoxTakesTextThatIsNoNumber()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(m_main.getRegistryKey))
+            {
+                key.SetValue("WindowPositionStorageOptionsLeft", 40);
+                key.SetValue("WindowPositionStorageOptionsTop", 50);
+            }
+            MdiChild1 child = (MdiChild1)Call(m_main, "newMdiChild1");
+            Click(child, "tsbtnOptions_Click");
+            StorageOptions so = child.m_so;
+            Call(so, "OnActivated", EventArgs.Empty);
+            Assert.Equal(new Point(40, 50), so.Location);
+            // moved by the user, another window activated, then the dialog again
+            so.Location = new Point(300, 200);
+            Call(so, "OnActivated", EventArgs.Empty);
+            Assert.Equal(new Point(300, 200), so.Location);
+
+            ComboBox colourDepth = Get<ComboBox>(StorageOptions.m_tif, "comboBox1");
+            colourDepth.Text = "24";
+            colourDepth.Text = "";
+            colourDepth.Text = "x";
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(m_main.getRegistryKey + @"\OptionsTif"))
+                Assert.Equal(24, key.GetValue("ColorDepthValue"));
+            so.Close();
         }
 
         private long SaveJpeg(Bitmap bmp, int nQuality)
