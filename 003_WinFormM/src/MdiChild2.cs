@@ -342,7 +342,7 @@ namespace WinFormM
 						myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.MultiFrame);
 						myEncoderParameter2 = new EncoderParameter(myEncoder2, (long)EncoderValue.CompressionCCITT4);
 						// Param[0] holds compression and Param[1] the save flag in each call
-						// below.
+						// below, except the Flush, which takes the save flag alone.
 						myEncoderParameters.Param[0] = myEncoderParameter2;
 						myEncoderParameters.Param[1] = myEncoderParameter;
                         File.Delete(strFilename);
@@ -358,6 +358,7 @@ namespace WinFormM
 							myEncoderParameters.Param[1] = myEncoderParameter;
 							bmp[0].SaveAdd(bmp[i], myEncoderParameters);
                         }
+                        myEncoderParameters = new EncoderParameters(1);
                         myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.Flush);
                         myEncoderParameters.Param[0] = myEncoderParameter;
                         bmp[0].SaveAdd(myEncoderParameters);
@@ -456,6 +457,7 @@ namespace WinFormM
                     firstBitmap.SaveAdd(bmp[i], myEncoderParameters);
                 }
 
+				myEncoderParameters = new EncoderParameters(1);
 				myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.Flush);
 				myEncoderParameters.Param[0] = myEncoderParameter;
                 firstBitmap.SaveAdd(myEncoderParameters);
@@ -499,6 +501,7 @@ namespace WinFormM
 					myEncoderParameters.Param[1] = myEncoderParameter;
                     originalImage.SaveAdd(bmp[i], myEncoderParameters);
 				}
+				myEncoderParameters = new EncoderParameters(1);
 				myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.Flush);
 				myEncoderParameters.Param[0] = myEncoderParameter;
                 originalImage.SaveAdd(myEncoderParameters);
