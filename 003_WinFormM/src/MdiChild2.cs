@@ -2473,6 +2473,10 @@ namespace WinFormM
 							this.FireMessageAndProgress();
 						}
 					}
+					// The viewers load their own copies, so the file's image is released here. An
+					// in-memory bitmap stays, as the viewer's ImageOriginal.
+					if (ext != "")
+						img.Dispose();
 				}
 				m_nFilesAdd++;
 				this.FireMessageAndProgress();
