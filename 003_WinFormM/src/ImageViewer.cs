@@ -215,15 +215,15 @@ namespace WinFormM
       int locationY                       = 4 + (viewHeight - sourceHeight) / 2;
 
       //Draw Rectangle
-      graphics.DrawRectangle(new Pen(Color.Gray), locationX, locationY, sourceWidth, sourceHeight);
+      graphics.DrawRectangle(Pens.Gray, locationX, locationY, sourceWidth, sourceHeight);
       if (m_IsThumbnail)
       {
         // Three 1-pixel lines along the bottom and right edges, offset 3 pixels, draw a drop
         // shadow for thumbnails.
         for (int i = 0; i < 3; i++)
         {
-          graphics.DrawLine(new Pen(Color.DarkGray), new Point(locationX + 3, locationY + sourceHeight + 1 + i), new Point(locationX + sourceWidth + 3, locationY + sourceHeight + 1 + i));
-          graphics.DrawLine(new Pen(Color.DarkGray), new Point(locationX + sourceWidth + 1 + i, locationY + 3), new Point(locationX + sourceWidth + 1 + i, locationY + sourceHeight + 3));
+          graphics.DrawLine(Pens.DarkGray, new Point(locationX + 3, locationY + sourceHeight + 1 + i), new Point(locationX + sourceWidth + 3, locationY + sourceHeight + 1 + i));
+          graphics.DrawLine(Pens.DarkGray, new Point(locationX + sourceWidth + 1 + i, locationY + 3), new Point(locationX + sourceWidth + 1 + i, locationY + sourceHeight + 3));
         }
       }
 
@@ -231,7 +231,7 @@ namespace WinFormM
       graphics.DrawImage(m_Image, locationX, locationY, sourceWidth, sourceHeight);
 
       //Draw Filename
-      Brush fontBrush                   =   new SolidBrush(Color.Black);
+      Brush fontBrush                   =   Brushes.Black;
       SizeF stringSize                  =   graphics.MeasureString(extractedFilename, this.Font, this.Width);
       RectangleF ResultRectF            =   new RectangleF(0,this.Height - stringSize.Height, this.Width, this.Height);
       // Half the spare width shifts the text right so the name is centred.
@@ -242,15 +242,15 @@ namespace WinFormM
 
       if (m_IsActive)
       {
-        graphics.DrawRectangle(new Pen(Color.White, 1), locationX, locationY, sourceWidth, sourceHeight);
-        graphics.DrawRectangle(new Pen(Color.Blue, 2), locationX - 2, locationY - 2, sourceWidth + 4, sourceHeight + 4);
+        graphics.DrawRectangle(Pens.White, locationX, locationY, sourceWidth, sourceHeight);
+        using (Pen pen = new Pen(Color.Blue, 2)) graphics.DrawRectangle(pen, locationX - 2, locationY - 2, sourceWidth + 4, sourceHeight + 4);
       }
 
       // Drawn after the active border on the same rectangle, so a viewer that is both active and
       // selected shows black over blue.
       if (m_IsSelected)
       {
-        graphics.DrawRectangle(new Pen(Color.Black, 2), locationX - 2, locationY - 2, sourceWidth + 4, sourceHeight + 4);
+        using (Pen pen = new Pen(Color.Black, 2)) graphics.DrawRectangle(pen, locationX - 2, locationY - 2, sourceWidth + 4, sourceHeight + 4);
       }
     }
 
