@@ -318,6 +318,8 @@ namespace WinFormM
       {
         components.Dispose();
       }
+      if (disposing)
+        m_ToolTip.Dispose();
       base.Dispose(disposing);
     }
 
