@@ -174,12 +174,13 @@ namespace WinFormM
         /// </summary>
         public bool saveMultipageTiffToExistingFileColor(Image[] bmp, string strFilename)
         {
+            FileStream fs = null;
             try
             {
                 Image originalImage = null;
                 // The stream stays open during the merge because the image decodes its frames from
                 // it.
-                FileStream fs = File.Open(strFilename, FileMode.Open, FileAccess.ReadWrite);
+                fs = File.Open(strFilename, FileMode.Open, FileAccess.ReadWrite);
                 originalImage = Image.FromStream(fs);
                 
                 int PageNumber = getPageNumber(originalImage);
@@ -207,6 +208,8 @@ namespace WinFormM
             }
             catch (Exception e)
             {
+                if (fs != null)
+                    fs.Close();
                 FireMessage(this, e.Message + "  Error in saving as multipage ", true, 0);
                 return false;
             }
@@ -376,10 +379,11 @@ namespace WinFormM
 
         public bool saveMultipageTiffToExistingFileBitonal(Image[] bmp, string strFilename)
         {
+            FileStream fs = null;
             try
             {
                 Image originalImage=null;
-                FileStream fs = File.Open(strFilename, FileMode.Open, FileAccess.ReadWrite);
+                fs = File.Open(strFilename, FileMode.Open, FileAccess.ReadWrite);
                 originalImage = Image.FromStream(fs);
                 
                 int PageNumber = getPageNumber(originalImage);
@@ -403,6 +407,8 @@ namespace WinFormM
             }
             catch (Exception e)
             {
+                if (fs != null)
+                    fs.Close();
                 FireMessage(this, e.Message + "  Error in saving as multipage ", true, 0);
                 return false;
             }
