@@ -2143,14 +2143,15 @@ namespace WinFormM
 			printDialog1.AllowSomePages = true;
 			if (printDialog1.ShowDialog() == DialogResult.OK)
 			{
-				// Printing errors are discarded. The chosen printer and page settings are stored
+				// A printing error is reported. The chosen printer and page settings are stored
 				// whether or not printing succeeded.
 				try
 				{
 					printDocument1.Print();
 				}
-				catch
+				catch (Exception ex)
 				{
+					FireMessage(this, ex.Message, true, 0);
 				}
 				RegistryPrinterName = PrinterName;
 				RegistryPaperOrientation = PaperOrientation;
@@ -2168,8 +2169,9 @@ namespace WinFormM
 			{
 				printDocument1.Print();
 			}
-			catch
+			catch (Exception ex)
 			{
+				FireMessage(this, ex.Message, true, 0);
 			}
 		}
 		#endregion
