@@ -174,12 +174,13 @@ namespace WinFormM
         /// </summary>
         public bool saveMultipageTiffToExistingFileColor(Image[] bmp, string strFilename)
         {
+            FileStream fs = null;
             try
             {
                 Image originalImage = null;
                 // The stream stays open during the merge because the image decodes its frames from
                 // it.
-                FileStream fs = File.Open(strFilename, FileMode.Open, FileAccess.ReadWrite);
+                fs = File.Open(strFilename, FileMode.Open, FileAccess.ReadWrite);
                 originalImage = Image.FromStream(fs);
                 
                 int PageNumber = getPageNumber(originalImage);
@@ -207,6 +208,8 @@ namespace WinFormM
             }
             catch (Exception e)
             {
+                if (fs != null)
+                    fs.Close();
                 FireMessage(this, e.Message + "  Error in saving as multipage ", true, 0);
                 return false;
             }
@@ -342,7 +345,7 @@ namespace WinFormM
 						myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.MultiFrame);
 						myEncoderParameter2 = new EncoderParameter(myEncoder2, (long)EncoderValue.CompressionCCITT4);
 						// Param[0] holds compression and Param[1] the save flag in each call
-						// below.
+						// below, except the Flush, which takes the save flag alone.
 						myEncoderParameters.Param[0] = myEncoderParameter2;
 						myEncoderParameters.Param[1] = myEncoderParameter;
                         File.Delete(strFilename);
@@ -358,6 +361,7 @@ namespace WinFormM
 							myEncoderParameters.Param[1] = myEncoderParameter;
 							bmp[0].SaveAdd(bmp[i], myEncoderParameters);
                         }
+                        myEncoderParameters = new EncoderParameters(1);
                         myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.Flush);
                         myEncoderParameters.Param[0] = myEncoderParameter;
                         bmp[0].SaveAdd(myEncoderParameters);
@@ -375,10 +379,11 @@ namespace WinFormM
 
         public bool saveMultipageTiffToExistingFileBitonal(Image[] bmp, string strFilename)
         {
+            FileStream fs = null;
             try
             {
                 Image originalImage=null;
-                FileStream fs = File.Open(strFilename, FileMode.Open, FileAccess.ReadWrite);
+                fs = File.Open(strFilename, FileMode.Open, FileAccess.ReadWrite);
                 originalImage = Image.FromStream(fs);
                 
                 int PageNumber = getPageNumber(originalImage);
@@ -402,6 +407,8 @@ namespace WinFormM
             }
             catch (Exception e)
             {
+                if (fs != null)
+                    fs.Close();
                 FireMessage(this, e.Message + "  Error in saving as multipage ", true, 0);
                 return false;
             }
@@ -456,6 +463,7 @@ namespace WinFormM
                     firstBitmap.SaveAdd(bmp[i], myEncoderParameters);
                 }
 
+				myEncoderParameters = new EncoderParameters(1);
 				myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.Flush);
 				myEncoderParameters.Param[0] = myEncoderParameter;
                 firstBitmap.SaveAdd(myEncoderParameters);
@@ -499,6 +507,7 @@ namespace WinFormM
 					myEncoderParameters.Param[1] = myEncoderParameter;
                     originalImage.SaveAdd(bmp[i], myEncoderParameters);
 				}
+				myEncoderParameters = new EncoderParameters(1);
 				myEncoderParameter = new EncoderParameter(myEncoder, (long)EncoderValue.Flush);
 				myEncoderParameters.Param[0] = myEncoderParameter;
                 originalImage.SaveAdd(myEncoderParameters);
@@ -2134,14 +2143,15 @@ namespace WinFormM
 			printDialog1.AllowSomePages = true;
 			if (printDialog1.ShowDialog() == DialogResult.OK)
 			{
-				// Printing errors are discarded. The chosen printer and page settings are stored
+				// A printing error is reported. The chosen printer and page settings are stored
 				// whether or not printing succeeded.
 				try
 				{
 					printDocument1.Print();
 				}
-				catch
+				catch (Exception ex)
 				{
+					FireMessage(this, ex.Message, true, 0);
 				}
 				RegistryPrinterName = PrinterName;
 				RegistryPaperOrientation = PaperOrientation;
@@ -2159,8 +2169,9 @@ namespace WinFormM
 			{
 				printDocument1.Print();
 			}
-			catch
+			catch (Exception ex)
 			{
+				FireMessage(this, ex.Message, true, 0);
 			}
 		}
 		#endregion
@@ -2470,6 +2481,10 @@ namespace WinFormM
 							this.FireMessageAndProgress();
 						}
 					}
+					// The viewers load their own copies, so the file's image is released here. An
+					// in-memory bitmap stays, as the viewer's ImageOriginal.
+					if (ext != "")
+						img.Dispose();
 				}
 				m_nFilesAdd++;
 				this.FireMessageAndProgress();
