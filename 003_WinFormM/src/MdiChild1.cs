@@ -2684,15 +2684,19 @@ namespace WinFormM
                 {
                     OldBmp = (Bitmap)CurrentBmp.Clone();
                 }
-                // Reading Width on a disposed Bitmap throws. After the ImgContentsChanged setter
-                // disposes OldBmp, this re-creates the base from the current image.
+                // Reading Width on a disposed Bitmap throws. Once OldBmp is disposed (by an edit, or
+                // by a zoom, undo or redo between two steps), the base is re-created: from the undo
+                // top while that is a free-angle rotation, whose entry holds the unrotated image,
+                // else from the current image.
                 try
                 {
                     int nWidth = OldBmp.Width;
                 }
                 catch
                 {
-                    OldBmp = (Bitmap)CurrentBmp.Clone();
+                    string strTop = this.m_UndoList.Count != 0 ? (string)this.m_UndoFunc.Peek() : "";
+                    OldBmp = strTop.StartsWith(Resourcen.strRotateDegree1) && strTop.EndsWith(Resourcen.strRotateDegree2)
+                           ? ByteArrayToImage((byte[])this.m_UndoList.Peek()) : (Bitmap)CurrentBmp.Clone();
                 }
                 CurrentBmp = cRotateImage.RotateImage(OldBmp, dDegree, true);
                 // If the most recent undo entry is itself a free-angle rotation, it is replaced

@@ -186,9 +186,15 @@ namespace WinFormM.Tests
             Click("tsbtnRotateDegree");
             NumericUpDown degrees = Get<ToolStripNumericUpDown.ToolStripNumericUpDown>(m_child, "tsudRotateDegree").NumericUpDownControl;
             degrees.Value = 30;
+            Size turned = Picture.Size;
             degrees.Value = 45;
             Assert.Equal(new Size(247, 247), Picture.Size);
             Assert.Equal("255,255,255", Rgb(Saved(), 2, 2));
+            Assert.Single(Get<ToolStripDropDownButton>(m_child, "tsbtnUndo").DropDownItems.Cast<ToolStripItem>());
+            // a zoom between two steps leaves the unturned picture their start
+            Click("tsbtnZoomIn");
+            degrees.Value = 30;
+            Assert.Equal(turned, Picture.Size);
             Assert.Single(Get<ToolStripDropDownButton>(m_child, "tsbtnUndo").DropDownItems.Cast<ToolStripItem>());
             Click("tsbtnUndo");
             Assert.Equal(new Size(200, 150), Picture.Size);
