@@ -50,10 +50,10 @@ namespace WinFormM
 
         private void ColorEditorDialog_Activated(object sender, EventArgs e)
         {
-            // Activated fires every time the dialog regains focus, not only once, so the saved
-            // position is reapplied on each activation and any move made since the last close is
-            // undone.
+            // Activated fires every time the dialog regains focus, so the saved position is read
+            // at the first activation only; a move made since then stays.
             this.ReadWindowPositionFromRegistry();
+            this.Activated -= new EventHandler(this.ColorEditorDialog_Activated);
         }
 
         private void ColorEditorDialog_FormClosed(object sender, FormClosedEventArgs e)

@@ -30,7 +30,7 @@ namespace WinFormM.Tests
         public void Dispose()
         {
             Close(m_main);
-            DeleteValues(m_main.getRegistryKey, "ViewZoom");
+            DeleteValues(m_main.getRegistryKey, "ViewZoom", "WindowPositionColorDialogLeft", "WindowPositionColorDialogTop");
             Directory.Delete(m_dir, true);
         }
 
@@ -345,6 +345,20 @@ namespace WinFormM.Tests
 
             Assert.Equal("96 dpi", Label("tslblDpi"));
             Assert.EndsWith("pages.dsc\" opened", Label("tslblMessage").Replace("\n", " "));
+        }
+
+        [Fact]
+        public void ColourEditor_StaysWhereItWasMoved_WhenActivatedAgain()
+        {
+            Start("-f", Png("colour.png", 40, 30, Color.Red));
+            ColorEditorDialog dialog = new ColorEditorDialog(Get<cTreeView>(Active, "m_cTreeView"));
+            dialog.Show();
+            // activated as the window system activates it: when shown, and back from another window
+            Call(dialog, "OnActivated", EventArgs.Empty);
+            dialog.Location = new Point(120, 140);
+            Call(dialog, "OnActivated", EventArgs.Empty);
+            Assert.Equal(new Point(120, 140), dialog.Location);
+            dialog.Close();
         }
 
         [Fact]
