@@ -157,9 +157,9 @@ namespace WelveVo.PELRITOMarchingAnts
 		/// </summary>
 		~PelritoMarchingAnts()
 		{
-			// Runs on the finalizer thread, where the native window and its handlers may already
-			// have been finalized; the null check in _CommonDispose is the only guard here.
-			_CommonDispose();
+			// Runs on the finalizer thread, where the native window's control may not be touched:
+			// the not-disposing path leaves the native window to its own finalizer.
+			Dispose(false);
 		}
 
 		/// <summary>
@@ -167,8 +167,8 @@ namespace WelveVo.PELRITOMarchingAnts
 		/// </summary>
 		private void _CommonDispose()
 		{
-			// The null check lets this run more than once, from Dispose and then the finalizer,
-			// without a second disposal of the native window.
+			// The null check lets this run more than once, from Dispose and when the attached
+			// control changes, without a second disposal of the native window.
 			if(_nativeWindow != null)
 			{
 				// Each "-=" builds a new delegate, which still removes the earlier subscription

@@ -145,17 +145,20 @@ namespace WelveVo.PELRITOMarchingAnts
 
         public void Dispose()
         {
-            _CommonDispose();
+            _CommonDispose(true);
         }
 
-        //  Destructor
+        //  Destructor: on the finalizer thread no control, timer or Graphics is touched; the pens,
+        //  paths and Graphics free their own handles.
         ~PelritoMarchingAnts_NativeWindow()
         {
-            _CommonDispose();
+            _CommonDispose(false);
         }
-        private void _CommonDispose()
+        private void _CommonDispose(bool disposing)
         {
             _thisDisposing = true;
+            if (!disposing)
+                return;
             if (cursorOriginal != null)
             {
                 if (!gblRunModeIs_DesignMode && _parentControl.Visible)
