@@ -695,6 +695,8 @@ namespace WelveVo.PELRITOMarchingAnts
             leftMarchTimer_OneTick = -1;
             leftMarchStep = 0;
             leftMarchDirection = 2;
+            if (leftPath != null)
+                leftPath.Dispose();
             leftPath = null;
         }
 
@@ -705,6 +707,8 @@ namespace WelveVo.PELRITOMarchingAnts
             rightMarchTimer_OneTick = -1;
             rightMarchStep = 0;
             rightMarchDirection = 2;
+            if (rightPath != null)
+                rightPath.Dispose();
             rightPath = null;
         }
 
@@ -884,6 +888,8 @@ namespace WelveVo.PELRITOMarchingAnts
                 leftColor2 = value;
                 if (!gblRunModeIs_DesignMode)
                 {
+                    if (leftPen2 != null)
+                        leftPen2.Dispose();
                     leftPen2 = new Pen(leftColor2, 1);
                 }
                 AntForeColor = ControlsAdjust.IdealContrastColor(leftColor2);
@@ -901,6 +907,8 @@ namespace WelveVo.PELRITOMarchingAnts
                 rightColor2 = value;
                 if (!gblRunModeIs_DesignMode)
                 {
+                    if (rightPen2 != null)
+                        rightPen2.Dispose();
                     rightPen2 = new Pen(rightColor2, 1);
                 }
                 Right_AntForeColor = ControlsAdjust.IdealContrastColor(rightColor2);
@@ -918,6 +926,8 @@ namespace WelveVo.PELRITOMarchingAnts
                 leftColor1 = value;
                 if (!gblRunModeIs_DesignMode)
                 {
+                    if (leftPen1 != null)
+                        leftPen1.Dispose();
                     leftPen1 = new Pen(leftColor1, 1);
                     leftPen1.DashStyle = DashStyle.Dash;
                     leftPen1.DashPattern = new float[2] { 6, 4 };
@@ -936,6 +946,8 @@ namespace WelveVo.PELRITOMarchingAnts
                 rightColor1 = value;
                 if (!gblRunModeIs_DesignMode)
                 {
+                    if (rightPen1 != null)
+                        rightPen1.Dispose();
                     rightPen1 = new Pen(rightColor1, 1);
                     rightPen1.DashStyle = DashStyle.Dash;
                     rightPen1.DashPattern = new float[2] { 6, 4 };
