@@ -69,8 +69,9 @@ namespace WinFormM
 
             nPageCount = pdfDoc.GetNumPages();
 
-            // Page numbers above the page count are rejected before any page is acquired.
-            if (nPageNumber > nPageCount)
+            // AcquirePage takes a 0-based index, so indexes from the page count on are rejected
+            // before any page is acquired.
+            if (nPageNumber >= nPageCount)
                 throw new System.ArgumentOutOfRangeException("page number");
 
             pdfPage = (Acrobat.CAcroPDPage)pdfDoc.AcquirePage(nPageNumber);
@@ -128,7 +129,7 @@ namespace WinFormM
 
             int nPageCount = pdfDoc.GetNumPages();
 
-            if (nPage > nPageCount)
+            if (nPage >= nPageCount)
                 throw new System.ArgumentOutOfRangeException("page number");
 
             pdfPage = (Acrobat.CAcroPDPage)pdfDoc.AcquirePage(nPage);
