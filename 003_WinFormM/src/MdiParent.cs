@@ -876,11 +876,12 @@ namespace WinFormM
 			get 
 			{
 				// the default state
-				Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop\\WindowMetrics",true);
+				Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop\\WindowMetrics");
 				// MinAnimate is stored as a string, so it is converted through ToString. A missing key
 				// or value counts as 0, and animation is off.
 				object returnObj=(object) 0;
 				if (rk != null) returnObj = rk.GetValue("MinAnimate",returnObj); // "0"= off, "1" =on
+				if (rk != null) rk.Close();
 
 
 				// check it the setting is 1
@@ -1821,6 +1822,10 @@ namespace WinFormM
                             {
                                 menuFenster.Enabled = true;
                             }
+                            else
+                            {
+                                objNewMdiChild1.Close();
+                            }
                         }
 
                         break;
@@ -2067,6 +2072,7 @@ namespace WinFormM
 					strMessage=strMessage.Insert(j,"\n");
 				}
 			}
+			g.Dispose();
 			return strMessage;
 		}
 		#endregion
@@ -2088,7 +2094,7 @@ namespace WinFormM
                 }
                 // Steps the bar at most once per MarqueeAnimationSpeed milliseconds, however often
                 // the caller reports progress.
-                if (DateTime.Now.Subtract(m_daProgressTime).Milliseconds > tspb.MarqueeAnimationSpeed)
+                if (DateTime.Now.Subtract(m_daProgressTime).TotalMilliseconds > tspb.MarqueeAnimationSpeed)
                 {
                     tspb.Value++;
                     m_daProgressTime = DateTime.Now;
