@@ -2000,6 +2000,7 @@ namespace WinFormM
                 this.MdiChild1Panel2.MdiChild1Panel2_PaintXml(graphics, 1, this.m_cTreeView);
                 this.MdiChild1Panel2.PaintBorders = rTemp;
             }
+            graphics.Dispose();
             Clipboard.SetImage(bmp);
             menuEinfuegen_Click(sender, e);
         }
@@ -3825,8 +3826,9 @@ namespace WinFormM
             {
                 this.printDocument1.Print();
             }
-            catch
+            catch(Exception ex)
             {
+                FireMessage(this, ex.Message, true, 0);
             }
         }
 
@@ -3990,6 +3992,7 @@ namespace WinFormM
                                        , e.MarginBounds.Top
                                        , e.MarginBounds.Width
                                        , e.MarginBounds.Height);
+                pen.Dispose();
                 Brush brush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent25
                                                                     , Color.Gray
                                                                     , Color.Transparent);
@@ -4016,6 +4019,7 @@ namespace WinFormM
                 // Hatches the unused margin area to the right of and below the scaled image.
                 if (MdiChild1Panel2.ImgZoom)
                 {
+                    brush.Dispose();
                     brush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50
                                                                 , Color.Gray
                                                                 , Color.Transparent);
@@ -4030,6 +4034,7 @@ namespace WinFormM
                                            , e.MarginBounds.Width - nWidth
                                            , e.MarginBounds.Height);
                 }
+                brush.Dispose();
             }
             MdiChild1Panel2.PaintBorders = rTemp;
         }
