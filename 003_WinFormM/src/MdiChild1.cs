@@ -2000,6 +2000,7 @@ namespace WinFormM
                 this.MdiChild1Panel2.MdiChild1Panel2_PaintXml(graphics, 1, this.m_cTreeView);
                 this.MdiChild1Panel2.PaintBorders = rTemp;
             }
+            graphics.Dispose();
             Clipboard.SetImage(bmp);
             menuEinfuegen_Click(sender, e);
         }
@@ -2684,15 +2685,19 @@ namespace WinFormM
                 {
                     OldBmp = (Bitmap)CurrentBmp.Clone();
                 }
-                // Reading Width on a disposed Bitmap throws. After the ImgContentsChanged setter
-                // disposes OldBmp, this re-creates the base from the current image.
+                // Reading Width on a disposed Bitmap throws. Once OldBmp is disposed (by an edit, or
+                // by a zoom, undo or redo between two steps), the base is re-created: from the undo
+                // top while that is a free-angle rotation, whose entry holds the unrotated image,
+                // else from the current image.
                 try
                 {
                     int nWidth = OldBmp.Width;
                 }
                 catch
                 {
-                    OldBmp = (Bitmap)CurrentBmp.Clone();
+                    string strTop = this.m_UndoList.Count != 0 ? (string)this.m_UndoFunc.Peek() : "";
+                    OldBmp = strTop.StartsWith(Resourcen.strRotateDegree1) && strTop.EndsWith(Resourcen.strRotateDegree2)
+                           ? ByteArrayToImage((byte[])this.m_UndoList.Peek()) : (Bitmap)CurrentBmp.Clone();
                 }
                 CurrentBmp = cRotateImage.RotateImage(OldBmp, dDegree, true);
                 // If the most recent undo entry is itself a free-angle rotation, it is replaced
@@ -3821,8 +3826,9 @@ namespace WinFormM
             {
                 this.printDocument1.Print();
             }
-            catch
+            catch(Exception ex)
             {
+                FireMessage(this, ex.Message, true, 0);
             }
         }
 
@@ -3986,6 +3992,7 @@ namespace WinFormM
                                        , e.MarginBounds.Top
                                        , e.MarginBounds.Width
                                        , e.MarginBounds.Height);
+                pen.Dispose();
                 Brush brush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent25
                                                                     , Color.Gray
                                                                     , Color.Transparent);
@@ -4012,6 +4019,7 @@ namespace WinFormM
                 // Hatches the unused margin area to the right of and below the scaled image.
                 if (MdiChild1Panel2.ImgZoom)
                 {
+                    brush.Dispose();
                     brush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50
                                                                 , Color.Gray
                                                                 , Color.Transparent);
@@ -4026,6 +4034,7 @@ namespace WinFormM
                                            , e.MarginBounds.Width - nWidth
                                            , e.MarginBounds.Height);
                 }
+                brush.Dispose();
             }
             MdiChild1Panel2.PaintBorders = rTemp;
         }
