@@ -196,8 +196,8 @@ bNonRemovable)
 
         /// <summary>
         /// Capping txtRepl at the length of txtOrig stops the replacement from growing longer than
-        /// the original. Shortening txtOrig does not trim text already entered in txtRepl, so Apply
-        /// stays off until the lengths match again.
+        /// the original. Shortening txtOrig does not trim text already entered in txtRepl; a
+        /// mismatch clears the flag, so nothing is saved until the lengths match again.
         /// </summary>
         private void txtOrig_TextChanged(object sender, EventArgs e)
         {
@@ -214,6 +214,10 @@ bNonRemovable)
                 {
                     m_cChild.btnApply.Enabled = true;
                     bEnabled = true;
+                }
+                else
+                {
+                    bEnabled = false;
                 }
             }
         }
@@ -232,6 +236,10 @@ bNonRemovable)
                 {
                     m_cChild.btnApply.Enabled = true;
                     bEnabled = true;
+                }
+                else
+                {
+                    bEnabled = false;
                 }
             }
         }

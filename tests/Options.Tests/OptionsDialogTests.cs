@@ -19,7 +19,7 @@ namespace Options.Tests
     public class OptionsDialogTests : IDisposable
     {
         private static readonly string[] s_values = { "TraceLevel", "TracePath", "ThumbSize", "IncludeSubFolder",
-            "ShellFileTypes", "FileMask", "useCD", "useDB", "useDBoverwrite", "DatabaseId", "DatabaseFile" };
+            "ShellFileTypes", "FileMask", "useCD", "useDB", "useDBoverwrite", "DatabaseId", "DatabaseFile", "CharsOrig", "CharsRepl" };
         private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "OptionsDialogTests_" + Guid.NewGuid().ToString("N"));
 
         public OptionsDialogTests()
@@ -46,6 +46,8 @@ namespace Options.Tests
             SetStatic("OptionsThumbs", "m_nThumbSize", 1);
             SetStatic("OptionsThumbs", "m_bIncludeSubFolder", false);
             SetStatic("OptionsAssign", "m_bShellFileTypes", false);
+            SetStatic("OptionsChars", "m_strCharsOrig", "/:");
+            SetStatic("OptionsChars", "m_strCharsRepl", "--");
         }
 
         private static void SetStatic(string strClass, string strField, object value)
@@ -238,6 +240,28 @@ namespace Options.Tests
             SetStatic("OptionsAssign", "m_bShellFileTypes", false);
             NewOptions(new ToolStripMenuItem());
             Assert.True(Opt.Assignment());
+        }
+
+        /// <summary>The lengths match once, then the last edit decides: a pair of other lengths is not saved.</summary>
+        [Theory]
+        [InlineData("txtOrig", "/:*?", null)]
+        [InlineData("txtRepl", "--", null)]
+        [InlineData("txtRepl", "-+_", "-+_")]
+        public void Chars_LengthsMatchedThenEditedOk_SavesOnlyAnEqualLengthPair(string strBox, string strText, string strSavedRepl)
+        {
+            ToolStripMenuItem menu = new ToolStripMenuItem();
+            Opt o = NewOptions(menu);
+            Control page = Page(o, "m_OptionsChars");
+
+            Show(o, menu, dlg => {
+                Find<TextBox>(page, "txtOrig").Text = "/:*";
+                Find<TextBox>(page, "txtRepl").Text = "--_";
+                Find<TextBox>(page, strBox).Text = strText;
+                Press(dlg, "btnOkay");
+            });
+
+            Assert.Equal(strSavedRepl == null ? null : "/:*", Saved("CharsOrig"));
+            Assert.Equal(strSavedRepl, Saved("CharsRepl"));
         }
 
         [Fact]
