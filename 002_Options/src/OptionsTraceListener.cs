@@ -28,8 +28,8 @@ namespace Options
             base.Write(getMessagePrefix(strCategory) + strMessage);
         }
         /// <summary>
-        /// Locates the first frame outside the writeTrace methods, i.e. the code that asked for the
-        /// trace line.
+        /// Locates the first frame outside the writeTrace methods and the Trace and Debug classes,
+        /// i.e. the code that asked for the trace line.
         /// </summary>
         private String getMessagePrefix(String strCategory)
         {
@@ -39,8 +39,8 @@ namespace Options
             StackTrace cStackTrace = new StackTrace(true);
             StackFrame cStackFrame;
             int nFrame = 0;
-            // First skips up to the outermost writeTrace frame on the stack; frame 0 is this
-            // method itself.
+            // First skips up to the first writeTrace or System.Diagnostics frame on the stack, the
+            // way a plain Trace.Write also comes in; frame 0 is this method itself.
             do
             {
                 nFrame++;
@@ -49,17 +49,17 @@ namespace Options
                 // wrong frame.
                 if (cStackFrame == null)
                     throw new Exception("StackFrame error");
-            } while (!cStackFrame.GetMethod().Name.StartsWith("writeTrace") && nFrame < cStackTrace.FrameCount);
+            } while (!cStackFrame.GetMethod().Name.StartsWith("writeTrace") && cStackFrame.GetMethod().DeclaringType?.Namespace != "System.Diagnostics" && nFrame < cStackTrace.FrameCount);
             // Innherhalb von writeTrace-Aufrufen bis zum letzten Aufruf durchstöbern
             do
             {
                 // Then skips past nested writeTrace frames (e.g. writeTrace(int) calling the
-                // TraceLevel overload), landing on the caller.
+                // TraceLevel overload) and System.Diagnostics frames, landing on the caller.
                 nFrame++;
                 cStackFrame = cStackTrace.GetFrame(nFrame);
                 if (cStackFrame == null)
                     throw new Exception("StackFrame error");
-            } while (cStackFrame.GetMethod().Name.StartsWith("writeTrace") && nFrame < cStackTrace.FrameCount);
+            } while ((cStackFrame.GetMethod().Name.StartsWith("writeTrace") || cStackFrame.GetMethod().DeclaringType?.Namespace == "System.Diagnostics") && nFrame < cStackTrace.FrameCount);
             // Example prefix: "05.03.2024 14:07:09.1234 4 OptionsTrace.cs 112 termTrace(): ".
             String strTimeName = DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss.ffff");
             String strFileName = Path.GetFileName(cStackFrame.GetFileName());

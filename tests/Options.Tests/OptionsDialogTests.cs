@@ -78,6 +78,13 @@ namespace Options.Tests
             Find<Button>(dlg, strButton).PerformClick();
         }
 
+        /// <summary>The text of a trace file that the listener may still hold open.</summary>
+        private static string ReadTrace(string strFile)
+        {
+            using (FileStream fs = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                return new StreamReader(fs).ReadToEnd();
+        }
+
         /// <summary>
         /// Clicks the menu item and runs one step for each showing of the modal dialog; a step ends by
         /// pressing OK, Apply or Cancel. Returns the number of showings.
@@ -150,10 +157,7 @@ namespace Options.Tests
             Assert.Equal(3, Opt.TraceLevel());
             Opt.writeTrace(3, "job trace line");
             Opt.writeTrace(4, "verbose line above the level");
-            string strFile = Directory.GetFiles(m_strDir, Path.GetFileNameWithoutExtension(Application.ExecutablePath) + "_Trace_*.txt").Single();
-            string strText;
-            using (FileStream fs = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                strText = new StreamReader(fs).ReadToEnd();
+            string strText = ReadTrace(Directory.GetFiles(m_strDir, Path.GetFileNameWithoutExtension(Application.ExecutablePath) + "_Trace_*.txt").Single());
             Assert.Contains("job trace line", strText);
             Assert.DoesNotContain("verbose line above the level", strText);
         }
@@ -280,12 +284,21 @@ namespace Options.Tests
             Opt.writeTrace(0, "line after Off");
 
             Assert.Equal(0, Saved("TraceLevel"));
-            string strFile = Directory.GetFiles(m_strDir).Single();
-            string strText;
-            using (FileStream fs = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                strText = new StreamReader(fs).ReadToEnd();
+            string strText = ReadTrace(Directory.GetFiles(m_strDir).Single());
             Assert.Contains("TraceLevel set to 0", strText);
             Assert.DoesNotContain("line after Off", strText);
+        }
+
+        /// <summary>A line written with Trace.Write, not through writeTrace, is written with the method that wrote it.</summary>
+        [Fact]
+        public void Trace_PlainTraceWrite_WrittenWithItsCaller()
+        {
+            SaveTrace(3, m_strDir);
+            NewOptions(new ToolStripMenuItem());   // level 3 from the registry: the trace file is opened
+
+            Trace.Write("plain trace line");
+
+            Assert.Contains("Trace_PlainTraceWrite_WrittenWithItsCaller(): plain trace line", ReadTrace(Directory.GetFiles(m_strDir).Single()));
         }
 
         [Fact]
