@@ -93,11 +93,13 @@ namespace Options
         }
         /// <summary>
         /// Registry is written only after a user change, but the listener is always resynced with
-        /// the current level, even on an unchanged Apply.
+        /// the current level, even on an unchanged Apply. A new folder ends the file in the old
+        /// one, so that initTrace opens the next file in the new folder.
         /// </summary>
         internal void cTabPageSaveOptions()
         {
             if (bEnabled) {
+                if (TracePath != RegistryTracePath) termTrace();
                 RegistryTraceLevel = TraceLevel;
                 RegistryTracePath = TracePath;
                 bEnabled = false;
@@ -142,12 +144,14 @@ namespace Options
         } // initTrace()
         /// <summary>
         /// The last line is written before removal so the file records the switch to Off; removal
-        /// is by name, which is the program name given to the listener.
+        /// is by name, which is the program name given to the listener, and closes its file.
         /// </summary>
         private void termTrace()
         {
             writeTrace(TraceLevel, "TraceLevel set to " + (int) TraceLevel);
+            TraceListener listener = Trace.Listeners[m_cParent.ProgramName];
             Trace.Listeners.Remove(m_cParent.ProgramName);
+            if (listener != null) listener.Close();
         } // termTrace()
         private void initTraceS()
         {

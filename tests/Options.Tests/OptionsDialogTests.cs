@@ -78,6 +78,23 @@ namespace Options.Tests
             Find<Button>(dlg, strButton).PerformClick();
         }
 
+        /// <summary>The user picks the folder in the folder dialog that the Trace page's button opens.</summary>
+        private static void PickFolder(Form dlg, Control page, string strDir)
+        {
+            FolderBrowserDialog fbd = Field<FolderBrowserDialog>(page, "fbd");
+            Timer pick = new Timer { Interval = 50 };
+            pick.Tick += (s, e) => {
+                Form browser = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != dlg && f.Modal);
+                if (browser == null) return;
+                pick.Stop();
+                fbd.SelectedPath = strDir;
+                browser.DialogResult = DialogResult.Cancel;
+            };
+            pick.Start();
+            Press(dlg, "btnSelectDirectory");
+            pick.Dispose();
+        }
+
         /// <summary>The text of a trace file that the listener may still hold open.</summary>
         private static string ReadTrace(string strFile)
         {
@@ -136,19 +153,7 @@ namespace Options.Tests
                 ComboBox cmbLevel = Find<ComboBox>(page, "cmbLevel");
                 cmbLevel.SelectedIndex = 3;   // Info
                 Raise(cmbLevel, "OnSelectionChangeCommitted");
-                // the user picks the folder in the folder dialog that the button opens
-                FolderBrowserDialog fbd = Field<FolderBrowserDialog>(page, "fbd");
-                Timer pick = new Timer { Interval = 50 };
-                pick.Tick += (s, e) => {
-                    Form browser = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != dlg && f.Modal);
-                    if (browser == null) return;
-                    pick.Stop();
-                    fbd.SelectedPath = m_strDir;
-                    browser.DialogResult = DialogResult.Cancel;
-                };
-                pick.Start();
-                Press(dlg, "btnSelectDirectory");
-                pick.Dispose();
+                PickFolder(dlg, page, m_strDir);
                 Press(dlg, "btnOkay");
             });
 
@@ -287,6 +292,27 @@ namespace Options.Tests
             string strText = ReadTrace(Directory.GetFiles(m_strDir).Single());
             Assert.Contains("TraceLevel set to 0", strText);
             Assert.DoesNotContain("line after Off", strText);
+        }
+
+        [Fact]
+        public void Trace_NewFolderOkWhileTracing_LaterLinesGoToTheNewFolder()
+        {
+            string strOld = Path.Combine(m_strDir, "old"), strNew = Path.Combine(m_strDir, "new");
+            Directory.CreateDirectory(strOld);
+            Directory.CreateDirectory(strNew);
+            SaveTrace(3, strOld);
+            ToolStripMenuItem menu = new ToolStripMenuItem();
+            Opt o = NewOptions(menu);   // level 3 from the registry: the trace file is opened in the old folder
+
+            Show(o, menu, dlg => {
+                PickFolder(dlg, Page(o, "m_OptionsTrace"), strNew);
+                Press(dlg, "btnOkay");
+            });
+            Opt.writeTrace(3, "line after the move");
+
+            Assert.Equal(strNew, Saved("TracePath"));
+            Assert.Contains("line after the move", ReadTrace(Directory.GetFiles(strNew).Single()));
+            Assert.DoesNotContain("line after the move", ReadTrace(Directory.GetFiles(strOld).Single()));
         }
 
         /// <summary>A line written with Trace.Write, not through writeTrace, is written with the method that wrote it.</summary>
