@@ -242,6 +242,11 @@ namespace Options
             radioButton1.Checked = Button1;
             radioButton2.Checked = Button2;
             radioButton3.Checked = Button3;
+
+            // Setting the text fires cmbFileMask_SelectedValueChanged, which counts as an edit;
+            // loading is none, so Apply and the flag are reset, as on the database pages.
+            m_cChild.btnApply.Enabled = false;
+            bEnabled = false;
         }
 
         //***************************cOptionsTabPageSelected*******************************
