@@ -272,6 +272,10 @@ namespace Options
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                m_ToolTip.Dispose();
+            }
             base.Dispose(disposing);
         }
 
