@@ -39,8 +39,8 @@ namespace Options
             StackTrace cStackTrace = new StackTrace(true);
             StackFrame cStackFrame;
             int nFrame = 0;
-            // First skips up to the first writeTrace or System.Diagnostics frame on the stack, the
-            // way a plain Trace.Write also comes in; frame 0 is this method itself.
+            // First skips up to the first frame of writeTrace or of System.Diagnostics (Trace.Write
+            // and what it calls), through which every line comes in; frame 0 is this method itself.
             do
             {
                 nFrame++;
