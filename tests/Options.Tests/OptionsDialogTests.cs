@@ -19,7 +19,7 @@ namespace Options.Tests
     public class OptionsDialogTests : IDisposable
     {
         private static readonly string[] s_values = { "TraceLevel", "TracePath", "ThumbSize", "IncludeSubFolder",
-            "ShellFileTypes", "FileMask", "useCD", "useDB", "useDBoverwrite", "DatabaseId", "DatabaseFile" };
+            "ShellFileTypes", "FileMask", "useCD", "useDB", "useDBoverwrite", "DatabaseId", "DatabaseFile", "CharsOrig", "CharsRepl" };
         private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "OptionsDialogTests_" + Guid.NewGuid().ToString("N"));
 
         public OptionsDialogTests()
@@ -46,6 +46,8 @@ namespace Options.Tests
             SetStatic("OptionsThumbs", "m_nThumbSize", 1);
             SetStatic("OptionsThumbs", "m_bIncludeSubFolder", false);
             SetStatic("OptionsAssign", "m_bShellFileTypes", false);
+            SetStatic("OptionsChars", "m_strCharsOrig", "/:");
+            SetStatic("OptionsChars", "m_strCharsRepl", "--");
         }
 
         private static void SetStatic(string strClass, string strField, object value)
@@ -74,6 +76,30 @@ namespace Options.Tests
         private static void Press(Form dlg, string strButton)
         {
             Find<Button>(dlg, strButton).PerformClick();
+        }
+
+        /// <summary>The user picks the folder in the folder dialog that the Trace page's button opens.</summary>
+        private static void PickFolder(Form dlg, Control page, string strDir)
+        {
+            FolderBrowserDialog fbd = Field<FolderBrowserDialog>(page, "fbd");
+            Timer pick = new Timer { Interval = 50 };
+            pick.Tick += (s, e) => {
+                Form browser = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != dlg && f.Modal);
+                if (browser == null) return;
+                pick.Stop();
+                fbd.SelectedPath = strDir;
+                browser.DialogResult = DialogResult.Cancel;
+            };
+            pick.Start();
+            Press(dlg, "btnSelectDirectory");
+            pick.Dispose();
+        }
+
+        /// <summary>The text of a trace file that the listener may still hold open.</summary>
+        private static string ReadTrace(string strFile)
+        {
+            using (FileStream fs = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                return new StreamReader(fs).ReadToEnd();
         }
 
         /// <summary>
@@ -127,19 +153,7 @@ namespace Options.Tests
                 ComboBox cmbLevel = Find<ComboBox>(page, "cmbLevel");
                 cmbLevel.SelectedIndex = 3;   // Info
                 Raise(cmbLevel, "OnSelectionChangeCommitted");
-                // the user picks the folder in the folder dialog that the button opens
-                FolderBrowserDialog fbd = Field<FolderBrowserDialog>(page, "fbd");
-                Timer pick = new Timer { Interval = 50 };
-                pick.Tick += (s, e) => {
-                    Form browser = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != dlg && f.Modal);
-                    if (browser == null) return;
-                    pick.Stop();
-                    fbd.SelectedPath = m_strDir;
-                    browser.DialogResult = DialogResult.Cancel;
-                };
-                pick.Start();
-                Press(dlg, "btnSelectDirectory");
-                pick.Dispose();
+                PickFolder(dlg, page, m_strDir);
                 Press(dlg, "btnOkay");
             });
 
@@ -148,10 +162,7 @@ namespace Options.Tests
             Assert.Equal(3, Opt.TraceLevel());
             Opt.writeTrace(3, "job trace line");
             Opt.writeTrace(4, "verbose line above the level");
-            string strFile = Directory.GetFiles(m_strDir, Path.GetFileNameWithoutExtension(Application.ExecutablePath) + "_Trace_*.txt").Single();
-            string strText;
-            using (FileStream fs = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                strText = new StreamReader(fs).ReadToEnd();
+            string strText = ReadTrace(Directory.GetFiles(m_strDir, Path.GetFileNameWithoutExtension(Application.ExecutablePath) + "_Trace_*.txt").Single());
             Assert.Contains("job trace line", strText);
             Assert.DoesNotContain("verbose line above the level", strText);
         }
@@ -240,6 +251,28 @@ namespace Options.Tests
             Assert.True(Opt.Assignment());
         }
 
+        /// <summary>The lengths match once, then the last edit decides: a pair of other lengths is not saved.</summary>
+        [Theory]
+        [InlineData("txtOrig", "/:*?", null)]
+        [InlineData("txtRepl", "--", null)]
+        [InlineData("txtRepl", "-+_", "-+_")]
+        public void Chars_LengthsMatchedThenEditedOk_SavesOnlyAnEqualLengthPair(string strBox, string strText, string strSavedRepl)
+        {
+            ToolStripMenuItem menu = new ToolStripMenuItem();
+            Opt o = NewOptions(menu);
+            Control page = Page(o, "m_OptionsChars");
+
+            Show(o, menu, dlg => {
+                Find<TextBox>(page, "txtOrig").Text = "/:*";
+                Find<TextBox>(page, "txtRepl").Text = "--_";
+                Find<TextBox>(page, strBox).Text = strText;
+                Press(dlg, "btnOkay");
+            });
+
+            Assert.Equal(strSavedRepl == null ? null : "/:*", Saved("CharsOrig"));
+            Assert.Equal(strSavedRepl, Saved("CharsRepl"));
+        }
+
         [Fact]
         public void Trace_LevelOffOk_StopsWritingToTheFile()
         {
@@ -256,12 +289,42 @@ namespace Options.Tests
             Opt.writeTrace(0, "line after Off");
 
             Assert.Equal(0, Saved("TraceLevel"));
-            string strFile = Directory.GetFiles(m_strDir).Single();
-            string strText;
-            using (FileStream fs = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                strText = new StreamReader(fs).ReadToEnd();
+            string strText = ReadTrace(Directory.GetFiles(m_strDir).Single());
             Assert.Contains("TraceLevel set to 0", strText);
             Assert.DoesNotContain("line after Off", strText);
+        }
+
+        [Fact]
+        public void Trace_NewFolderOkWhileTracing_LaterLinesGoToTheNewFolder()
+        {
+            string strOld = Path.Combine(m_strDir, "old"), strNew = Path.Combine(m_strDir, "new");
+            Directory.CreateDirectory(strOld);
+            Directory.CreateDirectory(strNew);
+            SaveTrace(3, strOld);
+            ToolStripMenuItem menu = new ToolStripMenuItem();
+            Opt o = NewOptions(menu);   // level 3 from the registry: the trace file is opened in the old folder
+
+            Show(o, menu, dlg => {
+                PickFolder(dlg, Page(o, "m_OptionsTrace"), strNew);
+                Press(dlg, "btnOkay");
+            });
+            Opt.writeTrace(3, "line after the move");
+
+            Assert.Equal(strNew, Saved("TracePath"));
+            Assert.Contains("line after the move", ReadTrace(Directory.GetFiles(strNew).Single()));
+            Assert.DoesNotContain("line after the move", ReadTrace(Directory.GetFiles(strOld).Single()));
+        }
+
+        /// <summary>A line written with Trace.Write, not through writeTrace, is written with the method that wrote it.</summary>
+        [Fact]
+        public void Trace_PlainTraceWrite_WrittenWithItsCaller()
+        {
+            SaveTrace(3, m_strDir);
+            NewOptions(new ToolStripMenuItem());   // level 3 from the registry: the trace file is opened
+
+            Trace.Write("plain trace line");
+
+            Assert.Contains("Trace_PlainTraceWrite_WrittenWithItsCaller(): plain trace line", ReadTrace(Directory.GetFiles(m_strDir).Single()));
         }
 
         [Fact]
