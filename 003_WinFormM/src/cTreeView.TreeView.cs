@@ -178,7 +178,8 @@ namespace WinFormM
         private void treeView1_DragEnter(object sender, DragEventArgs e)
         {
             // Shows the drag image locked to this window and starts the edge-scroll timer.
-            DragHelper.ImageList_DragEnter(this.Handle, this.PointToClient(new System.Drawing.Point(e.X, e.Y)).X, this.PointToClient(new System.Drawing.Point(e.X, e.Y)).Y);
+            System.Drawing.Point formP = this.PointToClient(new System.Drawing.Point(e.X, e.Y));
+            DragHelper.ImageList_DragEnter(this.Handle, formP.X, formP.Y);
             timer.Enabled = true;
         }
 
