@@ -13,7 +13,7 @@ namespace Licence
     {
         #region Members
 
-        private MessageHandler g;
+        private MessageHandler m_OnMessage;
         private Licence m_cParent;
         private DateTime m_dt;
 
@@ -166,19 +166,19 @@ namespace Licence
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                g += value;
+                m_OnMessage += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                g -= value;
+                m_OnMessage -= value;
             }
         }
 
         private void FireMessage(object sender, string strMessage, bool bError, params bool[] bNonRemovable)
         {
-            if (g != null)
-                g.Invoke(sender, strMessage, bError, bNonRemovable);
+            if (m_OnMessage != null)
+                m_OnMessage.Invoke(sender, strMessage, bError, bNonRemovable);
         }
 
         private void FireMessage(string strMessage, bool bError, params bool[] bNonRemovable)
@@ -196,7 +196,7 @@ namespace Licence
         {
             menuLizenzierung.Click +=
                 new System.EventHandler(this.menuLizenzierung_Click);
-            this.g += new MessageHandler(OnMessage);
+            this.m_OnMessage += new MessageHandler(OnMessage);
 
             m_cParent = cParent;
             
@@ -218,11 +218,11 @@ namespace Licence
                 FireMessage( e.Message, true );
             }
 
-            m_LicenceData = new LicenceData(this, m_cParent, this.g);
+            m_LicenceData = new LicenceData(this, m_cParent, this.m_OnMessage);
             m_LicenceData.Parent = this.LicenceData;
-            m_LicenceLoad = new LicenceLoad(this, m_cParent, this.g);
+            m_LicenceLoad = new LicenceLoad(this, m_cParent, this.m_OnMessage);
             m_LicenceLoad.Parent = this.LicenceLoad;
-            m_LicenceFunc = new LicenceFunc(this, m_cParent, this.g);
+            m_LicenceFunc = new LicenceFunc(this, m_cParent, this.m_OnMessage);
             m_LicenceFunc.Parent = this.LicenceFunc;
 
             if (m_licString.licLicenceKey == "")

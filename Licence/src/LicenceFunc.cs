@@ -13,16 +13,16 @@ namespace Licence
         public event MessageHandler OnMessage
         {
             // Synchronized locks the instance, so concurrent add and remove calls do not lose
-            // handlers from the delegate field h.
+            // handlers from the delegate field m_OnMessage.
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                h += value;
+                m_OnMessage += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                h -= value;
+                m_OnMessage -= value;
             }
         }
         public delegate void MessageHandler(object sender, string strMessage, bool bError, params bool[] bNonRemovable);
@@ -30,9 +30,9 @@ namespace Licence
         private void FireMessage(object sender, string strMessage, bool bError, params bool[] bNonRemovable)
         {
             // Raising a message does nothing when no handler is attached.
-            if (h != null)
+            if (m_OnMessage != null)
             {
-                h(sender, strMessage, bError, bNonRemovable);
+                m_OnMessage(sender, strMessage, bError, bNonRemovable);
             }
         }
 
@@ -1270,7 +1270,7 @@ namespace Licence
 
         #endregion
 
-        private MessageHandler h;
+        private MessageHandler m_OnMessage;
 
         private Licence m_cParent;
         private LicenceDialog m_cChild;
@@ -1283,7 +1283,7 @@ namespace Licence
 
             // The dialog's handler is wrapped in this control's delegate type before
             // InitializeComponent runs.
-            h += new LicenceFunc.MessageHandler(OnMessage);
+            m_OnMessage += new LicenceFunc.MessageHandler(OnMessage);
 
             InitializeComponent();
 

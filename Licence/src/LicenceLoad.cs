@@ -17,21 +17,21 @@ namespace Licence
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                h += value;
+                m_OnMessage += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                h -= value;
+                m_OnMessage -= value;
             }
         }
         public delegate void MessageHandler(object sender, string strMessage, bool bError, params bool[] bNonRemovable);
 
         private void FireMessage(object sender, string strMessage, bool bError, params bool[] bNonRemovable)
         {
-            if (h != null)
+            if (m_OnMessage != null)
             {
-                h(sender, strMessage, bError, bNonRemovable);
+                m_OnMessage(sender, strMessage, bError, bNonRemovable);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Licence
 
         #endregion
 
-        private MessageHandler h;
+        private MessageHandler m_OnMessage;
 
         private Licence m_cParent;
         private LicenceDialog m_cChild;
@@ -134,7 +134,7 @@ namespace Licence
             m_cParent = cParent;
             m_cChild = cChild;
 
-            h += new LicenceLoad.MessageHandler(OnMessage);
+            m_OnMessage += new LicenceLoad.MessageHandler(OnMessage);
 
             InitializeComponent();
         }
