@@ -1317,8 +1317,6 @@ namespace Licence
         //
         internal void FillLicenceIntoTextBoxes()
         {
-            string strLicensee = m_cChild.m_licString.licLicensee;
-
             InitActiveLicenceOptions();
         }
 
