@@ -210,7 +210,7 @@ namespace Licence
 
             try
             {
-                //レジストリ情報の取得
+                //read the licence from the registry
                 this.ReadLicenceFromLocalMachine(m_cParent.RegistryKey + @"\" + "Lic", ref m_licString);
             }
             catch (System.Exception e)
