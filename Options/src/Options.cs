@@ -22,7 +22,7 @@ namespace Options
         /// Holds the subscribers to OnMessage; it is filled by the three-argument constructor as
         /// well as by the event accessors.
         /// </summary>
-        private MessageHandler h;
+        private MessageHandler m_OnMessage;
         private OptionsDialog cOptionsDlg;
 
         /// <summary>
@@ -34,12 +34,12 @@ namespace Options
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                h += value;
+                m_OnMessage += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                h -= value;
+                m_OnMessage -= value;
             }
         }
         /// <summary>
@@ -48,9 +48,9 @@ namespace Options
         /// </summary>
         private void FireMessage(object sender, string strMessage, bool bError, params bool[] bNonRemovable)
         {
-            if (h != null)
+            if (m_OnMessage != null)
             {
-                h(sender, strMessage, bError, bNonRemovable);
+                m_OnMessage(sender, strMessage, bError, bNonRemovable);
             }
         }
         private void FireMessage(string strMessage, bool bError, params bool[] bNonRemovable)
@@ -105,7 +105,7 @@ namespace Options
         public Options(ToolStripMenuItem menuOptions, MessageHandler OnMessage)
         {
             InitializeComponent();
-            h += new MessageHandler(OnMessage);
+            m_OnMessage += new MessageHandler(OnMessage);
             // Without a menu item no dialog is created, so the registry values are never loaded
             // and the static accessors return their field defaults.
             if (menuOptions != null)    cOptionsDlg = new OptionsDialog(this, menuOptions, OnMessage);
