@@ -18,26 +18,26 @@ namespace Options
     {
         // MessageHandler types
         public delegate void MessageHandler(object sender, string strMessage, bool bError, params bool[] bNonRemovable);
-        private MessageHandler i;
+        private MessageHandler m_OnMessage;
 
         public event MessageHandler OnMessage
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                i += value;
+                m_OnMessage += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                i -= value;
+                m_OnMessage -= value;
             }
         }
         private void FireMessage(object sender, string strMessage, bool bError, params bool[] bNonRemovable)
         {
-            if (i != null)
+            if (m_OnMessage != null)
             {
-                i(sender, strMessage, bError, bNonRemovable);
+                m_OnMessage(sender, strMessage, bError, bNonRemovable);
             }
         }
         private void FireMessage(string strMessage, bool bError, params bool[] bNonRemovable)
@@ -76,7 +76,7 @@ namespace Options
         {
             m_cParent = cParent;    // Parent's Class Object
             m_cChild = cChild;      // Child's Class Object
-            i += new MessageHandler(OnMessage);
+            m_OnMessage += new MessageHandler(OnMessage);
             InitializeComponent();
             // DesignMode is still false inside a constructor, so this check does not stop the
             // registry read while the designer builds the control.
