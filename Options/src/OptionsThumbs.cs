@@ -201,17 +201,17 @@ namespace Options
             {
                 // Stored as a DWORD: any positive value reads as true, while 0 or a missing value
                 // reads as false.
-                int i = 0; // default
+                int nIncludeSubFolder = 0; // default
 
                 RegistryKey cKey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + @"\" + m_cParent.ProgramName);
                 if (cKey != null)   // If "calling the key" was successfull, read the values
                 {
                     OptionsTrace.writeTrace(4, @"Key " + cKey.Name);
-                    i = (int)cKey.GetValue(@"IncludeSubFolder", 0);
+                    nIncludeSubFolder = (int)cKey.GetValue(@"IncludeSubFolder", 0);
                     cKey.Close();
                 }
-                OptionsTrace.writeTrace(4, @"IncludeSubFolder = " + i.ToString());
-                if (i > 0) return true;    // 1 == true
+                OptionsTrace.writeTrace(4, @"IncludeSubFolder = " + nIncludeSubFolder.ToString());
+                if (nIncludeSubFolder > 0) return true;    // 1 == true
                 else return false;
             }
             set
