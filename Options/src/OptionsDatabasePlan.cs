@@ -1232,7 +1232,7 @@ namespace Options
             set
             {
                 // set key
-                int nDatabaseId = (int)value;
+                int nDatabaseId = value;
                 // CreateSubKey opens the key or creates it, so saving works on first run.
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseId", nDatabaseId, RegistryValueKind.DWord);
@@ -1275,7 +1275,7 @@ namespace Options
             set
             {
                 // set key
-                string strDatabaseName = (string)value;
+                string strDatabaseName = value;
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseName", strDatabaseName, RegistryValueKind.String);
                 OptionsTrace.writeTrace(4, "Key " + regkey.Name + ", DatabaseName = " + strDatabaseName);
@@ -1318,7 +1318,7 @@ namespace Options
             set
             {
                 // set key
-                string strDatabaseFile = (string)value;
+                string strDatabaseFile = value;
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseFile", strDatabaseFile, RegistryValueKind.String);
                 OptionsTrace.writeTrace(4, "Key " + regkey.Name + ", DatabaseFile = " + strDatabaseFile);
