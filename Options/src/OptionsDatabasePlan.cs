@@ -255,8 +255,8 @@ namespace Options
         private bool listBox1_AddMessage(string strMessageText, bool bMessageIcon)
         {
             // scroll to bottom of the list
-            int j = listBox1.Items.Add(strMessageText);  // add to list
-            listBox1.SetSelected(j, true);               // set visible
+            int nIndex = listBox1.Items.Add(strMessageText);  // add to list
+            listBox1.SetSelected(nIndex, true);               // set visible
             return true;
         }
 
@@ -402,9 +402,9 @@ namespace Options
 
                     JRO.JetEngine jtEngine = new JRO.JetEngine();
                     string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + databaseName + ";";
-                    string connectionString1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + backupFileName + ";";
+                    string backupConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + backupFileName + ";";
                     //Compact Method.
-                    jtEngine.CompactDatabase(connectionString, connectionString1);
+                    jtEngine.CompactDatabase(connectionString, backupConnectionString);
                 }
 
                 // The swap runs whenever the sibling file exists. File.Move fails if the target
