@@ -46,14 +46,12 @@ namespace Options
         public static string GetSpecialFolderPath(CSIDL SpecialFolder)
         {
             Int32 nFolder = 0;   // Put current folder.
-            IntPtr hToken = IntPtr.Zero;
 
             // Create the string buffer
             StringBuilder strPath = new StringBuilder(MAX_PATH);
 
             // Obtain the path requested.
-            int iRet;
-            iRet = SHGetFolderPath(IntPtr.Zero, (int)SpecialFolder,
+            SHGetFolderPath(IntPtr.Zero, (int)SpecialFolder,
                 IntPtr.Zero, nFolder, strPath);
 
             // return the current path
@@ -62,7 +60,6 @@ namespace Options
 
         public static bool SendToRecycler(IntPtr hwnd, string strFileList, bool bRemove, bool bConfirm)
         {
-            bool bAbort;
             SHFILEOPSTRUCT lpFileOp = new SHFILEOPSTRUCT();
             int iRet;
             // Only one null is appended. The list is properly double-null terminated only if the
@@ -80,7 +77,6 @@ namespace Options
             if (bRemove == true) lpFileOp.fFlags |= (int)FILEOP_FLAGS.FOF_ALLOWUNDO;
 
             iRet = SHFileOperation(ref lpFileOp);
-            bAbort = lpFileOp.fAnyOperationsAborted;
 
             return (iRet == 0);
         }
