@@ -45,14 +45,14 @@ namespace Options
         /// </summary>
         public static string GetSpecialFolderPath(CSIDL SpecialFolder)
         {
-            Int32 nFolder = 0;   // Put current folder.
+            Int32 nFlags = 0;   // Put current folder.
 
             // Create the string buffer
             StringBuilder strPath = new StringBuilder(MAX_PATH);
 
             // Obtain the path requested.
             SHGetFolderPath(IntPtr.Zero, (int)SpecialFolder,
-                IntPtr.Zero, nFolder, strPath);
+                IntPtr.Zero, nFlags, strPath);
 
             // return the current path
             return (strPath.ToString());
