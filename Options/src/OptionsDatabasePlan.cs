@@ -255,8 +255,8 @@ namespace Options
         private bool listBox1_AddMessage(string strMessageText, bool bMessageIcon)
         {
             // scroll to bottom of the list
-            int j = listBox1.Items.Add(strMessageText);  // add to list
-            listBox1.SetSelected(j, true);               // set visible
+            int nIndex = listBox1.Items.Add(strMessageText);  // add to list
+            listBox1.SetSelected(nIndex, true);               // set visible
             return true;
         }
 
@@ -402,9 +402,9 @@ namespace Options
 
                     JRO.JetEngine jtEngine = new JRO.JetEngine();
                     string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + databaseName + ";";
-                    string connectionString1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + backupFileName + ";";
+                    string backupConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + backupFileName + ";";
                     //Compact Method.
-                    jtEngine.CompactDatabase(connectionString, connectionString1);
+                    jtEngine.CompactDatabase(connectionString, backupConnectionString);
                 }
 
                 // The swap runs whenever the sibling file exists. File.Move fails if the target
@@ -1232,7 +1232,7 @@ namespace Options
             set
             {
                 // set key
-                int nDatabaseId = (int)value;
+                int nDatabaseId = value;
                 // CreateSubKey opens the key or creates it, so saving works on first run.
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseId", nDatabaseId, RegistryValueKind.DWord);
@@ -1275,7 +1275,7 @@ namespace Options
             set
             {
                 // set key
-                string strDatabaseName = (string)value;
+                string strDatabaseName = value;
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseName", strDatabaseName, RegistryValueKind.String);
                 OptionsTrace.writeTrace(4, "Key " + regkey.Name + ", DatabaseName = " + strDatabaseName);
@@ -1318,7 +1318,7 @@ namespace Options
             set
             {
                 // set key
-                string strDatabaseFile = (string)value;
+                string strDatabaseFile = value;
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseFile", strDatabaseFile, RegistryValueKind.String);
                 OptionsTrace.writeTrace(4, "Key " + regkey.Name + ", DatabaseFile = " + strDatabaseFile);

@@ -18,26 +18,26 @@ namespace Options
     {
         // MessageHandler types
         public delegate void MessageHandler(object sender, string strMessage, bool bError, params bool[] bNonRemovable);
-        private MessageHandler i;
+        private MessageHandler m_OnMessage;
 
         public event MessageHandler OnMessage
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                i += value;
+                m_OnMessage += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                i -= value;
+                m_OnMessage -= value;
             }
         }
         private void FireMessage(object sender, string strMessage, bool bError, params bool[] bNonRemovable)
         {
-            if (i != null)
+            if (m_OnMessage != null)
             {
-                i(sender, strMessage, bError, bNonRemovable);
+                m_OnMessage(sender, strMessage, bError, bNonRemovable);
             }
         }
         private void FireMessage(string strMessage, bool bError, params bool[] bNonRemovable)
@@ -76,7 +76,7 @@ namespace Options
         {
             m_cParent = cParent;    // Parent's Class Object
             m_cChild = cChild;      // Child's Class Object
-            i += new MessageHandler(OnMessage);
+            m_OnMessage += new MessageHandler(OnMessage);
             InitializeComponent();
             // DesignMode is still false inside a constructor, so this check does not stop the
             // registry read while the designer builds the control.
@@ -201,17 +201,17 @@ namespace Options
             {
                 // Stored as a DWORD: any positive value reads as true, while 0 or a missing value
                 // reads as false.
-                int i = 0; // default
+                int nIncludeSubFolder = 0; // default
 
                 RegistryKey cKey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + @"\" + m_cParent.ProgramName);
                 if (cKey != null)   // If "calling the key" was successfull, read the values
                 {
                     OptionsTrace.writeTrace(4, @"Key " + cKey.Name);
-                    i = (int)cKey.GetValue(@"IncludeSubFolder", 0);
+                    nIncludeSubFolder = (int)cKey.GetValue(@"IncludeSubFolder", 0);
                     cKey.Close();
                 }
-                OptionsTrace.writeTrace(4, @"IncludeSubFolder = " + i.ToString());
-                if (i > 0) return true;    // 1 == true
+                OptionsTrace.writeTrace(4, @"IncludeSubFolder = " + nIncludeSubFolder.ToString());
+                if (nIncludeSubFolder > 0) return true;    // 1 == true
                 else return false;
             }
             set
