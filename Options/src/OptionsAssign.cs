@@ -134,11 +134,11 @@ namespace Options
                 RegistryKey cKey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + @"\" + m_cParent.ProgramName);
                 if (cKey != null)   // If "calling the key" was successfull, read the values
                 {
-                    OptionsTrace.writeTrace(4, @"Key " + cKey.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, @"Key " + cKey.Name);
                     nShellFileTypes = (int)cKey.GetValue(@"ShellFileTypes", 0);
                     cKey.Close();
                 }
-                OptionsTrace.writeTrace(4, @"ShellFileTypes = " + nShellFileTypes.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, @"ShellFileTypes = " + nShellFileTypes.ToString());
                 if (nShellFileTypes > 0) return true;    // 1 == true
                 else return false;
             }
@@ -147,7 +147,7 @@ namespace Options
                 RegistryKey cKey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + @"\" + m_cParent.ProgramName);
                 // Write values
                 cKey.SetValue(@"ShellFileTypes", value ? 1 : 0, RegistryValueKind.DWord);
-                OptionsTrace.writeTrace(4, @"Key " + cKey.Name + @", ShellFileTypes = " + value.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, @"Key " + cKey.Name + @", ShellFileTypes = " + value.ToString());
                 cKey.Close();
             }
         }

@@ -271,13 +271,13 @@ bNonRemovable)
                     "\\" + m_cParent.ProgramName);
                 if (Options != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + Options.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name);
                     // The cast assumes a string value. A value of another type stored under this
                     // name would throw.
                     strCharsOrig = (string)Options.GetValue("CharsOrig", strCharsOrig);
                     Options.Close();
                 }
-                OptionsTrace.writeTrace(4, "CharsOrig = " + strCharsOrig);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "CharsOrig = " + strCharsOrig);
 
                 return strCharsOrig;
             }
@@ -289,7 +289,7 @@ bNonRemovable)
                     "\\" + m_cParent.ProgramName);
 
                 Options.SetValue("CharsOrig", strCharsOrig, RegistryValueKind.String);
-                OptionsTrace.writeTrace(4, "Key " + Options.Name + ", CharsOrig = " +
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name + ", CharsOrig = " +
                     strCharsOrig);
                 Options.Close();
             }
@@ -317,13 +317,13 @@ bNonRemovable)
                     "\\" + m_cParent.ProgramName);
                 if (Options != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + Options.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name);
                     // The cast assumes a string value. A value of another type stored under this
                     // name would throw.
                     strCharsRepl = (string)Options.GetValue("CharsRepl", strCharsRepl);
                     Options.Close();
                 }
-                OptionsTrace.writeTrace(4, "CharsRepl = " + strCharsRepl);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "CharsRepl = " + strCharsRepl);
 
                 return strCharsRepl;
             }
@@ -335,7 +335,7 @@ bNonRemovable)
                     "\\" + m_cParent.ProgramName);
 
                 Options.SetValue("CharsRepl", strCharsRepl, RegistryValueKind.String);
-                OptionsTrace.writeTrace(4, "Key " + Options.Name + ", CharsRepl = " +
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name + ", CharsRepl = " +
                     strCharsRepl);
                 Options.Close();
             }

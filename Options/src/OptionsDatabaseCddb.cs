@@ -1388,14 +1388,14 @@ namespace Options
 				RegistryKey readKey = Registry.CurrentUser.OpenSubKey( m_cParent.RegistryKey + @"\" + m_cParent.ProgramName );
 				if (readKey != null)
 				{
-					OptionsTrace.writeTrace( 4, "Key " + readKey.Name );
+					OptionsTrace.writeTrace( OptionsTrace.debug, "Key " + readKey.Name );
 					// The cast expects a DWord; a value of another kind under DatabaseId would
 					// throw here.
 					nValue = (int)readKey.GetValue( "DatabaseId", nValue );
 					readKey.Close();
 				} // if
 
-				OptionsTrace.writeTrace( 4, "DatabaseId = " + nValue );
+				OptionsTrace.writeTrace( OptionsTrace.debug, "DatabaseId = " + nValue );
 				return nValue;
 			} // get
 			
@@ -1407,7 +1407,7 @@ namespace Options
 				// profile.
 				RegistryKey writeKey = Registry.CurrentUser.CreateSubKey( m_cParent.RegistryKey + @"\" + m_cParent.ProgramName );
 				writeKey.SetValue( "DatabaseId", nValue, RegistryValueKind.DWord );
-				OptionsTrace.writeTrace( 4, "Key " + writeKey.Name + ", DatabaseId = " + nValue );
+				OptionsTrace.writeTrace( OptionsTrace.debug, "Key " + writeKey.Name + ", DatabaseId = " + nValue );
 				writeKey.Close();
 			} // set
 		} // RegistryDatabaseId
@@ -1427,14 +1427,14 @@ namespace Options
 				RegistryKey readKey = Registry.CurrentUser.OpenSubKey( m_cParent.RegistryKey + @"\" + m_cParent.ProgramName );
 				if (readKey != null)
 				{
-					OptionsTrace.writeTrace( 4, "Key " + readKey.Name );
+					OptionsTrace.writeTrace( OptionsTrace.debug, "Key " + readKey.Name );
 					// A missing value keeps the current in-memory name as default; a value of
 					// non-string kind would make the cast throw.
 					strValue = (string)readKey.GetValue( "DatabaseName", strValue );
 					readKey.Close();
 				} // if
 
-				OptionsTrace.writeTrace( 4, "DatabaseName = " + strValue );
+				OptionsTrace.writeTrace( OptionsTrace.debug, "DatabaseName = " + strValue );
 				return strValue;
 			} // get	
 			
@@ -1444,7 +1444,7 @@ namespace Options
 
 				RegistryKey writeKey = Registry.CurrentUser.CreateSubKey( m_cParent.RegistryKey + @"\" + m_cParent.ProgramName );
 				writeKey.SetValue( "DatabaseName", strValue, RegistryValueKind.String );
-				OptionsTrace.writeTrace( 4, "Key " + writeKey.Name + ", DatabaseName = " + strValue );
+				OptionsTrace.writeTrace( OptionsTrace.debug, "Key " + writeKey.Name + ", DatabaseName = " + strValue );
 				writeKey.Close();
 			} // set
 
@@ -1465,12 +1465,12 @@ namespace Options
 				RegistryKey readKey = Registry.CurrentUser.OpenSubKey( m_cParent.RegistryKey + @"\" + m_cParent.ProgramName );
 				if (readKey != null)
 				{
-					OptionsTrace.writeTrace( 4, "Key " + readKey.Name );
+					OptionsTrace.writeTrace( OptionsTrace.debug, "Key " + readKey.Name );
 					strValue = (string)readKey.GetValue( "DatabaseFile", strValue );
 					readKey.Close();
 				} // if
 
-				OptionsTrace.writeTrace( 4, "DatabaseFile = " + strValue );
+				OptionsTrace.writeTrace( OptionsTrace.debug, "DatabaseFile = " + strValue );
 				return strValue;
 			} // get	
 			
@@ -1480,7 +1480,7 @@ namespace Options
 
 				RegistryKey writeKey = Registry.CurrentUser.CreateSubKey( m_cParent.RegistryKey + @"\" + m_cParent.ProgramName );
 				writeKey.SetValue( "DatabaseFile", strValue, RegistryValueKind.String );
-				OptionsTrace.writeTrace( 4, "Key " + writeKey.Name + ", DatabaseFile = " + strValue );
+				OptionsTrace.writeTrace( OptionsTrace.debug, "Key " + writeKey.Name + ", DatabaseFile = " + strValue );
 				writeKey.Close();
 			} // set
 		} // RegistryDatabaseFile

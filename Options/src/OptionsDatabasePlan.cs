@@ -1222,11 +1222,11 @@ namespace Options
                 RegistryKey regkey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 if (regkey != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + regkey.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + regkey.Name);
                     nDatabaseId = (int)regkey.GetValue("DatabaseId", nDatabaseId);
                     regkey.Close();
                 }
-                OptionsTrace.writeTrace(4, "DatabaseId = " + nDatabaseId);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "DatabaseId = " + nDatabaseId);
                 return nDatabaseId;
             }
             set
@@ -1236,7 +1236,7 @@ namespace Options
                 // CreateSubKey opens the key or creates it, so saving works on first run.
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseId", nDatabaseId, RegistryValueKind.DWord);
-                OptionsTrace.writeTrace(4, "Key " + regkey.Name + ", DatabaseId = " + nDatabaseId);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + regkey.Name + ", DatabaseId = " + nDatabaseId);
                 regkey.Close();
             }
         }
@@ -1265,11 +1265,11 @@ namespace Options
                 RegistryKey regkey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 if (regkey != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + regkey.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + regkey.Name);
                     strDatabaseName = (string)regkey.GetValue("DatabaseName", strDatabaseName);
                     regkey.Close();
                 }
-                OptionsTrace.writeTrace(4, "DatabaseName = " + strDatabaseName);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "DatabaseName = " + strDatabaseName);
                 return strDatabaseName;
             }
             set
@@ -1278,7 +1278,7 @@ namespace Options
                 string strDatabaseName = value;
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseName", strDatabaseName, RegistryValueKind.String);
-                OptionsTrace.writeTrace(4, "Key " + regkey.Name + ", DatabaseName = " + strDatabaseName);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + regkey.Name + ", DatabaseName = " + strDatabaseName);
                 regkey.Close();
             }
         }
@@ -1308,11 +1308,11 @@ namespace Options
                 RegistryKey regkey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 if (regkey != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + regkey.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + regkey.Name);
                     strDatabaseFile = (string)regkey.GetValue("DatabaseFile", strDatabaseFile);
                     regkey.Close();
                 }
-                OptionsTrace.writeTrace(4, "DatabaseFile = " + strDatabaseFile);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "DatabaseFile = " + strDatabaseFile);
                 return strDatabaseFile;
             }
             set
@@ -1321,7 +1321,7 @@ namespace Options
                 string strDatabaseFile = value;
                 RegistryKey regkey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 regkey.SetValue("DatabaseFile", strDatabaseFile, RegistryValueKind.String);
-                OptionsTrace.writeTrace(4, "Key " + regkey.Name + ", DatabaseFile = " + strDatabaseFile);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + regkey.Name + ", DatabaseFile = " + strDatabaseFile);
                 regkey.Close();
             }
         }

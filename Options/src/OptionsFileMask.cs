@@ -407,14 +407,14 @@ namespace Options
                     "\\" + m_cParent.ProgramName);
                 if (Options != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + Options.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name);
 
                     // The cast assumes a string value. A value of another type stored under this
                     // name would make the cast throw.
                     strFileMask = (string)Options.GetValue("FileMask", strFileMask);
                     Options.Close();
                 }
-                OptionsTrace.writeTrace(4, "FileMask = " + strFileMask);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "FileMask = " + strFileMask);
 
                 return strFileMask;
             }
@@ -426,7 +426,7 @@ namespace Options
                     "\\" + m_cParent.ProgramName);
 
                 Options.SetValue("FileMask", strFileMask, RegistryValueKind.String);
-                OptionsTrace.writeTrace(4, "Key " + Options.Name + ", FileMask = " + strFileMask);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name + ", FileMask = " + strFileMask);
                 Options.Close();
             }
         }
@@ -455,14 +455,14 @@ namespace Options
                     "\\" + m_cParent.ProgramName);
                 if (Options != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + Options.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name);
 
                     // The unboxing cast needs a DWORD. A value stored as a string or QWORD would
                     // throw.
                     useCD = (int)Options.GetValue("useCD", useCD);
                     Options.Close();
                 }
-                OptionsTrace.writeTrace(4, "useCD = " + useCD.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, "useCD = " + useCD.ToString());
 
                 // Finally, make the bool
                 if (useCD > 0) return true; else return false;
@@ -477,7 +477,7 @@ namespace Options
                     "\\" + m_cParent.ProgramName);
 
                 Options.SetValue("useCD", useCD, RegistryValueKind.DWord);
-                OptionsTrace.writeTrace(4, "Key " + Options.Name + ", useCD = " + value.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name + ", useCD = " + value.ToString());
                 Options.Close();
             }
         }
@@ -505,12 +505,12 @@ namespace Options
                     "\\" + m_cParent.ProgramName);
                 if (Options != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + Options.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name);
 
                     useDB = (int)Options.GetValue("useDB", useDB);
                     Options.Close();
                 }
-                OptionsTrace.writeTrace(4, "useDB = " + useDB.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, "useDB = " + useDB.ToString());
 
                 // Finally, make the bool
                 if (useDB > 0) return true; else return false;
@@ -523,7 +523,7 @@ namespace Options
                     "\\" + m_cParent.ProgramName);
 
                 Options.SetValue("useDB", useDB, RegistryValueKind.DWord);
-                OptionsTrace.writeTrace(4, "Key " + Options.Name + ", useDB = " + value.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name + ", useDB = " + value.ToString());
                 Options.Close();
             }
         }
@@ -551,12 +551,12 @@ namespace Options
                     "\\" + m_cParent.ProgramName);
                 if (Options != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + Options.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name);
 
                     useDBoverwrite = (int)Options.GetValue("useDBoverwrite", useDBoverwrite);
                     Options.Close();
                 }
-                OptionsTrace.writeTrace(4, "useDBoverwrite = " + useDBoverwrite.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, "useDBoverwrite = " + useDBoverwrite.ToString());
 
                 // Finally, make the bool
                 if (useDBoverwrite > 0) return true; else return false;
@@ -569,7 +569,7 @@ namespace Options
                     "\\" + m_cParent.ProgramName);
 
                 Options.SetValue("useDBoverwrite", useDBoverwrite, RegistryValueKind.DWord);
-                OptionsTrace.writeTrace(4, "Key " + Options.Name + ", useDBoverwrite = " +
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + Options.Name + ", useDBoverwrite = " +
                     value.ToString());
                 Options.Close();
             }

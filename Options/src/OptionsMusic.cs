@@ -126,12 +126,12 @@ namespace Options
                 RegistryKey cRegistryKey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 if (cRegistryKey != null)
                 {
-                    OptionsTrace.writeTrace(4, "Key " + cRegistryKey.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + cRegistryKey.Name);
                     strMusicPath = (string)cRegistryKey.GetValue("MusicPath", strMusicPath);
                     strMusicPath = strMusicPath.TrimEnd('\\');
                     cRegistryKey.Close(); // RegistryKey
                 }
-                OptionsTrace.writeTrace(4, "MusicPath = " + strMusicPath);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "MusicPath = " + strMusicPath);
                 return strMusicPath;
             }
 
@@ -143,7 +143,7 @@ namespace Options
                 strMusicPath = strMusicPath.TrimEnd('\\');
                 RegistryKey cRegistryKey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 cRegistryKey.SetValue("MusicPath", strMusicPath, RegistryValueKind.String);
-                OptionsTrace.writeTrace(4, "Key " + cRegistryKey.Name + ", MusicPath = " + strMusicPath);
+                OptionsTrace.writeTrace(OptionsTrace.debug, "Key " + cRegistryKey.Name + ", MusicPath = " + strMusicPath);
                 cRegistryKey.Close(); // RegistryKey
             }
         }

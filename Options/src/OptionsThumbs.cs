@@ -160,13 +160,13 @@ namespace Options
                 RegistryKey cKey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + @"\" + m_cParent.ProgramName);
                 if (cKey != null)   // If "calling the key" was successfull, read the values
                 {
-                    OptionsTrace.writeTrace(4, @"Key " + cKey.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, @"Key " + cKey.Name);
                     // The cast needs a DWORD value; a value stored as a string under this name
                     // throws InvalidCastException.
                     nThumbSize = (int)cKey.GetValue(@"ThumbSize", 1);
                     cKey.Close();
                 }
-                OptionsTrace.writeTrace(4, @"ThumbSize = " + nThumbSize.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, @"ThumbSize = " + nThumbSize.ToString());
                 return nThumbSize;
             }
             set
@@ -178,7 +178,7 @@ namespace Options
                 // Write values
                 cKey.SetValue(@"ThumbSize", nThumbSize, RegistryValueKind.DWord);
                 
-                OptionsTrace.writeTrace(4, @"Key " + cKey.Name + @", ThumbSize = " + nThumbSize.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, @"Key " + cKey.Name + @", ThumbSize = " + nThumbSize.ToString());
                 cKey.Close();
             }
         }
@@ -206,11 +206,11 @@ namespace Options
                 RegistryKey cKey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + @"\" + m_cParent.ProgramName);
                 if (cKey != null)   // If "calling the key" was successfull, read the values
                 {
-                    OptionsTrace.writeTrace(4, @"Key " + cKey.Name);
+                    OptionsTrace.writeTrace(OptionsTrace.debug, @"Key " + cKey.Name);
                     nIncludeSubFolder = (int)cKey.GetValue(@"IncludeSubFolder", 0);
                     cKey.Close();
                 }
-                OptionsTrace.writeTrace(4, @"IncludeSubFolder = " + nIncludeSubFolder.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, @"IncludeSubFolder = " + nIncludeSubFolder.ToString());
                 if (nIncludeSubFolder > 0) return true;    // 1 == true
                 else return false;
             }
@@ -219,7 +219,7 @@ namespace Options
                 RegistryKey cKey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + @"\" + m_cParent.ProgramName);
                 // Write values
                 cKey.SetValue(@"IncludeSubFolder", value, RegistryValueKind.DWord);
-                OptionsTrace.writeTrace(4, @"Key " + cKey.Name + @", IncludeSubFolder = " + value.ToString());
+                OptionsTrace.writeTrace(OptionsTrace.debug, @"Key " + cKey.Name + @", IncludeSubFolder = " + value.ToString());
                 cKey.Close();
             }
         }

@@ -22,7 +22,7 @@ namespace Options
     class OptionsTrace : UserControl
     {
         /// <summary>
-        /// Trace level of the debug messages that WinFormM writes (TraceLevel.Verbose).
+        /// Trace level of the debug messages that the pages and WinFormM write (TraceLevel.Verbose).
         /// </summary>
         public const int debug = 4;
         private IContainer components = null;
@@ -277,12 +277,12 @@ namespace Options
                 RegistryKey cRegistryKey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 if (cRegistryKey != null)
                 {
-                    writeTrace(4, "Key " + cRegistryKey.Name);
+                    writeTrace(debug, "Key " + cRegistryKey.Name);
                     // The default is passed as an int so a missing value still casts cleanly.
                     nLevel = (int) cRegistryKey.GetValue("TraceLevel", nLevel);
                     cRegistryKey.Close(); // RegistryKey
                 }
-                writeTrace(4, "TraceLevel = " + nLevel);
+                writeTrace(debug, "TraceLevel = " + nLevel);
                 return (TraceLevel) nLevel;
             }
 
@@ -291,7 +291,7 @@ namespace Options
                 RegistryKey cRegistryKey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 // Stored as DWORD so the getter's int cast matches.
                 cRegistryKey.SetValue("TraceLevel", value, RegistryValueKind.DWord);
-                writeTrace(4, "Key " + cRegistryKey.Name + ", TraceLevel = " + value);
+                writeTrace(debug, "Key " + cRegistryKey.Name + ", TraceLevel = " + value);
                 cRegistryKey.Close(); // RegistryKey
             }
         }
@@ -320,12 +320,12 @@ namespace Options
                 RegistryKey cRegistryKey = Registry.CurrentUser.OpenSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 if (cRegistryKey != null)
                 {
-                    writeTrace(4, "Key " + cRegistryKey.Name);
+                    writeTrace(debug, "Key " + cRegistryKey.Name);
                     strTracePath = (String) cRegistryKey.GetValue("TracePath", strTracePath);
                     strTracePath = strTracePath.TrimEnd('\\');
                     cRegistryKey.Close(); // RegistryKey
                 }
-                writeTrace(4, "TracePath = " + strTracePath);
+                writeTrace(debug, "TracePath = " + strTracePath);
                 return strTracePath;
             }
 
@@ -335,7 +335,7 @@ namespace Options
                 strTracePath = strTracePath.TrimEnd('\\');
                 RegistryKey cRegistryKey = Registry.CurrentUser.CreateSubKey(m_cParent.RegistryKey + "\\" + m_cParent.ProgramName);
                 cRegistryKey.SetValue("TracePath", strTracePath, RegistryValueKind.String);
-                writeTrace(4, "Key " + cRegistryKey.Name + ", TracePath = " + strTracePath);
+                writeTrace(debug, "Key " + cRegistryKey.Name + ", TracePath = " + strTracePath);
                 cRegistryKey.Close(); // RegistryKey
             }
         }
