@@ -879,7 +879,7 @@ namespace WinFormM
 				Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop\\WindowMetrics");
 				// MinAnimate is stored as a string, so it is converted through ToString. A missing key
 				// or value counts as 0, and animation is off.
-				object returnObj=(object) 0;
+				object returnObj=0;
 				if (rk != null) returnObj = rk.GetValue("MinAnimate",returnObj); // "0"= off, "1" =on
 				if (rk != null) rk.Close();
 
