@@ -1469,8 +1469,7 @@ namespace WinFormM
 				Form[] mdichilds=MdiChildren;
 				foreach (Form mdichild in mdichilds)
 				{
-					Form objMdiChild1=mdichild;
-					objMdiChild1.WindowState=FormWindowState.Minimized;
+					mdichild.WindowState=FormWindowState.Minimized;
 				}
 
 				LayoutMdi(MdiLayout.ArrangeIcons);
