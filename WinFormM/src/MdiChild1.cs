@@ -3091,7 +3091,7 @@ namespace WinFormM
             int nPaletteFlags = bOld.Palette.Flags;
             PixelFormat pixelFormat = bOld.PixelFormat;
             float horizontalResolution = bOld.HorizontalResolution;
-            float horizontalResolution2 = bOld.VerticalResolution;
+            float verticalResolution = bOld.VerticalResolution;
             Rectangle rect = new Rectangle(0, 0, nWidth, nHeight);
             try
             {
@@ -3180,7 +3180,7 @@ namespace WinFormM
                     bNew = toReturn;
                 }
             }
-            bNew.SetResolution(horizontalResolution, horizontalResolution2);
+            bNew.SetResolution(horizontalResolution, verticalResolution);
             return bNew;
         }
 
