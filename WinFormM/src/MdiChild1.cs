@@ -2145,11 +2145,11 @@ namespace WinFormM
 
         private void dateiOeffnenNOkay(string strFilename)
         {
-            DialogResult intResult = MessageBox.Show(Resourcen.strFile + "\"" + strFilename + "\" "
+            DialogResult drResult = MessageBox.Show(Resourcen.strFile + "\"" + strFilename + "\" "
             + Resourcen.strNotFound + ".\n"
             + Resourcen.strMostRecentlyUsed
             , Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (intResult == DialogResult.Yes)
+            if (drResult == DialogResult.Yes)
             {
                 FireRemoveFromRecentFileList(strFilename);
             }
@@ -2163,11 +2163,11 @@ namespace WinFormM
 
         private void dateiOeffnenNOkayIOError(string strFilename)
         {
-            DialogResult intResult = MessageBox.Show(Resourcen.strFile + "\"" + strFilename + "\" "
+            DialogResult drResult = MessageBox.Show(Resourcen.strFile + "\"" + strFilename + "\" "
             + Resourcen.strNotOpened + ".\n"
             + Resourcen.strMostRecentlyUsed
             , Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (intResult == DialogResult.Yes)
+            if (drResult == DialogResult.Yes)
             {
                 FireRemoveFromRecentFileList(strFilename);
             }
