@@ -2706,9 +2706,9 @@ namespace WinFormM
                 if (this.m_UndoList.Count != 0)
                 {
                     string strFunction = (string)this.m_UndoFunc.Peek();
-                    bool d = strFunction.StartsWith(Resourcen.strRotateDegree1)
+                    bool bRotateDegree = strFunction.StartsWith(Resourcen.strRotateDegree1)
                           && strFunction.EndsWith(Resourcen.strRotateDegree2);
-                    if (d)
+                    if (bRotateDegree)
                     {
                         this.m_UndoList.Pop();
                         this.m_UndoFunc.Pop();
