@@ -3005,12 +3005,12 @@ namespace WinFormM
             {
                 infos.biSizeImage = (((infos.biWidth * infos.biBitCount + 31) & ~31) >> 3) * infos.biHeight;
             }
-            int b = infos.biClrUsed;
-            if ((b == 0) && (infos.biBitCount <= 8))
+            int nColors = infos.biClrUsed;
+            if ((nColors == 0) && (infos.biBitCount <= 8))
             {
-                b = 1 << infos.biBitCount;
+                nColors = 1 << infos.biBitCount;
             }
-            return new IntPtr(pDIB.ToInt64() + infos.biSize + b * 4);
+            return new IntPtr(pDIB.ToInt64() + infos.biSize + nColors * 4);
         }
 
         protected long GetImageSize(Bitmap pBmp)
