@@ -2034,7 +2034,7 @@ namespace WinFormM
             this.ImgFile = strFilename;
             try
             {
-                string s = System.IO.Path.GetFullPath(strFilename); //Check (ex)
+                System.IO.Path.GetFullPath(strFilename); //Check (ex)
             }
             catch (Exception ex)
             {
