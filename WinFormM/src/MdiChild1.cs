@@ -2034,7 +2034,7 @@ namespace WinFormM
             this.ImgFile = strFilename;
             try
             {
-                string s = System.IO.Path.GetFullPath(strFilename); //Check (ex)
+                System.IO.Path.GetFullPath(strFilename); //Check (ex)
             }
             catch (Exception ex)
             {
@@ -2145,11 +2145,11 @@ namespace WinFormM
 
         private void dateiOeffnenNOkay(string strFilename)
         {
-            DialogResult intResult = MessageBox.Show(Resourcen.strFile + "\"" + strFilename + "\" "
+            DialogResult drResult = MessageBox.Show(Resourcen.strFile + "\"" + strFilename + "\" "
             + Resourcen.strNotFound + ".\n"
             + Resourcen.strMostRecentlyUsed
             , Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (intResult == DialogResult.Yes)
+            if (drResult == DialogResult.Yes)
             {
                 FireRemoveFromRecentFileList(strFilename);
             }
@@ -2163,11 +2163,11 @@ namespace WinFormM
 
         private void dateiOeffnenNOkayIOError(string strFilename)
         {
-            DialogResult intResult = MessageBox.Show(Resourcen.strFile + "\"" + strFilename + "\" "
+            DialogResult drResult = MessageBox.Show(Resourcen.strFile + "\"" + strFilename + "\" "
             + Resourcen.strNotOpened + ".\n"
             + Resourcen.strMostRecentlyUsed
             , Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (intResult == DialogResult.Yes)
+            if (drResult == DialogResult.Yes)
             {
                 FireRemoveFromRecentFileList(strFilename);
             }
@@ -2706,9 +2706,9 @@ namespace WinFormM
                 if (this.m_UndoList.Count != 0)
                 {
                     string strFunction = (string)this.m_UndoFunc.Peek();
-                    bool d = strFunction.StartsWith(Resourcen.strRotateDegree1)
+                    bool bRotateDegree = strFunction.StartsWith(Resourcen.strRotateDegree1)
                           && strFunction.EndsWith(Resourcen.strRotateDegree2);
-                    if (d)
+                    if (bRotateDegree)
                     {
                         this.m_UndoList.Pop();
                         this.m_UndoFunc.Pop();
@@ -3005,12 +3005,12 @@ namespace WinFormM
             {
                 infos.biSizeImage = (((infos.biWidth * infos.biBitCount + 31) & ~31) >> 3) * infos.biHeight;
             }
-            int b = infos.biClrUsed;
-            if ((b == 0) && (infos.biBitCount <= 8))
+            int nColors = infos.biClrUsed;
+            if ((nColors == 0) && (infos.biBitCount <= 8))
             {
-                b = 1 << infos.biBitCount;
+                nColors = 1 << infos.biBitCount;
             }
-            return new IntPtr(pDIB.ToInt64() + infos.biSize + b * 4);
+            return new IntPtr(pDIB.ToInt64() + infos.biSize + nColors * 4);
         }
 
         protected long GetImageSize(Bitmap pBmp)
@@ -3091,7 +3091,7 @@ namespace WinFormM
             int nPaletteFlags = bOld.Palette.Flags;
             PixelFormat pixelFormat = bOld.PixelFormat;
             float horizontalResolution = bOld.HorizontalResolution;
-            float horizontalResolution2 = bOld.VerticalResolution;
+            float verticalResolution = bOld.VerticalResolution;
             Rectangle rect = new Rectangle(0, 0, nWidth, nHeight);
             try
             {
@@ -3180,7 +3180,7 @@ namespace WinFormM
                     bNew = toReturn;
                 }
             }
-            bNew.SetResolution(horizontalResolution, horizontalResolution2);
+            bNew.SetResolution(horizontalResolution, verticalResolution);
             return bNew;
         }
 
