@@ -1083,8 +1083,8 @@ namespace WinFormM
 				// Initialisation failures end the process with exit code 1, after the message is
 				// traced at level 4.
 				OnMessage(this,e.Message,true);
-				Options.Options.writeTrace(4,e.Message);
-                Options.Options.writeTrace(4, e.StackTrace);
+				Options.Options.writeTrace(Options.OptionsTrace.debug,e.Message);
+                Options.Options.writeTrace(Options.OptionsTrace.debug, e.StackTrace);
 				System.Environment.Exit(1);
 			}
 		}
@@ -1904,7 +1904,7 @@ namespace WinFormM
 			sb.Append(" message.LPARAM = ");
 			i=(int)message.LParam;
 			sb.Append(i.ToString("X4"));
-			Options.Options.writeTrace(4,sb.ToString());
+			Options.Options.writeTrace(Options.OptionsTrace.debug,sb.ToString());
 		}
 
 		private const int WM_QUERYENDSESSION = 0x11;
