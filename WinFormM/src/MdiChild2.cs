@@ -120,11 +120,11 @@ namespace WinFormM
 					        break;
 			        }
                     // A single image is saved with the TIFF codec, without encoder parameters.
-                    if (bmp.Length == (int)1)
+                    if (bmp.Length == 1)
 			        {
 				        bmp[0].Save(strFilename, myImageCodecInfo, null);
 			        }
-                    else if (bmp.Length > (int)1)
+                    else if (bmp.Length > 1)
 			        {
                         Encoder myEncoder;
 				        EncoderParameter myEncoderParameter;
@@ -325,7 +325,7 @@ namespace WinFormM
                         if (bmp[i] == null)
                             break;
                     }
-                    if (bmp.Length == (int)1)
+                    if (bmp.Length == 1)
                     {
                         // A single image becomes a one-frame TIFF, so only compression is set and
                         // no SaveFlag.
@@ -335,7 +335,7 @@ namespace WinFormM
 						myEncoderParameters.Param[0] = myEncoderParameter;
                         bmp[0].Save(strFilename, myImageCodecInfo, myEncoderParameters);
                     }
-                    else if (bmp.Length > (int)1)
+                    else if (bmp.Length > 1)
                     {
                         Encoder myEncoder,myEncoder2;
                         EncoderParameter myEncoderParameter, myEncoderParameter2;
