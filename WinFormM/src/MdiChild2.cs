@@ -2457,7 +2457,7 @@ namespace WinFormM
 						}
 						imageViewer.MouseClick += new System.Windows.Forms.MouseEventHandler(this.imageViewer_MouseClick);
 						OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-						m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+						m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 						this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 					}
 					else
@@ -2476,7 +2476,7 @@ namespace WinFormM
 							imageViewer.MouseClick += new System.Windows.Forms.MouseEventHandler(this.imageViewer_MouseClick);
 							imageViewer.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.imageViewer_MouseDoubleClick);
 							OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-							m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+							m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 							this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 							this.FireMessageAndProgress();
 						}
@@ -2506,7 +2506,7 @@ namespace WinFormM
 					imageViewer.IsThumbnail = true;
 					imageViewer.LoadImage(imageFilename, 256, 256, imageList0.Images[12]);
 					OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-					m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+					m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 					this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 					m_nFilesErr++;
 				}
@@ -2695,7 +2695,7 @@ namespace WinFormM
 			// reference to it.
 			bmp.Dispose();
 			OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-			m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+			m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 			this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 		}
 		private void AddImagePdf(string strFilename, int nSize)
@@ -2724,7 +2724,7 @@ namespace WinFormM
 			imageViewer.MouseClick += new System.Windows.Forms.MouseEventHandler(this.imageViewer_MouseClick);
 			bmp.Dispose();
 			OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-			m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+			m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 			this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 			// DoEvents lets an Escape key press reach MdiChild2_KeyPress while a long PDF loads.
 			// If CancelScanning is set, the rest of the file is aborted by throwing into AddImage.
