@@ -1545,16 +1545,16 @@ namespace WinFormM
 
         private void menuAddToMultipageTiff_Click(object sender, EventArgs e)
         {
-            OpenFileDialog sfd = new OpenFileDialog();
-            sfd.Filter = Gdip.imgExtensionsSaveTiff;
-			if (sfd.ShowDialog() == DialogResult.OK)
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Filter = Gdip.imgExtensionsSaveTiff;
+			if (ofd.ShowDialog() == DialogResult.OK)
             {
                 try
                 {
                     Image[] bmp = gatherSelectedImagesForMultipageTiff(false);
                     
 
-                    if (saveMultipageTiffToExistingFileColor(bmp, sfd.FileName))
+                    if (saveMultipageTiffToExistingFileColor(bmp, ofd.FileName))
                     {
 
                         if (bmp.Length == 1)
@@ -1608,14 +1608,14 @@ namespace WinFormM
 
         private void menuAddToMultipageTiffBW_Click(object sender, EventArgs e)
         {
-            OpenFileDialog sfd = new OpenFileDialog();
-			sfd.Filter = Gdip.imgExtensionsSaveTiff;
-			if (sfd.ShowDialog() == DialogResult.OK)
+            OpenFileDialog ofd = new OpenFileDialog();
+			ofd.Filter = Gdip.imgExtensionsSaveTiff;
+			if (ofd.ShowDialog() == DialogResult.OK)
 			{
 				try
 				{
 					Image[] bmp = gatherSelectedImagesForMultipageTiff(true);
-					if (saveMultipageTiffToExistingFileBitonal(bmp, sfd.FileName))
+					if (saveMultipageTiffToExistingFileBitonal(bmp, ofd.FileName))
 					{
 						if (bmp.Length == 1)
 						{
