@@ -2798,9 +2798,9 @@ namespace WinFormM
 				m_thumbnailFlowLayoutPanel1.AutoScrollPosition = new System.Drawing.Point(0, lScroll);
 				Invalidate();
 			}
-			Control g = m_thumbnailFlowLayoutPanel1.Controls[m_thumbnailFlowLayoutPanel1.Controls.Count - 1];
+			Control lastThumbnail = m_thumbnailFlowLayoutPanel1.Controls[m_thumbnailFlowLayoutPanel1.Controls.Count - 1];
 			// One arrow click scrolls by the height of the last thumbnail.
-			m_thumbnailFlowLayoutPanel1.VerticalScroll.SmallChange = g.Height;
+			m_thumbnailFlowLayoutPanel1.VerticalScroll.SmallChange = lastThumbnail.Height;
 		}
 
 		private ImageViewer m_ActiveImageViewer;
