@@ -95,11 +95,11 @@ namespace WinFormM
     {
       string strCoppedFilename          = filename;
       strFrame                          = "";
-      int nLastDot                      = filename.LastIndexOf(':');
-      if (nLastDot > 1)
+      int nLastColon                    = filename.LastIndexOf(':');
+      if (nLastColon > 1)
       {
-        strCoppedFilename               = filename.ToString().Substring(0, nLastDot);
-        strFrame                        = filename.ToString().Substring(nLastDot + 1);
+        strCoppedFilename               = filename.ToString().Substring(0, nLastColon);
+        strFrame                        = filename.ToString().Substring(nLastColon + 1);
       }
       return strCoppedFilename;
     }
