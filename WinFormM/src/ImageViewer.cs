@@ -156,10 +156,8 @@ namespace WinFormM
     {
       int nSourceWidth                  =   tempImage.Width;
       int nSourceHeight                 =   tempImage.Height;
-      int nWidth                        =   width;
-      int nHeight                       =   height;
-      double dXRatio                    =   (double)nWidth / (double)nSourceWidth;
-      double dYRatio                    =   (double)nHeight / (double)nSourceHeight;
+      double dXRatio                    =   (double)width / (double)nSourceWidth;
+      double dYRatio                    =   (double)height / (double)nSourceHeight;
       double dRatio                     =   dXRatio <= dYRatio ? dXRatio : dYRatio;
       nSourceWidth                      =   (int)(nSourceWidth * dRatio);
       nSourceHeight                     =   (int)(nSourceHeight * dRatio);
