@@ -642,35 +642,35 @@ namespace WelveVo.PELRITOMarchingAnts
         {
             lock (typeof(PelritoMarchingAnts_NativeWindow))
             {
-                int r = PathRect.Left;
-                int t = PathRect.Top;
-                int b = PathRect.Right;
-                int bot = PathRect.Bottom;
-                if (b > theControl.ClientRectangle.Right)
+                int left = PathRect.Left;
+                int top = PathRect.Top;
+                int right = PathRect.Right;
+                int bottom = PathRect.Bottom;
+                if (right > theControl.ClientRectangle.Right)
                 {
-                    b = theControl.ClientRectangle.Right;
+                    right = theControl.ClientRectangle.Right;
                 }
-                if (bot > theControl.ClientRectangle.Bottom)
+                if (bottom > theControl.ClientRectangle.Bottom)
                 {
-                    bot = theControl.ClientRectangle.Bottom;
+                    bottom = theControl.ClientRectangle.Bottom;
                 }
-                if (r < 0)
+                if (left < 0)
                 {
-                    r = 0;
+                    left = 0;
                 }
-                else if (r > b)
+                else if (left > right)
                 {
-                    r = b;
+                    left = right;
                 }
-                if (t < 0)
+                if (top < 0)
                 {
-                    t = 0;
+                    top = 0;
                 }
-                else if (t > bot)
+                else if (top > bottom)
                 {
-                    t = bot;
+                    top = bottom;
                 }
-                return new Rectangle(b, t, r - b, bot - t);
+                return new Rectangle(right, top, left - right, bottom - top);
             }
         }
 
