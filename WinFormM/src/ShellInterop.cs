@@ -12,7 +12,7 @@ namespace WinFormM
 		public IntPtr hIcon;
 		public int iIcon;
 		public uint dwAttributes;
-		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = cCommon.MAX_PATH)]
 		public string szDisplayName;
 		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
 		public string szTypeName;
