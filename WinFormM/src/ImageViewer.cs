@@ -95,11 +95,11 @@ namespace WinFormM
     {
       string strCoppedFilename          = filename;
       strFrame                          = "";
-      int nLastDot                      = filename.LastIndexOf(':');
-      if (nLastDot > 1)
+      int nLastColon                    = filename.LastIndexOf(':');
+      if (nLastColon > 1)
       {
-        strCoppedFilename               = filename.ToString().Substring(0, nLastDot);
-        strFrame                        = filename.ToString().Substring(nLastDot + 1);
+        strCoppedFilename               = filename.ToString().Substring(0, nLastColon);
+        strFrame                        = filename.ToString().Substring(nLastColon + 1);
       }
       return strCoppedFilename;
     }
@@ -156,10 +156,8 @@ namespace WinFormM
     {
       int nSourceWidth                  =   tempImage.Width;
       int nSourceHeight                 =   tempImage.Height;
-      int nWidth                        =   width;
-      int nHeight                       =   height;
-      double dXRatio                    =   (double)nWidth / (double)nSourceWidth;
-      double dYRatio                    =   (double)nHeight / (double)nSourceHeight;
+      double dXRatio                    =   (double)width / (double)nSourceWidth;
+      double dYRatio                    =   (double)height / (double)nSourceHeight;
       double dRatio                     =   dXRatio <= dYRatio ? dXRatio : dYRatio;
       nSourceWidth                      =   (int)(nSourceWidth * dRatio);
       nSourceHeight                     =   (int)(nSourceHeight * dRatio);

@@ -120,11 +120,11 @@ namespace WinFormM
 					        break;
 			        }
                     // A single image is saved with the TIFF codec, without encoder parameters.
-                    if (bmp.Length == (int)1)
+                    if (bmp.Length == 1)
 			        {
 				        bmp[0].Save(strFilename, myImageCodecInfo, null);
 			        }
-                    else if (bmp.Length > (int)1)
+                    else if (bmp.Length > 1)
 			        {
                         Encoder myEncoder;
 				        EncoderParameter myEncoderParameter;
@@ -325,7 +325,7 @@ namespace WinFormM
                         if (bmp[i] == null)
                             break;
                     }
-                    if (bmp.Length == (int)1)
+                    if (bmp.Length == 1)
                     {
                         // A single image becomes a one-frame TIFF, so only compression is set and
                         // no SaveFlag.
@@ -335,7 +335,7 @@ namespace WinFormM
 						myEncoderParameters.Param[0] = myEncoderParameter;
                         bmp[0].Save(strFilename, myImageCodecInfo, myEncoderParameters);
                     }
-                    else if (bmp.Length > (int)1)
+                    else if (bmp.Length > 1)
                     {
                         Encoder myEncoder,myEncoder2;
                         EncoderParameter myEncoderParameter, myEncoderParameter2;
@@ -1545,16 +1545,16 @@ namespace WinFormM
 
         private void menuAddToMultipageTiff_Click(object sender, EventArgs e)
         {
-            OpenFileDialog sfd = new OpenFileDialog();
-            sfd.Filter = Gdip.imgExtensionsSaveTiff;
-			if (sfd.ShowDialog() == DialogResult.OK)
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Filter = Gdip.imgExtensionsSaveTiff;
+			if (ofd.ShowDialog() == DialogResult.OK)
             {
                 try
                 {
                     Image[] bmp = gatherSelectedImagesForMultipageTiff(false);
                     
 
-                    if (saveMultipageTiffToExistingFileColor(bmp, sfd.FileName))
+                    if (saveMultipageTiffToExistingFileColor(bmp, ofd.FileName))
                     {
 
                         if (bmp.Length == 1)
@@ -1608,14 +1608,14 @@ namespace WinFormM
 
         private void menuAddToMultipageTiffBW_Click(object sender, EventArgs e)
         {
-            OpenFileDialog sfd = new OpenFileDialog();
-			sfd.Filter = Gdip.imgExtensionsSaveTiff;
-			if (sfd.ShowDialog() == DialogResult.OK)
+            OpenFileDialog ofd = new OpenFileDialog();
+			ofd.Filter = Gdip.imgExtensionsSaveTiff;
+			if (ofd.ShowDialog() == DialogResult.OK)
 			{
 				try
 				{
 					Image[] bmp = gatherSelectedImagesForMultipageTiff(true);
-					if (saveMultipageTiffToExistingFileBitonal(bmp, sfd.FileName))
+					if (saveMultipageTiffToExistingFileBitonal(bmp, ofd.FileName))
 					{
 						if (bmp.Length == 1)
 						{
@@ -2457,7 +2457,7 @@ namespace WinFormM
 						}
 						imageViewer.MouseClick += new System.Windows.Forms.MouseEventHandler(this.imageViewer_MouseClick);
 						OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-						m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+						m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 						this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 					}
 					else
@@ -2476,7 +2476,7 @@ namespace WinFormM
 							imageViewer.MouseClick += new System.Windows.Forms.MouseEventHandler(this.imageViewer_MouseClick);
 							imageViewer.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.imageViewer_MouseDoubleClick);
 							OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-							m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+							m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 							this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 							this.FireMessageAndProgress();
 						}
@@ -2506,7 +2506,7 @@ namespace WinFormM
 					imageViewer.IsThumbnail = true;
 					imageViewer.LoadImage(imageFilename, 256, 256, imageList0.Images[12]);
 					OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-					m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+					m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 					this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 					m_nFilesErr++;
 				}
@@ -2695,7 +2695,7 @@ namespace WinFormM
 			// reference to it.
 			bmp.Dispose();
 			OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-			m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+			m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 			this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 		}
 		private void AddImagePdf(string strFilename, int nSize)
@@ -2724,7 +2724,7 @@ namespace WinFormM
 			imageViewer.MouseClick += new System.Windows.Forms.MouseEventHandler(this.imageViewer_MouseClick);
 			bmp.Dispose();
 			OnImageSizeChanged += new ThumbnailImageEventHandler(imageViewer.ImageSizeChanged);
-			m_thumbnailFlowLayoutPanel1.Controls.Add((Control)imageViewer);
+			m_thumbnailFlowLayoutPanel1.Controls.Add(imageViewer);
 			this.ScrollFlowLayoutPanel(ref m_nPrevHeight);
 			// DoEvents lets an Escape key press reach MdiChild2_KeyPress while a long PDF loads.
 			// If CancelScanning is set, the rest of the file is aborted by throwing into AddImage.
@@ -2798,9 +2798,9 @@ namespace WinFormM
 				m_thumbnailFlowLayoutPanel1.AutoScrollPosition = new System.Drawing.Point(0, lScroll);
 				Invalidate();
 			}
-			Control g = m_thumbnailFlowLayoutPanel1.Controls[m_thumbnailFlowLayoutPanel1.Controls.Count - 1];
+			Control lastThumbnail = m_thumbnailFlowLayoutPanel1.Controls[m_thumbnailFlowLayoutPanel1.Controls.Count - 1];
 			// One arrow click scrolls by the height of the last thumbnail.
-			m_thumbnailFlowLayoutPanel1.VerticalScroll.SmallChange = g.Height;
+			m_thumbnailFlowLayoutPanel1.VerticalScroll.SmallChange = lastThumbnail.Height;
 		}
 
 		private ImageViewer m_ActiveImageViewer;
