@@ -45,7 +45,7 @@ namespace WinFormM
     private void StorageOptionsJpg_Initialize()
     {
       ReadOptionsJpgFromRegistry();
-      IStorageOptionsTranslation iStorageOptionsTranslation = new IStorageOptionsTranslation();
+      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
       foreach (long lValue in new long[] { 0L, (long)EncoderValue.TransformRotate90, (long)EncoderValue.TransformRotate180,
                                            (long)EncoderValue.TransformRotate270, (long)EncoderValue.TransformFlipHorizontal,
                                            (long)EncoderValue.TransformFlipVertical })
@@ -64,7 +64,7 @@ namespace WinFormM
     private void Options_Changed(object sender, System.EventArgs e)
     {
       if (!m_bInitialized) return;
-      IStorageOptionsTranslation iStorageOptionsTranslation = new IStorageOptionsTranslation();
+      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
       m_bTransformation                       =   this.checkBox1.Checked;
       m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox1.Text, iStorageOptionsTranslation);
       this.comboBox1.Enabled                  =   m_bTransformation;

@@ -99,7 +99,7 @@ namespace WinFormM
       this.comboBox2.Enabled                  = m_bTransformation;
       // Converts between a stored numeric value and the combo text in both directions, chosen by
       // overload.
-      IStorageOptionsTranslation iStorageOptionsTranslation = new IStorageOptionsTranslation();
+      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
       this.comboBox2.SelectedText             = iStorageOptionsTranslation.Format(m_lTransformationValue, iStorageOptionsTranslation);
 
       this.checkBox3.Checked                  = m_bCompression;
@@ -131,7 +131,7 @@ namespace WinFormM
     private void checkBox2_Click_And_comboBox2_TextChanged(object sender, System.EventArgs e)
     {
       m_bTransformation                       =   this.checkBox2.Checked;
-      IStorageOptionsTranslation iStorageOptionsTranslation = new IStorageOptionsTranslation();
+      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
       m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox2.Text, iStorageOptionsTranslation);
       this.comboBox2.Enabled                  =   m_bTransformation;
       SaveOptionsTifToRegistry();
@@ -141,7 +141,7 @@ namespace WinFormM
     private void checkBox3_Click_And_comboBox3_TextChanged(object sender, System.EventArgs e)
     {
       m_bCompression                          =   this.checkBox3.Checked;
-      IStorageOptionsTranslation iStorageOptionsTranslation = new IStorageOptionsTranslation();
+      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
       m_lCompressionValue                     =   iStorageOptionsTranslation.Format(this.comboBox3.Text, iStorageOptionsTranslation);
       this.comboBox3.Enabled                  =   m_bCompression;
       SaveOptionsTifToRegistry();

@@ -42,7 +42,7 @@ namespace WinFormM.Tests
         public void TiffOptionTexts_TranslateToEncoderValuesAndBack()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(StorageOptionsTif));
-            IStorageOptionsTranslation t = new IStorageOptionsTranslation();
+            StorageOptionsTranslation t = new StorageOptionsTranslation();
             foreach (string strCombo in new[] { "comboBox2.Items", "comboBox3.Items" })
             {
                 for (int i = 0; i < 5; i++)

@@ -9,7 +9,7 @@ namespace WinFormM
 	/// Resourcen texts. Compression: 2..6 use the encoder names LZW, CCITT3, CCITT4, Rle, None.
 	/// The texts must differ, so strTranslationNone must not read "None".
 	/// </summary>
-	public class IStorageOptionsTranslation
+	public class StorageOptionsTranslation
 	{
 		private static readonly long[] m_lValues = {
 			0L,
@@ -27,7 +27,7 @@ namespace WinFormM
 				"LZW", "CCITT3", "CCITT4", "Rle", "None" };
 		}
 
-		public string Format(long lValue, IStorageOptionsTranslation iStorageOptionsTranslation)
+		public string Format(long lValue, StorageOptionsTranslation iStorageOptionsTranslation)
 		{
 			string[] texts = Texts();
 			for (int i = 0; i < m_lValues.Length; i++)
@@ -37,7 +37,7 @@ namespace WinFormM
 			return lValue.ToString();
 		}
 
-		public long Format(string strValue, IStorageOptionsTranslation iStorageOptionsTranslation)
+		public long Format(string strValue, StorageOptionsTranslation iStorageOptionsTranslation)
 		{
 			string[] texts = Texts();
 			for (int i = 0; i < texts.Length; i++)
