@@ -50,11 +50,11 @@ namespace WinFormM
                                            (long)EncoderValue.TransformRotate270, (long)EncoderValue.TransformFlipHorizontal,
                                            (long)EncoderValue.TransformFlipVertical })
       {
-        this.comboBox1.Items.Add(iStorageOptionsTranslation.Format(lValue, iStorageOptionsTranslation));
+        this.comboBox1.Items.Add(iStorageOptionsTranslation.Format(lValue));
       }
       this.checkBox1.Checked                  = m_bTransformation;
       this.comboBox1.Enabled                  = m_bTransformation;
-      this.comboBox1.SelectedItem             = iStorageOptionsTranslation.Format(m_lTransformationValue, iStorageOptionsTranslation);
+      this.comboBox1.SelectedItem             = iStorageOptionsTranslation.Format(m_lTransformationValue);
       this.checkBox2.Checked                  = m_bQuality;
       this.trackBar1.Enabled                  = m_bQuality;
       this.trackBar1.Value                    = (int)m_lQualityValue;
@@ -66,7 +66,7 @@ namespace WinFormM
       if (!m_bInitialized) return;
       StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
       m_bTransformation                       =   this.checkBox1.Checked;
-      m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox1.Text, iStorageOptionsTranslation);
+      m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox1.Text);
       this.comboBox1.Enabled                  =   m_bTransformation;
       m_bQuality                              =   this.checkBox2.Checked;
       m_lQualityValue                         =   this.trackBar1.Value;

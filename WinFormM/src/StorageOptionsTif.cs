@@ -100,11 +100,11 @@ namespace WinFormM
       // Converts between a stored numeric value and the combo text in both directions, chosen by
       // overload.
       StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
-      this.comboBox2.SelectedText             = iStorageOptionsTranslation.Format(m_lTransformationValue, iStorageOptionsTranslation);
+      this.comboBox2.SelectedText             = iStorageOptionsTranslation.Format(m_lTransformationValue);
 
       this.checkBox3.Checked                  = m_bCompression;
       this.comboBox3.Enabled                  = m_bCompression;
-      this.comboBox3.SelectedText             = iStorageOptionsTranslation.Format(m_lCompressionValue, iStorageOptionsTranslation);
+      this.comboBox3.SelectedText             = iStorageOptionsTranslation.Format(m_lCompressionValue);
 
       this.checkBox4.Checked                  = m_bQuality;
       this.trackBar4.Enabled                  = m_bQuality;
@@ -132,7 +132,7 @@ namespace WinFormM
     {
       m_bTransformation                       =   this.checkBox2.Checked;
       StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
-      m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox2.Text, iStorageOptionsTranslation);
+      m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox2.Text);
       this.comboBox2.Enabled                  =   m_bTransformation;
       SaveOptionsTifToRegistry();
       GenerateEncoderInfo();
@@ -142,7 +142,7 @@ namespace WinFormM
     {
       m_bCompression                          =   this.checkBox3.Checked;
       StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
-      m_lCompressionValue                     =   iStorageOptionsTranslation.Format(this.comboBox3.Text, iStorageOptionsTranslation);
+      m_lCompressionValue                     =   iStorageOptionsTranslation.Format(this.comboBox3.Text);
       this.comboBox3.Enabled                  =   m_bCompression;
       SaveOptionsTifToRegistry();
       GenerateEncoderInfo();

@@ -27,7 +27,7 @@ namespace WinFormM
 				"LZW", "CCITT3", "CCITT4", "Rle", "None" };
 		}
 
-		public string Format(long lValue, StorageOptionsTranslation iStorageOptionsTranslation)
+		public string Format(long lValue)
 		{
 			string[] texts = Texts();
 			for (int i = 0; i < m_lValues.Length; i++)
@@ -37,7 +37,7 @@ namespace WinFormM
 			return lValue.ToString();
 		}
 
-		public long Format(string strValue, StorageOptionsTranslation iStorageOptionsTranslation)
+		public long Format(string strValue)
 		{
 			string[] texts = Texts();
 			for (int i = 0; i < texts.Length; i++)

@@ -48,13 +48,13 @@ namespace WinFormM.Tests
                 for (int i = 0; i < 5; i++)
                 {
                     string strText = resources.GetString(strCombo + (i == 0 ? "" : i.ToString()), CultureInfo.InvariantCulture);
-                    long lValue = t.Format(strText, t);
+                    long lValue = t.Format(strText);
                     long lFirst = strCombo == "comboBox2.Items" ? (long)EncoderValue.TransformRotate90 : (long)EncoderValue.CompressionLZW;
                     Assert.InRange(lValue, lFirst, lFirst + 4);
-                    Assert.Equal(strText, t.Format(lValue, t));
+                    Assert.Equal(strText, t.Format(lValue));
                 }
             }
-            Assert.Equal(0L, t.Format(t.Format(0L, t), t));
+            Assert.Equal(0L, t.Format(t.Format(0L)));
         }
 
         [Fact]
