@@ -45,16 +45,16 @@ namespace WinFormM
     private void StorageOptionsJpg_Initialize()
     {
       ReadOptionsJpgFromRegistry();
-      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
+      StorageOptionsTranslation cTranslation = new StorageOptionsTranslation();
       foreach (long lValue in new long[] { 0L, (long)EncoderValue.TransformRotate90, (long)EncoderValue.TransformRotate180,
                                            (long)EncoderValue.TransformRotate270, (long)EncoderValue.TransformFlipHorizontal,
                                            (long)EncoderValue.TransformFlipVertical })
       {
-        this.comboBox1.Items.Add(iStorageOptionsTranslation.Format(lValue));
+        this.comboBox1.Items.Add(cTranslation.Format(lValue));
       }
       this.checkBox1.Checked                  = m_bTransformation;
       this.comboBox1.Enabled                  = m_bTransformation;
-      this.comboBox1.SelectedItem             = iStorageOptionsTranslation.Format(m_lTransformationValue);
+      this.comboBox1.SelectedItem             = cTranslation.Format(m_lTransformationValue);
       this.checkBox2.Checked                  = m_bQuality;
       this.trackBar1.Enabled                  = m_bQuality;
       this.trackBar1.Value                    = (int)m_lQualityValue;
@@ -64,9 +64,9 @@ namespace WinFormM
     private void Options_Changed(object sender, System.EventArgs e)
     {
       if (!m_bInitialized) return;
-      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
+      StorageOptionsTranslation cTranslation = new StorageOptionsTranslation();
       m_bTransformation                       =   this.checkBox1.Checked;
-      m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox1.Text);
+      m_lTransformationValue                  =   cTranslation.Format(this.comboBox1.Text);
       this.comboBox1.Enabled                  =   m_bTransformation;
       m_bQuality                              =   this.checkBox2.Checked;
       m_lQualityValue                         =   this.trackBar1.Value;

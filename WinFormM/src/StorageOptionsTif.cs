@@ -99,12 +99,12 @@ namespace WinFormM
       this.comboBox2.Enabled                  = m_bTransformation;
       // Converts between a stored numeric value and the combo text in both directions, chosen by
       // overload.
-      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
-      this.comboBox2.SelectedText             = iStorageOptionsTranslation.Format(m_lTransformationValue);
+      StorageOptionsTranslation cTranslation = new StorageOptionsTranslation();
+      this.comboBox2.SelectedText             = cTranslation.Format(m_lTransformationValue);
 
       this.checkBox3.Checked                  = m_bCompression;
       this.comboBox3.Enabled                  = m_bCompression;
-      this.comboBox3.SelectedText             = iStorageOptionsTranslation.Format(m_lCompressionValue);
+      this.comboBox3.SelectedText             = cTranslation.Format(m_lCompressionValue);
 
       this.checkBox4.Checked                  = m_bQuality;
       this.trackBar4.Enabled                  = m_bQuality;
@@ -131,8 +131,8 @@ namespace WinFormM
     private void checkBox2_Click_And_comboBox2_TextChanged(object sender, System.EventArgs e)
     {
       m_bTransformation                       =   this.checkBox2.Checked;
-      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
-      m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox2.Text);
+      StorageOptionsTranslation cTranslation = new StorageOptionsTranslation();
+      m_lTransformationValue                  =   cTranslation.Format(this.comboBox2.Text);
       this.comboBox2.Enabled                  =   m_bTransformation;
       SaveOptionsTifToRegistry();
       GenerateEncoderInfo();
@@ -141,8 +141,8 @@ namespace WinFormM
     private void checkBox3_Click_And_comboBox3_TextChanged(object sender, System.EventArgs e)
     {
       m_bCompression                          =   this.checkBox3.Checked;
-      StorageOptionsTranslation iStorageOptionsTranslation = new StorageOptionsTranslation();
-      m_lCompressionValue                     =   iStorageOptionsTranslation.Format(this.comboBox3.Text);
+      StorageOptionsTranslation cTranslation = new StorageOptionsTranslation();
+      m_lCompressionValue                     =   cTranslation.Format(this.comboBox3.Text);
       this.comboBox3.Enabled                  =   m_bCompression;
       SaveOptionsTifToRegistry();
       GenerateEncoderInfo();
