@@ -151,7 +151,7 @@ namespace WinFormM
     /// <summary>
     /// Also wired to the track bar's ValueChanged event.
     /// </summary>
-    private void checkBox4_Click_And_trackBar4_TextChanged(object sender, System.EventArgs e)
+    private void checkBox4_Click_And_trackBar4_ValueChanged(object sender, System.EventArgs e)
     {
       m_bQuality                              =   this.checkBox4.Checked;
       m_lQualityValue                         =   this.trackBar4.Value;
@@ -352,7 +352,7 @@ namespace WinFormM
       this.trackBar4.Name = "trackBar4";
       this.trackBar4.TickFrequency = 10;
       this.trackBar4.MouseLeave += new System.EventHandler(this.trackBar4_MouseLeave);
-      this.trackBar4.ValueChanged += new System.EventHandler(this.checkBox4_Click_And_trackBar4_TextChanged);
+      this.trackBar4.ValueChanged += new System.EventHandler(this.checkBox4_Click_And_trackBar4_ValueChanged);
       this.trackBar4.MouseDown += new System.Windows.Forms.MouseEventHandler(this.trackBar4_MouseDown);
       this.trackBar4.MouseUp += new System.Windows.Forms.MouseEventHandler(this.trackBar4_MouseUp);
       this.trackBar4.MouseMove += new System.Windows.Forms.MouseEventHandler(this.trackBar4_MouseMove);
@@ -372,7 +372,7 @@ namespace WinFormM
       resources.ApplyResources(this.checkBox4, "checkBox4");
       this.checkBox4.Name = "checkBox4";
       this.checkBox4.UseVisualStyleBackColor = true;
-      this.checkBox4.Click += new System.EventHandler(this.checkBox4_Click_And_trackBar4_TextChanged);
+      this.checkBox4.Click += new System.EventHandler(this.checkBox4_Click_And_trackBar4_ValueChanged);
       // 
       // checkBox3
       // 
