@@ -277,7 +277,7 @@ namespace WinFormM
       string strQualityTampInfo               =   m_lQualityValue.ToString() + "%";
       // Shows the quality as a percentage at the cursor's X position, 10 pixels above the track
       // bar, for up to 5000 ms.
-      m_ToolTip.Show(strQualityTampInfo, (IWin32Window)this.trackBar4, e.Location.X, -10, 5000);
+      m_ToolTip.Show(strQualityTampInfo, this.trackBar4, e.Location.X, -10, 5000);
     }
 
     private void trackBar4_MouseLeave(object sender, System.EventArgs e)
@@ -295,7 +295,7 @@ namespace WinFormM
       if (m_bMouseDown)
       {
         string strQualityTampInfo               =   m_lQualityValue.ToString() + "%";
-        m_ToolTip.Show(strQualityTampInfo, (IWin32Window)this.trackBar4, e.Location.X, -10, 5000);
+        m_ToolTip.Show(strQualityTampInfo, this.trackBar4, e.Location.X, -10, 5000);
         if (!this.trackBar4.ClientRectangle.Contains(e.Location))
         {
           m_bMouseDown                          =   false;
