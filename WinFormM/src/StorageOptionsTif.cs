@@ -220,36 +220,36 @@ namespace WinFormM
     /// </summary>
     private bool ReadOptionsTifFromRegistry()
     {
-      RegistryKey objOpenRegistryKey2 = Registry.CurrentUser.OpenSubKey(getRegistryKey + "\\" + m_cstrOptionsTif);
-      if (objOpenRegistryKey2 != null)
+      RegistryKey objKey = Registry.CurrentUser.OpenSubKey(getRegistryKey + "\\" + m_cstrOptionsTif);
+      if (objKey != null)
       {
         int iReturnValue;
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrColorDepth, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrColorDepth, Convert.ToInt32("0"));
         // Flags are stored as 0 or 1; any non-zero value reads as enabled.
         m_bColorDepth                         =   iReturnValue == 0?false:true;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrColorDepthValue, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrColorDepthValue, Convert.ToInt32("0"));
         m_lColorDepthValue                    =   iReturnValue;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrTransformation, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrTransformation, Convert.ToInt32("0"));
         m_bTransformation                     =   iReturnValue == 0?false:true;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrTransformationValue, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrTransformationValue, Convert.ToInt32("0"));
         m_lTransformationValue                =   iReturnValue;
 
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrCompression, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrCompression, Convert.ToInt32("0"));
         m_bCompression                        =   iReturnValue == 0?false:true;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrCompressionValue, Convert.ToInt32("6"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrCompressionValue, Convert.ToInt32("6"));
         m_lCompressionValue                   =   iReturnValue;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrQuality, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrQuality, Convert.ToInt32("0"));
         m_bQuality                            =   iReturnValue == 0?false:true;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrQualityValue, Convert.ToInt32("100"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrQualityValue, Convert.ToInt32("100"));
         m_lQualityValue                       =   iReturnValue;
       }
-      if (objOpenRegistryKey2 != null) {objOpenRegistryKey2.Close();}
+      if (objKey != null) {objKey.Close();}
       return true;
     }
 
@@ -258,16 +258,16 @@ namespace WinFormM
       // CreateSubKey opens the subkey or creates it. All eight values are rewritten on every
       // change. With DWord kind, bools are written as 1 or 0, and the long values must fit in 32
       // bits.
-      RegistryKey objOpenRegistryKey2 = Registry.CurrentUser.CreateSubKey(getRegistryKey + "\\" + m_cstrOptionsTif);
-      objOpenRegistryKey2.SetValue(m_cstrColorDepth, m_bColorDepth, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrColorDepthValue, m_lColorDepthValue, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrTransformation, m_bTransformation, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrTransformationValue, m_lTransformationValue, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrCompression, m_bCompression, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrCompressionValue, m_lCompressionValue, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrQuality, m_bQuality, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrQualityValue, m_lQualityValue, RegistryValueKind.DWord);
-      objOpenRegistryKey2.Close();
+      RegistryKey objKey = Registry.CurrentUser.CreateSubKey(getRegistryKey + "\\" + m_cstrOptionsTif);
+      objKey.SetValue(m_cstrColorDepth, m_bColorDepth, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrColorDepthValue, m_lColorDepthValue, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrTransformation, m_bTransformation, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrTransformationValue, m_lTransformationValue, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrCompression, m_bCompression, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrCompressionValue, m_lCompressionValue, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrQuality, m_bQuality, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrQualityValue, m_lQualityValue, RegistryValueKind.DWord);
+      objKey.Close();
     }
 
     private void trackBar4_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
