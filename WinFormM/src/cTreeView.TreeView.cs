@@ -11,7 +11,7 @@ namespace WinFormM
     public partial class cTreeView : TreeView
     {
         /// <summary>
-        /// Windows scroll message codes; WndProc handles the same values directly.
+        /// Windows scroll message codes that WndProc handles.
         /// </summary>
         private const int WM_HSCROLL = 0x0114;
         private const int WM_VSCROLL = 0x0115;

@@ -3623,11 +3623,11 @@ namespace WinFormM
             switch (message.Msg)
             {
                 // wait, avoid confusion
-                case 0x0114:  // WM_HSCROLL
+                case WM_HSCROLL:
                     ResetAttributes();
                     base.WndProc(ref message);
                     break;
-                case 0x0115:  // WM_VSCROLL
+                case WM_VSCROLL:
                     ResetAttributes();
                     base.WndProc(ref message);
                     break;
