@@ -1917,7 +1917,6 @@ namespace WinFormM
         private DialogResult cTreeView_SelectImagePicture(OpenFileDialog ofd)
         {
             ofd.Filter = GdiPlusLib.Gdip.imgExtensionsOpen;
-            string filter1 = ofd.Filter;
             string[] strFilter1;
             // A filter string is made of "description|pattern" pairs, so the patterns are the
             // odd-indexed entries. For example, "PNG|*.png|JPEG|*.jpg" gives "*.png;*.jpg;".
@@ -1932,7 +1931,6 @@ namespace WinFormM
             // indexes stay the same.
             ofd.Filter += Resourcen.strFileDialogFilterImage + filter2 + Resourcen.strFileDialogFilterAll;
             ofd.FilterIndex = m_cMdiChild1.ReadFilterIndex;
-            string filter3 = ofd.Filter;
             strFilter1 = ofd.Filter.Split('|');
             // FilterIndex is 1-based and counts pairs. A remembered index beyond the number of
             // pairs is clamped to the last pair; with 6 entries (3 pairs), an index of 5 becomes
@@ -1941,8 +1939,7 @@ namespace WinFormM
             {
                 ofd.FilterIndex = strFilter1.Length / 2;
             }
-            DialogResult drRes = ofd.ShowDialog();
-            return drRes;
+            return ofd.ShowDialog();
         }
         #endregion
 
