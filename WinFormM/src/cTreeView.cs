@@ -1917,27 +1917,27 @@ namespace WinFormM
         private DialogResult cTreeView_SelectImagePicture(OpenFileDialog ofd)
         {
             ofd.Filter = GdiPlusLib.Gdip.imgExtensionsOpen;
-            string[] strFilter1;
+            string[] strFilterParts;
             // A filter string is made of "description|pattern" pairs, so the patterns are the
             // odd-indexed entries. For example, "PNG|*.png|JPEG|*.jpg" gives "*.png;*.jpg;".
-            strFilter1 = ofd.Filter.Split('|');
+            strFilterParts = ofd.Filter.Split('|');
             int i;
-            string filter2 = "";
-            for (i = 0; i < strFilter1.Length; i=i+2)
+            string strFilterSpec = "";
+            for (i = 0; i < strFilterParts.Length; i=i+2)
             {
-                filter2 += strFilter1[i + 1] + ";";
+                strFilterSpec += strFilterParts[i + 1] + ";";
             }
             // The combined entry is added after the library's own entries, so the library's
             // indexes stay the same.
-            ofd.Filter += Resourcen.strFileDialogFilterImage + filter2 + Resourcen.strFileDialogFilterAll;
+            ofd.Filter += Resourcen.strFileDialogFilterImage + strFilterSpec + Resourcen.strFileDialogFilterAll;
             ofd.FilterIndex = m_cMdiChild1.ReadFilterIndex;
-            strFilter1 = ofd.Filter.Split('|');
+            strFilterParts = ofd.Filter.Split('|');
             // FilterIndex is 1-based and counts pairs. A remembered index beyond the number of
             // pairs is clamped to the last pair; with 6 entries (3 pairs), an index of 5 becomes
             // 3.
-            if (ofd.FilterIndex * 2 > strFilter1.Length)
+            if (ofd.FilterIndex * 2 > strFilterParts.Length)
             {
-                ofd.FilterIndex = strFilter1.Length / 2;
+                ofd.FilterIndex = strFilterParts.Length / 2;
             }
             return ofd.ShowDialog();
         }
