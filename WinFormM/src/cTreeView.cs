@@ -3219,7 +3219,6 @@ namespace WinFormM
             SelectedNode.Text = (string)m_ListBoxSingle.SelectedItem;
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxSingle)           // Änderungen records
             {
-                cTreeNode parentNode = (cTreeNode)SelectedNode.Parent;
                 DscContentsChanged = true;
             }
         }
