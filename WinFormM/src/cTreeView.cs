@@ -2272,31 +2272,31 @@ namespace WinFormM
             // ["cm"].
             string[] strElemU = strUnits.Split(strSplitU, StringSplitOptions.RemoveEmptyEntries);
             string[] strElemN = strUnits.Split(strSplitN, StringSplitOptions.RemoveEmptyEntries);
-            string strFromUnitToUnit;
+            string strFromUnit;
             // No unit suffix, or "px", means pixels.
             if (strElemN.Length == 0 || strElemN[0] == strSplitU[0])
             {
                 strElemN = new string[] { strSplitU[0] };
             }
-            strFromUnitToUnit = strElemN[0];
+            strFromUnit = strElemN[0];
             if (keyCode.Length == 1 && keyCode[0] == Keys.Add)
             {
-                if (strFromUnitToUnit == strSplitU[0]) strToUnit = strSplitU[1];
-                else if (strFromUnitToUnit == strSplitU[1]) strToUnit = strSplitU[2];
-                else if (strFromUnitToUnit == strSplitU[2]) strToUnit = strSplitU[0];
+                if (strFromUnit == strSplitU[0]) strToUnit = strSplitU[1];
+                else if (strFromUnit == strSplitU[1]) strToUnit = strSplitU[2];
+                else if (strFromUnit == strSplitU[2]) strToUnit = strSplitU[0];
             }
             else if (keyCode.Length == 1 && keyCode[0] == Keys.Subtract)
             {
-                if (strFromUnitToUnit == strSplitU[0]) strToUnit = strSplitU[2];
-                else if (strFromUnitToUnit == strSplitU[1]) strToUnit = strSplitU[0];
-                else if (strFromUnitToUnit == strSplitU[2]) strToUnit = strSplitU[1];
+                if (strFromUnit == strSplitU[0]) strToUnit = strSplitU[2];
+                else if (strFromUnit == strSplitU[1]) strToUnit = strSplitU[0];
+                else if (strFromUnit == strSplitU[2]) strToUnit = strSplitU[1];
             }
             // Example at 300 dpi: 2.54cm becomes (2.54 / 2.54) * 300 = 300 px, and 300 px becomes
             // 300 / 300 = 1 inch. Only the X resolution is used, for vertical values too.
             double dValue = Convert.ToDouble(strElemU[0]);
             // source unit to pixels
-            if (strFromUnitToUnit == strSplitU[2]) dValue = dValue * ImgXRes;
-            else if (strFromUnitToUnit == strSplitU[1]) dValue = (dValue / dInchInCm) * ImgXRes;
+            if (strFromUnit == strSplitU[2]) dValue = dValue * ImgXRes;
+            else if (strFromUnit == strSplitU[1]) dValue = (dValue / dInchInCm) * ImgXRes;
             // pixels to target unit
             if (strToUnit == strSplitU[2]) dValue = (dValue / ImgXRes);
             else if (strToUnit == strSplitU[1]) dValue = (dValue * dInchInCm / ImgXRes);
