@@ -463,7 +463,7 @@ namespace WinFormM {
 		public cTreeNode.TNSII resetStateImageIndex {
 			set {
 				if(bCausedError) {
-					StateImageIndex = -1;
+					StateImageIndex = (int)cTreeNode.TNSII.NOERROR;
 					// Setting NOERROR here also sets bCausedError back to true, so the reset must
 					// stay after this line; otherwise the node would still count as the error
 					// source.
