@@ -421,8 +421,7 @@ namespace WinFormM {
 		/// are not carried over, so a cloned node has no children and no error mark.
 		/// </summary>
 		public override object Clone() {
-			cTreeNode clone = new cTreeNode(Text, ObjectType);
-			return clone;
+			return new cTreeNode(Text, ObjectType);
 		}
 
 		/// <summary>
