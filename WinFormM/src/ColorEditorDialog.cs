@@ -94,7 +94,6 @@ namespace WinFormM
         private Color colorInvert(Color cColor)
         {
             byte r, g, b;
-            Color resultColor;
 
             r = this.button1.BackColor.R;
             g = this.button1.BackColor.G;
@@ -107,9 +106,7 @@ namespace WinFormM
 
             // Alpha is forced to 255 so the text stays opaque even when the chosen colour is
             // transparent.
-            resultColor = Color.FromArgb(255, r, g, b);
-
-            return resultColor;
+            return Color.FromArgb(255, r, g, b);
         }
 
         internal string getRegistryKey
