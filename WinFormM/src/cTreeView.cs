@@ -3339,13 +3339,13 @@ namespace WinFormM
         {
             // die ausgewaehlten Werte im tn speichern
             SelectedNode.Text = "";
-            string strMC = "";
+            string strSeparator = "";
             string strZwt = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strZwt = strMC + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strZwt = strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
                 SelectedNode.Text += strZwt;                      // Wert in tn übertragen
-                strMC = ",";
+                strSeparator = ",";
             }
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxMultiple)           // Änderungen records
             {
@@ -3363,13 +3363,13 @@ namespace WinFormM
         {
             // die ausgewaehlten Werte im tn speichern
             SelectedNode.Text = "";
-            string strMDC = "";
+            string strSeparator = "";
             string strZwt = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strZwt = strMDC + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strZwt = strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
                 SelectedNode.Text += strZwt;                      // Wert in tn übertragen
-                strMDC = ",";
+                strSeparator = ",";
             }
             m_ListBoxMultiple.Visible = false;
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxMultiple)           // Änderungen records
@@ -3394,13 +3394,13 @@ namespace WinFormM
             }
             // die ausgewaehlten Werte im tn speichern
             SelectedNode.Text = "";
-            string strMC = "";
+            string strSeparator = "";
             string strZwt = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strZwt = strMC + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strZwt = strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
                 SelectedNode.Text += strZwt;                      // Wert in tn übertragen
-                strMC = ",";
+                strSeparator = ",";
             }
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxMultiple)           // Änderungen records
             {
@@ -3418,13 +3418,13 @@ namespace WinFormM
         {
             // die ausgewaehlten Werte im tn speichern
             SelectedNode.Text = "";
-            string strMC = "";
+            string strSeparator = "";
             string strZwt = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strZwt = strMC + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strZwt = strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
                 SelectedNode.Text += strZwt;                      // Wert in tn übertragen
-                strMC = ",";
+                strSeparator = ",";
             }
             m_ListBoxMultiple.Visible = false;
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxMultiple)           // Änderungen records
@@ -3443,16 +3443,16 @@ namespace WinFormM
         private void m_ListBoxMultiple_KeyPress(object sender, KeyPressEventArgs e)
         {
             // The joined string is built first; it is used only when Enter is pressed.
-            string strMKP = "";
-            string strZwt = "";
+            string strStyles = "";
+            string strSeparator = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strMKP = strMKP + strZwt + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
-                strZwt = ",";
+                strStyles = strStyles + strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strSeparator = ",";
             }
             if (e.KeyChar == '\r')
             {
-                SelectedNode.Text = strMKP;    // Wert in tn übertragen
+                SelectedNode.Text = strStyles;    // Wert in tn übertragen
                 m_ListBoxMultiple.Visible = false;
             }
             else if (e.KeyChar == (char)Keys.Escape)
