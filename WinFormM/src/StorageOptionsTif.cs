@@ -99,12 +99,12 @@ namespace WinFormM
       this.comboBox2.Enabled                  = m_bTransformation;
       // Converts between a stored numeric value and the combo text in both directions, chosen by
       // overload.
-      IStorageOptionsTranslation iStorageOptionsTranslation = new IStorageOptionsTranslation();
-      this.comboBox2.SelectedText             = iStorageOptionsTranslation.Format(m_lTransformationValue, iStorageOptionsTranslation);
+      StorageOptionsTranslation cTranslation = new StorageOptionsTranslation();
+      this.comboBox2.SelectedText             = cTranslation.Format(m_lTransformationValue);
 
       this.checkBox3.Checked                  = m_bCompression;
       this.comboBox3.Enabled                  = m_bCompression;
-      this.comboBox3.SelectedText             = iStorageOptionsTranslation.Format(m_lCompressionValue, iStorageOptionsTranslation);
+      this.comboBox3.SelectedText             = cTranslation.Format(m_lCompressionValue);
 
       this.checkBox4.Checked                  = m_bQuality;
       this.trackBar4.Enabled                  = m_bQuality;
@@ -131,8 +131,8 @@ namespace WinFormM
     private void checkBox2_Click_And_comboBox2_TextChanged(object sender, System.EventArgs e)
     {
       m_bTransformation                       =   this.checkBox2.Checked;
-      IStorageOptionsTranslation iStorageOptionsTranslation = new IStorageOptionsTranslation();
-      m_lTransformationValue                  =   iStorageOptionsTranslation.Format(this.comboBox2.Text, iStorageOptionsTranslation);
+      StorageOptionsTranslation cTranslation = new StorageOptionsTranslation();
+      m_lTransformationValue                  =   cTranslation.Format(this.comboBox2.Text);
       this.comboBox2.Enabled                  =   m_bTransformation;
       SaveOptionsTifToRegistry();
       GenerateEncoderInfo();
@@ -141,8 +141,8 @@ namespace WinFormM
     private void checkBox3_Click_And_comboBox3_TextChanged(object sender, System.EventArgs e)
     {
       m_bCompression                          =   this.checkBox3.Checked;
-      IStorageOptionsTranslation iStorageOptionsTranslation = new IStorageOptionsTranslation();
-      m_lCompressionValue                     =   iStorageOptionsTranslation.Format(this.comboBox3.Text, iStorageOptionsTranslation);
+      StorageOptionsTranslation cTranslation = new StorageOptionsTranslation();
+      m_lCompressionValue                     =   cTranslation.Format(this.comboBox3.Text);
       this.comboBox3.Enabled                  =   m_bCompression;
       SaveOptionsTifToRegistry();
       GenerateEncoderInfo();
@@ -151,7 +151,7 @@ namespace WinFormM
     /// <summary>
     /// Also wired to the track bar's ValueChanged event.
     /// </summary>
-    private void checkBox4_Click_And_trackBar4_TextChanged(object sender, System.EventArgs e)
+    private void checkBox4_Click_And_trackBar4_ValueChanged(object sender, System.EventArgs e)
     {
       m_bQuality                              =   this.checkBox4.Checked;
       m_lQualityValue                         =   this.trackBar4.Value;
@@ -220,36 +220,36 @@ namespace WinFormM
     /// </summary>
     private bool ReadOptionsTifFromRegistry()
     {
-      RegistryKey objOpenRegistryKey2 = Registry.CurrentUser.OpenSubKey(getRegistryKey + "\\" + m_cstrOptionsTif);
-      if (objOpenRegistryKey2 != null)
+      RegistryKey objKey = Registry.CurrentUser.OpenSubKey(getRegistryKey + "\\" + m_cstrOptionsTif);
+      if (objKey != null)
       {
         int iReturnValue;
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrColorDepth, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrColorDepth, Convert.ToInt32("0"));
         // Flags are stored as 0 or 1; any non-zero value reads as enabled.
         m_bColorDepth                         =   iReturnValue == 0?false:true;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrColorDepthValue, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrColorDepthValue, Convert.ToInt32("0"));
         m_lColorDepthValue                    =   iReturnValue;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrTransformation, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrTransformation, Convert.ToInt32("0"));
         m_bTransformation                     =   iReturnValue == 0?false:true;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrTransformationValue, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrTransformationValue, Convert.ToInt32("0"));
         m_lTransformationValue                =   iReturnValue;
 
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrCompression, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrCompression, Convert.ToInt32("0"));
         m_bCompression                        =   iReturnValue == 0?false:true;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrCompressionValue, Convert.ToInt32("6"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrCompressionValue, Convert.ToInt32("6"));
         m_lCompressionValue                   =   iReturnValue;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrQuality, Convert.ToInt32("0"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrQuality, Convert.ToInt32("0"));
         m_bQuality                            =   iReturnValue == 0?false:true;
         
-        iReturnValue                          =   (int)objOpenRegistryKey2.GetValue(m_cstrQualityValue, Convert.ToInt32("100"));
+        iReturnValue                          =   (int)objKey.GetValue(m_cstrQualityValue, Convert.ToInt32("100"));
         m_lQualityValue                       =   iReturnValue;
       }
-      if (objOpenRegistryKey2 != null) {objOpenRegistryKey2.Close();}
+      if (objKey != null) {objKey.Close();}
       return true;
     }
 
@@ -258,16 +258,16 @@ namespace WinFormM
       // CreateSubKey opens the subkey or creates it. All eight values are rewritten on every
       // change. With DWord kind, bools are written as 1 or 0, and the long values must fit in 32
       // bits.
-      RegistryKey objOpenRegistryKey2 = Registry.CurrentUser.CreateSubKey(getRegistryKey + "\\" + m_cstrOptionsTif);
-      objOpenRegistryKey2.SetValue(m_cstrColorDepth, m_bColorDepth, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrColorDepthValue, m_lColorDepthValue, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrTransformation, m_bTransformation, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrTransformationValue, m_lTransformationValue, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrCompression, m_bCompression, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrCompressionValue, m_lCompressionValue, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrQuality, m_bQuality, RegistryValueKind.DWord);
-      objOpenRegistryKey2.SetValue(m_cstrQualityValue, m_lQualityValue, RegistryValueKind.DWord);
-      objOpenRegistryKey2.Close();
+      RegistryKey objKey = Registry.CurrentUser.CreateSubKey(getRegistryKey + "\\" + m_cstrOptionsTif);
+      objKey.SetValue(m_cstrColorDepth, m_bColorDepth, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrColorDepthValue, m_lColorDepthValue, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrTransformation, m_bTransformation, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrTransformationValue, m_lTransformationValue, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrCompression, m_bCompression, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrCompressionValue, m_lCompressionValue, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrQuality, m_bQuality, RegistryValueKind.DWord);
+      objKey.SetValue(m_cstrQualityValue, m_lQualityValue, RegistryValueKind.DWord);
+      objKey.Close();
     }
 
     private void trackBar4_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -277,7 +277,7 @@ namespace WinFormM
       string strQualityTampInfo               =   m_lQualityValue.ToString() + "%";
       // Shows the quality as a percentage at the cursor's X position, 10 pixels above the track
       // bar, for up to 5000 ms.
-      m_ToolTip.Show(strQualityTampInfo, (IWin32Window)this.trackBar4, e.Location.X, -10, 5000);
+      m_ToolTip.Show(strQualityTampInfo, this.trackBar4, e.Location.X, -10, 5000);
     }
 
     private void trackBar4_MouseLeave(object sender, System.EventArgs e)
@@ -295,7 +295,7 @@ namespace WinFormM
       if (m_bMouseDown)
       {
         string strQualityTampInfo               =   m_lQualityValue.ToString() + "%";
-        m_ToolTip.Show(strQualityTampInfo, (IWin32Window)this.trackBar4, e.Location.X, -10, 5000);
+        m_ToolTip.Show(strQualityTampInfo, this.trackBar4, e.Location.X, -10, 5000);
         if (!this.trackBar4.ClientRectangle.Contains(e.Location))
         {
           m_bMouseDown                          =   false;
@@ -352,7 +352,7 @@ namespace WinFormM
       this.trackBar4.Name = "trackBar4";
       this.trackBar4.TickFrequency = 10;
       this.trackBar4.MouseLeave += new System.EventHandler(this.trackBar4_MouseLeave);
-      this.trackBar4.ValueChanged += new System.EventHandler(this.checkBox4_Click_And_trackBar4_TextChanged);
+      this.trackBar4.ValueChanged += new System.EventHandler(this.checkBox4_Click_And_trackBar4_ValueChanged);
       this.trackBar4.MouseDown += new System.Windows.Forms.MouseEventHandler(this.trackBar4_MouseDown);
       this.trackBar4.MouseUp += new System.Windows.Forms.MouseEventHandler(this.trackBar4_MouseUp);
       this.trackBar4.MouseMove += new System.Windows.Forms.MouseEventHandler(this.trackBar4_MouseMove);
@@ -372,7 +372,7 @@ namespace WinFormM
       resources.ApplyResources(this.checkBox4, "checkBox4");
       this.checkBox4.Name = "checkBox4";
       this.checkBox4.UseVisualStyleBackColor = true;
-      this.checkBox4.Click += new System.EventHandler(this.checkBox4_Click_And_trackBar4_TextChanged);
+      this.checkBox4.Click += new System.EventHandler(this.checkBox4_Click_And_trackBar4_ValueChanged);
       // 
       // checkBox3
       // 

@@ -421,8 +421,7 @@ namespace WinFormM {
 		/// are not carried over, so a cloned node has no children and no error mark.
 		/// </summary>
 		public override object Clone() {
-			cTreeNode clone = new cTreeNode(Text, ObjectType);
-			return clone;
+			return new cTreeNode(Text, ObjectType);
 		}
 
 		/// <summary>
@@ -463,7 +462,7 @@ namespace WinFormM {
 		public cTreeNode.TNSII resetStateImageIndex {
 			set {
 				if(bCausedError) {
-					StateImageIndex = -1;
+					StateImageIndex = (int)cTreeNode.TNSII.NOERROR;
 					// Setting NOERROR here also sets bCausedError back to true, so the reset must
 					// stay after this line; otherwise the node would still count as the error
 					// source.

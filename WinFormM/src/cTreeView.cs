@@ -1917,32 +1917,29 @@ namespace WinFormM
         private DialogResult cTreeView_SelectImagePicture(OpenFileDialog ofd)
         {
             ofd.Filter = GdiPlusLib.Gdip.imgExtensionsOpen;
-            string filter1 = ofd.Filter;
-            string[] strFilter1;
+            string[] strFilterParts;
             // A filter string is made of "description|pattern" pairs, so the patterns are the
             // odd-indexed entries. For example, "PNG|*.png|JPEG|*.jpg" gives "*.png;*.jpg;".
-            strFilter1 = ofd.Filter.Split('|');
+            strFilterParts = ofd.Filter.Split('|');
             int i;
-            string filter2 = "";
-            for (i = 0; i < strFilter1.Length; i=i+2)
+            string strFilterSpec = "";
+            for (i = 0; i < strFilterParts.Length; i=i+2)
             {
-                filter2 += strFilter1[i + 1] + ";";
+                strFilterSpec += strFilterParts[i + 1] + ";";
             }
             // The combined entry is added after the library's own entries, so the library's
             // indexes stay the same.
-            ofd.Filter += Resourcen.strFileDialogFilterImage + filter2 + Resourcen.strFileDialogFilterAll;
+            ofd.Filter += Resourcen.strFileDialogFilterImage + strFilterSpec + Resourcen.strFileDialogFilterAll;
             ofd.FilterIndex = m_cMdiChild1.ReadFilterIndex;
-            string filter3 = ofd.Filter;
-            strFilter1 = ofd.Filter.Split('|');
+            strFilterParts = ofd.Filter.Split('|');
             // FilterIndex is 1-based and counts pairs. A remembered index beyond the number of
             // pairs is clamped to the last pair; with 6 entries (3 pairs), an index of 5 becomes
             // 3.
-            if (ofd.FilterIndex * 2 > strFilter1.Length)
+            if (ofd.FilterIndex * 2 > strFilterParts.Length)
             {
-                ofd.FilterIndex = strFilter1.Length / 2;
+                ofd.FilterIndex = strFilterParts.Length / 2;
             }
-            DialogResult drRes = ofd.ShowDialog();
-            return drRes;
+            return ofd.ShowDialog();
         }
         #endregion
 
@@ -2275,31 +2272,31 @@ namespace WinFormM
             // ["cm"].
             string[] strElemU = strUnits.Split(strSplitU, StringSplitOptions.RemoveEmptyEntries);
             string[] strElemN = strUnits.Split(strSplitN, StringSplitOptions.RemoveEmptyEntries);
-            string strFromUnitToUnit;
+            string strFromUnit;
             // No unit suffix, or "px", means pixels.
             if (strElemN.Length == 0 || strElemN[0] == strSplitU[0])
             {
                 strElemN = new string[] { strSplitU[0] };
             }
-            strFromUnitToUnit = strElemN[0];
+            strFromUnit = strElemN[0];
             if (keyCode.Length == 1 && keyCode[0] == Keys.Add)
             {
-                if (strFromUnitToUnit == strSplitU[0]) strToUnit = strSplitU[1];
-                else if (strFromUnitToUnit == strSplitU[1]) strToUnit = strSplitU[2];
-                else if (strFromUnitToUnit == strSplitU[2]) strToUnit = strSplitU[0];
+                if (strFromUnit == strSplitU[0]) strToUnit = strSplitU[1];
+                else if (strFromUnit == strSplitU[1]) strToUnit = strSplitU[2];
+                else if (strFromUnit == strSplitU[2]) strToUnit = strSplitU[0];
             }
             else if (keyCode.Length == 1 && keyCode[0] == Keys.Subtract)
             {
-                if (strFromUnitToUnit == strSplitU[0]) strToUnit = strSplitU[2];
-                else if (strFromUnitToUnit == strSplitU[1]) strToUnit = strSplitU[0];
-                else if (strFromUnitToUnit == strSplitU[2]) strToUnit = strSplitU[1];
+                if (strFromUnit == strSplitU[0]) strToUnit = strSplitU[2];
+                else if (strFromUnit == strSplitU[1]) strToUnit = strSplitU[0];
+                else if (strFromUnit == strSplitU[2]) strToUnit = strSplitU[1];
             }
             // Example at 300 dpi: 2.54cm becomes (2.54 / 2.54) * 300 = 300 px, and 300 px becomes
             // 300 / 300 = 1 inch. Only the X resolution is used, for vertical values too.
             double dValue = Convert.ToDouble(strElemU[0]);
             // source unit to pixels
-            if (strFromUnitToUnit == strSplitU[2]) dValue = dValue * ImgXRes;
-            else if (strFromUnitToUnit == strSplitU[1]) dValue = (dValue / dInchInCm) * ImgXRes;
+            if (strFromUnit == strSplitU[2]) dValue = dValue * ImgXRes;
+            else if (strFromUnit == strSplitU[1]) dValue = (dValue / dInchInCm) * ImgXRes;
             // pixels to target unit
             if (strToUnit == strSplitU[2]) dValue = (dValue / ImgXRes);
             else if (strToUnit == strSplitU[1]) dValue = (dValue * dInchInCm / ImgXRes);
@@ -3222,7 +3219,6 @@ namespace WinFormM
             SelectedNode.Text = (string)m_ListBoxSingle.SelectedItem;
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxSingle)           // Änderungen records
             {
-                cTreeNode parentNode = (cTreeNode)SelectedNode.Parent;
                 DscContentsChanged = true;
             }
         }
@@ -3343,13 +3339,13 @@ namespace WinFormM
         {
             // die ausgewaehlten Werte im tn speichern
             SelectedNode.Text = "";
-            string strMC = "";
+            string strSeparator = "";
             string strZwt = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strZwt = strMC + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strZwt = strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
                 SelectedNode.Text += strZwt;                      // Wert in tn übertragen
-                strMC = ",";
+                strSeparator = ",";
             }
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxMultiple)           // Änderungen records
             {
@@ -3367,13 +3363,13 @@ namespace WinFormM
         {
             // die ausgewaehlten Werte im tn speichern
             SelectedNode.Text = "";
-            string strMDC = "";
+            string strSeparator = "";
             string strZwt = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strZwt = strMDC + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strZwt = strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
                 SelectedNode.Text += strZwt;                      // Wert in tn übertragen
-                strMDC = ",";
+                strSeparator = ",";
             }
             m_ListBoxMultiple.Visible = false;
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxMultiple)           // Änderungen records
@@ -3398,13 +3394,13 @@ namespace WinFormM
             }
             // die ausgewaehlten Werte im tn speichern
             SelectedNode.Text = "";
-            string strMC = "";
+            string strSeparator = "";
             string strZwt = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strZwt = strMC + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strZwt = strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
                 SelectedNode.Text += strZwt;                      // Wert in tn übertragen
-                strMC = ",";
+                strSeparator = ",";
             }
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxMultiple)           // Änderungen records
             {
@@ -3422,13 +3418,13 @@ namespace WinFormM
         {
             // die ausgewaehlten Werte im tn speichern
             SelectedNode.Text = "";
-            string strMC = "";
+            string strSeparator = "";
             string strZwt = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strZwt = strMC + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strZwt = strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
                 SelectedNode.Text += strZwt;                      // Wert in tn übertragen
-                strMC = ",";
+                strSeparator = ",";
             }
             m_ListBoxMultiple.Visible = false;
             if (SelectedNode.Text != m_TextBeforeEdit_ListBoxMultiple)           // Änderungen records
@@ -3447,16 +3443,16 @@ namespace WinFormM
         private void m_ListBoxMultiple_KeyPress(object sender, KeyPressEventArgs e)
         {
             // The joined string is built first; it is used only when Enter is pressed.
-            string strMKP = "";
-            string strZwt = "";
+            string strStyles = "";
+            string strSeparator = "";
             for (int i = 0; i < m_ListBoxMultiple.SelectedIndices.Count; i++)
             {
-                strMKP = strMKP + strZwt + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
-                strZwt = ",";
+                strStyles = strStyles + strSeparator + (string)m_ListBoxMultiple.Items[m_ListBoxMultiple.SelectedIndices[i]];
+                strSeparator = ",";
             }
             if (e.KeyChar == '\r')
             {
-                SelectedNode.Text = strMKP;    // Wert in tn übertragen
+                SelectedNode.Text = strStyles;    // Wert in tn übertragen
                 m_ListBoxMultiple.Visible = false;
             }
             else if (e.KeyChar == (char)Keys.Escape)
@@ -3623,11 +3619,11 @@ namespace WinFormM
             switch (message.Msg)
             {
                 // wait, avoid confusion
-                case 0x0114:  // WM_HSCROLL
+                case WM_HSCROLL:
                     ResetAttributes();
                     base.WndProc(ref message);
                     break;
-                case 0x0115:  // WM_VSCROLL
+                case WM_VSCROLL:
                     ResetAttributes();
                     base.WndProc(ref message);
                     break;

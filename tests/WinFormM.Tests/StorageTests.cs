@@ -42,19 +42,19 @@ namespace WinFormM.Tests
         public void TiffOptionTexts_TranslateToEncoderValuesAndBack()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(StorageOptionsTif));
-            IStorageOptionsTranslation t = new IStorageOptionsTranslation();
+            StorageOptionsTranslation t = new StorageOptionsTranslation();
             foreach (string strCombo in new[] { "comboBox2.Items", "comboBox3.Items" })
             {
                 for (int i = 0; i < 5; i++)
                 {
                     string strText = resources.GetString(strCombo + (i == 0 ? "" : i.ToString()), CultureInfo.InvariantCulture);
-                    long lValue = t.Format(strText, t);
+                    long lValue = t.Format(strText);
                     long lFirst = strCombo == "comboBox2.Items" ? (long)EncoderValue.TransformRotate90 : (long)EncoderValue.CompressionLZW;
                     Assert.InRange(lValue, lFirst, lFirst + 4);
-                    Assert.Equal(strText, t.Format(lValue, t));
+                    Assert.Equal(strText, t.Format(lValue));
                 }
             }
-            Assert.Equal(0L, t.Format(t.Format(0L, t), t));
+            Assert.Equal(0L, t.Format(t.Format(0L)));
         }
 
         [Fact]
