@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using GdiPlusLib;
 using Microsoft.Win32;
@@ -43,18 +44,24 @@ namespace WinFormM.Tests
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(StorageOptionsTif));
             StorageOptionsTranslation t = new StorageOptionsTranslation();
-            foreach (string strCombo in new[] { "comboBox2.Items", "comboBox3.Items" })
+            // the combo's texts in the language chosen, as Language > German or English sets it
+            foreach (string strCulture in new[] { "en-US", "de-DE" })
             {
-                for (int i = 0; i < 5; i++)
+                CultureInfo culture = Thread.CurrentThread.CurrentUICulture = new CultureInfo(strCulture);
+                foreach (string strCombo in new[] { "comboBox2.Items", "comboBox3.Items" })
                 {
-                    string strText = resources.GetString(strCombo + (i == 0 ? "" : i.ToString()), CultureInfo.InvariantCulture);
-                    long lValue = t.Format(strText);
-                    long lFirst = strCombo == "comboBox2.Items" ? (long)EncoderValue.TransformRotate90 : (long)EncoderValue.CompressionLZW;
-                    Assert.InRange(lValue, lFirst, lFirst + 4);
-                    Assert.Equal(strText, t.Format(lValue));
+                    for (int i = 0; i < 5; i++)
+                    {
+                        string strText = resources.GetString(strCombo + (i == 0 ? "" : i.ToString()), culture);
+                        long lValue = t.Format(strText);
+                        long lFirst = strCombo == "comboBox2.Items" ? (long)EncoderValue.TransformRotate90 : (long)EncoderValue.CompressionLZW;
+                        Assert.Equal(lFirst + i, lValue);
+                        Assert.Equal(strText, t.Format(lValue));
+                    }
                 }
+                Assert.Equal(0L, t.Format(t.Format(0L)));
             }
-            Assert.Equal(0L, t.Format(t.Format(0L)));
+            English();
         }
 
         [Fact]
