@@ -2473,7 +2473,10 @@ namespace WinFormM
         /// 
         private void m_DomainUpDown_Leave(object sender, EventArgs e)
         {
-            // Commits the shown value when focus moves away.
+            // Commits the shown value when focus moves away. An editor that Enter or Escape has
+            // already closed is not committed again: under Mono it keeps the focus while hidden,
+            // and its text then holds the Enter as a character.
+            if (!m_DomainUpDown.Visible) return;
             SelectedNode.Text = Convert.ToString(m_DomainUpDown.Text);   // Wert in tn übertragen
             m_DomainUpDown.Visible = false;
             if (SelectedNode.Text != m_TextBeforeEdit_DomainUpDown)           // Änderungen records

@@ -84,12 +84,15 @@ namespace WinFormM.Tests
             Call(Tree, "cTreeView_KeyDown", Tree, new KeyEventArgs(key));
         }
 
-        /// <summary>The value box of a Left/Top/Right/Bottom value: double-click, type, Enter.</summary>
+        /// <summary>The value box of a Left/Top/Right/Bottom value: double-click, type, Enter as the keyboard sends it to the box's text box.</summary>
         private void Type(cTreeNode value, string strText)
         {
             DoubleClick(value);
-            Get<DomainUpDown>(Tree, "m_DomainUpDown").Text = strText;
-            Call(Tree, "m_DomainUpDown_KeyPress", Tree, new KeyPressEventArgs('\r'));
+            DomainUpDown box = Get<DomainUpDown>(Tree, "m_DomainUpDown");
+            box.Text = strText;
+            TextBoxBase textBox = box.Controls.OfType<TextBoxBase>().First();
+            foreach (int nMessage in new[] { 0x100, 0x102 })   // WM_KEYDOWN, WM_CHAR
+                Call(textBox, "WndProc", Message.Create(textBox.Handle, nMessage, (IntPtr)13, IntPtr.Zero));
         }
 
         private string Write(string strName, string strBody)
@@ -151,6 +154,8 @@ namespace WinFormM.Tests
 
             cTreeNode left = (cTreeNode)Node(root.Nodes, "Rectangle", "Left").FirstNode;
             Type(left, "254px");
+            // the click back into the tree; under Mono the box closed by Enter holds the Enter as a character
+            Call(Tree, "m_DomainUpDown_Leave", Tree, EventArgs.Empty);
             Tree.SelectedNode = left;
             Key(Keys.Add);
             Assert.Equal("6.4516cm", left.Text);
