@@ -263,16 +263,24 @@ namespace WinFormM
                 else if ((cTreeNode)SelectedNode.Parent != null && ((cTreeNode)SelectedNode.Parent).ObjectType == ObjectType.UPDOWN)
                 {
                     // Keys.Add cycles px -> cm -> in -> px and Keys.Subtract cycles the other way;
-                    // cTreeView_ChangeMeasurementUnit picks the target unit from the key.
-                    if (e.KeyCode == Keys.Add)
+                    // cTreeView_ChangeMeasurementUnit picks the target unit from the key. A value
+                    // that is no number is reported, as the drawing reports it, and stays as it is.
+                    try
                     {
-                        SelectedNode.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, null, e.KeyCode);
-                        DscContentsChanged = true;
+                        if (e.KeyCode == Keys.Add)
+                        {
+                            SelectedNode.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, null, e.KeyCode);
+                            DscContentsChanged = true;
+                        }
+                        else if (e.KeyCode == Keys.Subtract)
+                        {
+                            SelectedNode.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, null, e.KeyCode);
+                            DscContentsChanged = true;
+                        }
                     }
-                    else if (e.KeyCode == Keys.Subtract)
+                    catch (FormatException ex)
                     {
-                        SelectedNode.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, null, e.KeyCode);
-                        DscContentsChanged = true;
+                        FireMessage(this, ex.Message, true, -1);
                     }
                 }
             }

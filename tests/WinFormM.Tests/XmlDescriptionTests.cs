@@ -165,6 +165,10 @@ namespace WinFormM.Tests
             Assert.Equal("6.4516cm", left.Text);
             Menu(left, "Change", "254px");
             Assert.Equal("254px", left.Text);
+            // a value that is no number stays as it is
+            left.Text = "abc";
+            Key(Keys.Add);
+            Assert.Equal("abc", left.Text);
 
             Tree.SelectedNode = root;
             Key(Keys.Delete);
