@@ -354,12 +354,21 @@ namespace WinFormM
                 {
                     // Measurement Unit handling
                     mnuChange = m_mnuTVChange;
-                    itmInsertMUPixel.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, strSplitU[0]);
-                    mnuChange.DropDown.Items.Add(itmInsertMUPixel);
-                    itmInsertMUCentimetres.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, strSplitU[1]);
-                    mnuChange.DropDown.Items.Add(itmInsertMUCentimetres);
-                    itmInsertMUInches.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, strSplitU[2]);
-                    mnuChange.DropDown.Items.Add(itmInsertMUInches);
+                    // A value that cannot be converted is reported, as the drawing reports it, and
+                    // the Change menu offers no converted values.
+                    try
+                    {
+                        itmInsertMUPixel.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, strSplitU[0]);
+                        mnuChange.DropDown.Items.Add(itmInsertMUPixel);
+                        itmInsertMUCentimetres.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, strSplitU[1]);
+                        mnuChange.DropDown.Items.Add(itmInsertMUCentimetres);
+                        itmInsertMUInches.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, strSplitU[2]);
+                        mnuChange.DropDown.Items.Add(itmInsertMUInches);
+                    }
+                    catch (Exception ex)
+                    {
+                        FireMessage(this, ex.Message, true, -1);
+                    }
                 }
             }
             // Combine the components to make a shortcut menu.

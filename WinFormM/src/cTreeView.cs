@@ -264,7 +264,7 @@ namespace WinFormM
                 {
                     // Keys.Add cycles px -> cm -> in -> px and Keys.Subtract cycles the other way;
                     // cTreeView_ChangeMeasurementUnit picks the target unit from the key. A value
-                    // that is no number is reported, as the drawing reports it, and stays as it is.
+                    // that cannot be converted is reported, as the drawing reports it, and stays as it is.
                     try
                     {
                         if (e.KeyCode == Keys.Add)
@@ -278,7 +278,7 @@ namespace WinFormM
                             DscContentsChanged = true;
                         }
                     }
-                    catch (FormatException ex)
+                    catch (Exception ex)
                     {
                         FireMessage(this, ex.Message, true, -1);
                     }

@@ -169,6 +169,16 @@ namespace WinFormM.Tests
             left.Text = "abc";
             Key(Keys.Add);
             Assert.Equal("abc", left.Text);
+            // a right-click or Insert on it opens the menu with no converted values
+            Call(Tree, "cTreeView_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(left, MouseButtons.Right, 1, left.Bounds.X, left.Bounds.Y));
+            ToolStripMenuItem change = Get<ToolStripMenuItem>(Tree, "m_mnuTVChange");
+            Assert.Empty(change.DropDownItems);
+            ((ContextMenuStrip)change.Owner).Close();
+            Key(Keys.Insert);
+            // nor does a unit with no number
+            left.Text = "cm";
+            Key(Keys.Add);
+            Assert.Equal("cm", left.Text);
 
             Tree.SelectedNode = root;
             Key(Keys.Delete);
