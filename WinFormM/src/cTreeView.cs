@@ -267,12 +267,7 @@ namespace WinFormM
                     // that cannot be converted is reported, as the drawing reports it, and stays as it is.
                     try
                     {
-                        if (e.KeyCode == Keys.Add)
-                        {
-                            SelectedNode.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, null, e.KeyCode);
-                            DscContentsChanged = true;
-                        }
-                        else if (e.KeyCode == Keys.Subtract)
+                        if (e.KeyCode == Keys.Add || e.KeyCode == Keys.Subtract)
                         {
                             SelectedNode.Text = cTreeView_ChangeMeasurementUnit(SelectedNode.Text, null, e.KeyCode);
                             DscContentsChanged = true;
