@@ -65,10 +65,15 @@ namespace WinFormM.Tests
             return node;
         }
 
+        private void RightClick(TreeNode node)
+        {
+            Call(Tree, "cTreeView_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Right, 1, node.Bounds.X, node.Bounds.Y));
+        }
+
         /// <summary>Right-click on the node, then the entry of the context menu's drop-down ("Insert" or "Change").</summary>
         private void Menu(TreeNode node, string strMenu, string strItem)
         {
-            Call(Tree, "cTreeView_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Right, 1, node.Bounds.X, node.Bounds.Y));
+            RightClick(node);
             ToolStripMenuItem menu = Get<ToolStripMenuItem>(Tree, "m_mnuTV" + strMenu);
             menu.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == strItem).PerformClick();
             ((ContextMenuStrip)menu.Owner).Close();
@@ -170,7 +175,7 @@ namespace WinFormM.Tests
             Key(Keys.Add);
             Assert.Equal("abc", left.Text);
             // a right-click or Insert on it opens the menu with no converted values
-            Call(Tree, "cTreeView_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(left, MouseButtons.Right, 1, left.Bounds.X, left.Bounds.Y));
+            RightClick(left);
             ToolStripMenuItem change = Get<ToolStripMenuItem>(Tree, "m_mnuTVChange");
             Assert.Empty(change.DropDownItems);
             ((ContextMenuStrip)change.Owner).Close();
