@@ -2623,38 +2623,47 @@ namespace WinFormM
                     strElemU = strSelected.Split(strElemN, StringSplitOptions.RemoveEmptyEntries);
                 }
             }
-            if (strElemN.Length == 0 || strElemN[0] == strSplitU[0])
+            // A value that cannot be converted is reported, as the drawing reports it, and the
+            // list holds empty items, as it does for a value with no unit.
+            try
             {
-                strElemN = new string[] { strSplitU[0] };
-                m_TextBeforeEdit_DomainUpDownIncrement = 1.0;
-                double dValueInit = Convert.ToDouble(strElemU[0]);
-                double dValue1 = Convert.ToDouble(strElemU[0]) + m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
-                double dValue2 = Convert.ToDouble(strElemU[0]) - m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
-                // Formatting matches the conversion: pixels "F0", centimetres "F4", inches "F2".
-                // For example, "10px" with power 1 gives the items "11px", "10px", "9px".
-                strValue1 = Math.Round(dValueInit, 0).ToString("F0") + strElemN[0];
-                strValue2 = Math.Round(dValue1, 0).ToString("F0") + strElemN[0];
-                strValue3 = Math.Round(dValue2, 0).ToString("F0") + strElemN[0];
+                if (strElemN.Length == 0 || strElemN[0] == strSplitU[0])
+                {
+                    strElemN = new string[] { strSplitU[0] };
+                    m_TextBeforeEdit_DomainUpDownIncrement = 1.0;
+                    double dValueInit = Convert.ToDouble(strElemU[0]);
+                    double dValue1 = Convert.ToDouble(strElemU[0]) + m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
+                    double dValue2 = Convert.ToDouble(strElemU[0]) - m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
+                    // Formatting matches the conversion: pixels "F0", centimetres "F4", inches "F2".
+                    // For example, "10px" with power 1 gives the items "11px", "10px", "9px".
+                    strValue1 = Math.Round(dValueInit, 0).ToString("F0") + strElemN[0];
+                    strValue2 = Math.Round(dValue1, 0).ToString("F0") + strElemN[0];
+                    strValue3 = Math.Round(dValue2, 0).ToString("F0") + strElemN[0];
+                }
+                else if (strElemN[0] == strSplitU[1])
+                {
+                    m_TextBeforeEdit_DomainUpDownIncrement = 0.01;
+                    double dValueInit = Convert.ToDouble(strElemU[0]);
+                    double dValue1 = Convert.ToDouble(strElemU[0]) + m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
+                    double dValue2 = Convert.ToDouble(strElemU[0]) - m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
+                    strValue1 = Math.Round(dValueInit, 4).ToString("F4") + strElemN[0];
+                    strValue2 = Math.Round(dValue1, 4).ToString("F4") + strElemN[0];
+                    strValue3 = Math.Round(dValue2, 4).ToString("F4") + strElemN[0];
+                }
+                else if (strElemN[0] == strSplitU[2])
+                {
+                    m_TextBeforeEdit_DomainUpDownIncrement = 0.01;
+                    double dValueInit = Convert.ToDouble(strElemU[0]);
+                    double dValue1 = Convert.ToDouble(strElemU[0]) + m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
+                    double dValue2 = Convert.ToDouble(strElemU[0]) - m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
+                    strValue1 = Math.Round(dValueInit, 4).ToString("F2") + strElemN[0];
+                    strValue2 = Math.Round(dValue1, 4).ToString("F2") + strElemN[0];
+                    strValue3 = Math.Round(dValue2, 4).ToString("F2") + strElemN[0];
+                }
             }
-            else if (strElemN[0] == strSplitU[1])
+            catch (Exception ex)
             {
-                m_TextBeforeEdit_DomainUpDownIncrement = 0.01;
-                double dValueInit = Convert.ToDouble(strElemU[0]);
-                double dValue1 = Convert.ToDouble(strElemU[0]) + m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
-                double dValue2 = Convert.ToDouble(strElemU[0]) - m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
-                strValue1 = Math.Round(dValueInit, 4).ToString("F4") + strElemN[0];
-                strValue2 = Math.Round(dValue1, 4).ToString("F4") + strElemN[0];
-                strValue3 = Math.Round(dValue2, 4).ToString("F4") + strElemN[0];
-            }
-            else if (strElemN[0] == strSplitU[2])
-            {
-                m_TextBeforeEdit_DomainUpDownIncrement = 0.01;
-                double dValueInit = Convert.ToDouble(strElemU[0]);
-                double dValue1 = Convert.ToDouble(strElemU[0]) + m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
-                double dValue2 = Convert.ToDouble(strElemU[0]) - m_TextBeforeEdit_DomainUpDownIncrement * m_TextBeforeEdit_DomainUpDownIncrementPower;
-                strValue1 = Math.Round(dValueInit, 4).ToString("F2") + strElemN[0];
-                strValue2 = Math.Round(dValue1, 4).ToString("F2") + strElemN[0];
-                strValue3 = Math.Round(dValue2, 4).ToString("F2") + strElemN[0];
+                FireMessage(this, ex.Message, true, -1);
             }
             ArrayList als = new ArrayList();
             als.Add(strValue2);

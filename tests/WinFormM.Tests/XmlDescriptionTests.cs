@@ -180,10 +180,19 @@ namespace WinFormM.Tests
             Assert.Empty(change.DropDownItems);
             ((ContextMenuStrip)change.Owner).Close();
             Key(Keys.Insert);
-            // nor does a unit with no number
+            // its value box opens empty; Up leaves it so, and Escape keeps the value
+            DoubleClick(left);
+            DomainUpDown box = Get<DomainUpDown>(Tree, "m_DomainUpDown");
+            box.UpButton();
+            Assert.Equal("", box.Text);
+            Call(Tree, "m_DomainUpDown_KeyPress", Tree, new KeyPressEventArgs((char)Keys.Escape));
+            Assert.Equal("abc", left.Text);
+            // nor does a unit with no number, whose value box opens for a good value
             left.Text = "cm";
             Key(Keys.Add);
             Assert.Equal("cm", left.Text);
+            Type(left, "1.00in");
+            Assert.Equal("1.00in", left.Text);
 
             Tree.SelectedNode = root;
             Key(Keys.Delete);
